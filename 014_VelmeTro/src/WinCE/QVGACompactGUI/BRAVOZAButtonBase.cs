@@ -38,9 +38,9 @@ namespace VelmeTro.WinCE.QVGACompactGUI
       }
       set
       {
-        // Only toggle buttons accept an external Checked value; for other button types the
+        // Only check buttons accept an external Checked value; for other button types the
         // assignment is ignored.
-        if (_buttonType == ButtonType.ToggleButton)
+        if (_buttonType == ButtonType.CheckButton)
         {
           _pushed = value;
           Invalidate();
@@ -49,7 +49,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
     }
 
     /// <summary>
-    /// AutoCheck toggles ButtonType ToggleButton between "Up" and "Down"
+    /// AutoCheck toggles ButtonType CheckButton between "Up" and "Down"
     /// </summary>
     [DefaultValue(true)]
     public bool AutoCheck
@@ -307,9 +307,9 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         {
           return;
         }
-        // A toggle button with AutoCheck off keeps its state on press; every other case flips
+        // A check button with AutoCheck off keeps its state on press; every other case flips
         // _pushed.
-        if (_autoCheck || _buttonType != ButtonType.ToggleButton)
+        if (_autoCheck || _buttonType != ButtonType.CheckButton)
         {
           if (!_pushed)
           {
