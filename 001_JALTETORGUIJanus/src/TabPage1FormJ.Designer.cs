@@ -178,7 +178,7 @@ namespace JALTETOR.GUI.Janus
             this.CounterDiaphragmSpeed.DataMax = 5;
             this.CounterDiaphragmSpeed.DataMin = 0;
             this.CounterDiaphragmSpeed.DataSmallStep = 1;
-            this.CounterDiaphragmSpeed.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fixed;
+            this.CounterDiaphragmSpeed.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.CounterDiaphragmSpeed.DataValue = 0;
             this.CounterDiaphragmSpeed.DisplayOverlayText = "";
             this.CounterDiaphragmSpeed.EnableDataStepModeSwitching = false;

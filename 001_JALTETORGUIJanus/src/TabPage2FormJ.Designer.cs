@@ -1076,7 +1076,7 @@ namespace JALTETOR.GUI.Janus
             if (lamp=="Right")
             {
                 ReducedDurabillity = _theLampRight.GetLampReducedDurabillity();
-                if (mode == eDataStepMode.FINE)
+                if (mode == eDataStepMode.Fine)
                 {
                     labelLightControlRight.Text = _sLabelIntensityFineText + " " + _sTextRight;
                     if (ReducedDurabillity)
@@ -1087,9 +1087,9 @@ namespace JALTETOR.GUI.Janus
                     {
                         LightControlRight.UserImageIndex = 1;
                     }
-                    LightControlRight.DataStepMode = eDataStepMode.FINE;
+                    LightControlRight.DataStepMode = eDataStepMode.Fine;
                 }
-                else if (mode == eDataStepMode.COARSE)
+                else if (mode == eDataStepMode.Coarse)
                 {
                     labelLightControlRight.Text = _sLabelIntensityCoarseText + " " + _sTextRight;
                     if (ReducedDurabillity)
@@ -1100,19 +1100,19 @@ namespace JALTETOR.GUI.Janus
                     {
                         LightControlRight.UserImageIndex = 0;
                     }
-                    LightControlRight.DataStepMode = eDataStepMode.COARSE;
+                    LightControlRight.DataStepMode = eDataStepMode.Coarse;
                 }
                 else
                 {
                     labelLightControlRight.Text = _sLabelIntensityText + " " + _sTextRight;
                     LightControlRight.UserImageIndex = -1;
-                    LightControlRight.DataStepMode = eDataStepMode.FINE;
+                    LightControlRight.DataStepMode = eDataStepMode.Fine;
                 }
             }
             if (lamp=="Left")
             {
                 ReducedDurabillity = _theLampLeft.GetLampReducedDurabillity();
-                if (mode == eDataStepMode.FINE)
+                if (mode == eDataStepMode.Fine)
                 {
                     labelLightControlLeft.Text = _sLabelIntensityFineText + " " + _sTextLeft;
                     if (ReducedDurabillity)
@@ -1123,10 +1123,10 @@ namespace JALTETOR.GUI.Janus
                     {
                         LightControlLeft.UserImageIndex = 1;
                     }
-                    LightControlLeft.DataStepMode = eDataStepMode.FINE;
+                    LightControlLeft.DataStepMode = eDataStepMode.Fine;
                     return;
                 }
-                if (mode == eDataStepMode.COARSE)
+                if (mode == eDataStepMode.Coarse)
                 {
                     labelLightControlLeft.Text = _sLabelIntensityCoarseText + " " + _sTextLeft;
                     if (ReducedDurabillity)
@@ -1137,12 +1137,12 @@ namespace JALTETOR.GUI.Janus
                     {
                         LightControlLeft.UserImageIndex = 0;
                     }
-                    LightControlLeft.DataStepMode = eDataStepMode.COARSE;
+                    LightControlLeft.DataStepMode = eDataStepMode.Coarse;
                     return;
                 }
                 labelLightControlLeft.Text = _sLabelIntensityText + " " + _sTextLeft;
                 LightControlLeft.UserImageIndex = -1;
-                LightControlLeft.DataStepMode = eDataStepMode.FINE;
+                LightControlLeft.DataStepMode = eDataStepMode.Fine;
             }
         }
 
@@ -1151,7 +1151,7 @@ namespace JALTETOR.GUI.Janus
         /// </summary>
         private void LightControlLeft_DataValueDecreased(object sender, EventArgs e)
         {
-            if (LightControlLeft.DataStepMode == eDataStepMode.FINE)
+            if (LightControlLeft.DataStepMode == eDataStepMode.Fine)
             {
                 SetLampValue(LightControlLeft.DataValue, "Left");
             }
@@ -1166,7 +1166,7 @@ namespace JALTETOR.GUI.Janus
         /// </summary>
         private void LightControlLeft_DataValueIncreased(object sender, EventArgs e)
         {
-            if (LightControlLeft.DataStepMode == eDataStepMode.FINE)
+            if (LightControlLeft.DataStepMode == eDataStepMode.Fine)
             {
                 SetLampValue(LightControlLeft.DataValue, "Left");
             }
@@ -1181,7 +1181,7 @@ namespace JALTETOR.GUI.Janus
         /// </summary>
         private void LightControlRight_DataValueDecreased(object sender, EventArgs e)
         {
-            if (LightControlRight.DataStepMode == eDataStepMode.FINE)
+            if (LightControlRight.DataStepMode == eDataStepMode.Fine)
             {
                 SetLampValue(LightControlRight.DataValue, "Right");
             }
@@ -1196,7 +1196,7 @@ namespace JALTETOR.GUI.Janus
         /// </summary>
         private void LightControlRight_DataValueIncreased(object sender, EventArgs e)
         {
-            if (LightControlRight.DataStepMode == eDataStepMode.FINE)
+            if (LightControlRight.DataStepMode == eDataStepMode.Fine)
             {
                 SetLampValue(LightControlRight.DataValue, "Right");
             }
@@ -1387,14 +1387,14 @@ namespace JALTETOR.GUI.Janus
                 return;
             }
             eDataStepMode mode = GetLampStepMode("Left");
-            if (mode == eDataStepMode.FINE)
+            if (mode == eDataStepMode.Fine)
             {
-                SetLampStepMode(eDataStepMode.COARSE, "Left");
+                SetLampStepMode(eDataStepMode.Coarse, "Left");
                 return;
             }
-            if (mode == eDataStepMode.COARSE)
+            if (mode == eDataStepMode.Coarse)
             {
-                SetLampStepMode(eDataStepMode.FINE, "Left");
+                SetLampStepMode(eDataStepMode.Fine, "Left");
             }
         }
 
@@ -1405,14 +1405,14 @@ namespace JALTETOR.GUI.Janus
                 return;
             }
             eDataStepMode mode = GetLampStepMode("Right");
-            if (mode == eDataStepMode.FINE)
+            if (mode == eDataStepMode.Fine)
             {
-                SetLampStepMode(eDataStepMode.COARSE, "Right");
+                SetLampStepMode(eDataStepMode.Coarse, "Right");
                 return;
             }
-            if (mode == eDataStepMode.COARSE)
+            if (mode == eDataStepMode.Coarse)
             {
-                SetLampStepMode(eDataStepMode.FINE, "Right");
+                SetLampStepMode(eDataStepMode.Fine, "Right");
             }
         }
         
@@ -1422,29 +1422,29 @@ namespace JALTETOR.GUI.Janus
         /// <returns>FINE or COARSE</returns>
         private eDataStepMode GetLampStepMode(string Lamp)
         {
-            eDataStepMode stepMode = eDataStepMode.FINE;
+            eDataStepMode stepMode = eDataStepMode.Fine;
             try
             {
                 if (Lamp == "Left")
                 {
-                    if (LightControlLeft.DataStepMode == eDataStepMode.FINE)
+                    if (LightControlLeft.DataStepMode == eDataStepMode.Fine)
                     {
-                        stepMode = eDataStepMode.FINE;
+                        stepMode = eDataStepMode.Fine;
                     }
                     else
                     {
-                        stepMode = eDataStepMode.COARSE;
+                        stepMode = eDataStepMode.Coarse;
                     }
                 }
                 if (Lamp == "Right")
                 {
-                    if (LightControlRight.DataStepMode == eDataStepMode.FINE)
+                    if (LightControlRight.DataStepMode == eDataStepMode.Fine)
                     {
-                        stepMode = eDataStepMode.FINE;
+                        stepMode = eDataStepMode.Fine;
                     }
                     else
                     {
-                        stepMode = eDataStepMode.COARSE;
+                        stepMode = eDataStepMode.Coarse;
                     }
                 }
             }
@@ -1520,8 +1520,8 @@ namespace JALTETOR.GUI.Janus
             InfoPanel.Controls.Add(labelTMPortDisplayMag);
             InfoPanel.Controls.Add(labelTMPortDisplayText);
             InfoPanel.Controls.Add(RotatePortInfoMiniButton);
-            InfoPanel.ImageAlignment = eAlignment.LEFT;
-            InfoPanel.ImageOrientation = eOrientation.VERTICAL;
+            InfoPanel.ImageAlignment = eAlignment.Left;
+            InfoPanel.ImageOrientation = eOrientation.Verical;
             InfoPanel.LargeRoundings = true;
             InfoPanel.Location = new Point(11, 151);
             InfoPanel.Name = "InfoPanel";
@@ -1564,7 +1564,7 @@ namespace JALTETOR.GUI.Janus
             RotatePortInfoMiniButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             RotatePortInfoMiniButton.BlackSelectedBackground = false;
             RotatePortInfoMiniButton.Blinking = false;
-            RotatePortInfoMiniButton.ButtonType = ButtonType.SCROLL;
+            RotatePortInfoMiniButton.ButtonType = ButtonType.PushButton;
             RotatePortInfoMiniButton.Checked = false;
             RotatePortInfoMiniButton.ImageIndex = -1;
             RotatePortInfoMiniButton.ImageIndexDisabled = -1;
@@ -1581,7 +1581,7 @@ namespace JALTETOR.GUI.Janus
             NosepieceButtonLeft.AutoCheck = true;
             NosepieceButtonLeft.BlackSelectedBackground = false;
             NosepieceButtonLeft.Blinking = false;
-            NosepieceButtonLeft.ButtonType = ButtonType.PUSH;
+            NosepieceButtonLeft.ButtonType = ButtonType.PushButton;
             NosepieceButtonLeft.Checked = false;
             NosepieceButtonLeft.iLeftImageIndex = -1;
             NosepieceButtonLeft.ImageIndex = -1;
@@ -1600,7 +1600,7 @@ namespace JALTETOR.GUI.Janus
             NosepieceButtonRight.AutoCheck = true;
             NosepieceButtonRight.BlackSelectedBackground = false;
             NosepieceButtonRight.Blinking = false;
-            NosepieceButtonRight.ButtonType = ButtonType.PUSH;
+            NosepieceButtonRight.ButtonType = ButtonType.PushButton;
             NosepieceButtonRight.Checked = false;
             NosepieceButtonRight.iLeftImageIndex = -1;
             NosepieceButtonRight.ImageIndex = -1;
@@ -1668,7 +1668,7 @@ namespace JALTETOR.GUI.Janus
             LightControlLeft.DataMax = 1;
             LightControlLeft.DataMin = 0;
             LightControlLeft.DataSmallStep = 5;
-            LightControlLeft.DataStepMode = eDataStepMode.FINE;
+            LightControlLeft.DataStepMode = eDataStepMode.Fine;
             LightControlLeft.DataValue = 0;
             LightControlLeft.DisplayOverlayText = "";
             LightControlLeft.EnableDataStepModeSwitching = true;
@@ -1697,7 +1697,7 @@ namespace JALTETOR.GUI.Janus
             LightControlRight.DataMax = 1;
             LightControlRight.DataMin = 0;
             LightControlRight.DataSmallStep = 5;
-            LightControlRight.DataStepMode = eDataStepMode.FINE;
+            LightControlRight.DataStepMode = eDataStepMode.Fine;
             LightControlRight.DataValue = 0;
             LightControlRight.DisplayOverlayText = "";
             LightControlRight.EnableDataStepModeSwitching = true;
@@ -1758,7 +1758,7 @@ namespace JALTETOR.GUI.Janus
             bravozaWarningButton1.AutoCheck = true;
             bravozaWarningButton1.BlackSelectedBackground = false;
             bravozaWarningButton1.Blinking = false;
-            bravozaWarningButton1.ButtonType = ButtonType.PUSH;
+            bravozaWarningButton1.ButtonType = ButtonType.PushButton;
             bravozaWarningButton1.Checked = false;
             bravozaWarningButton1.ImageIndex = -1;
             bravozaWarningButton1.ImageIndexDisabled = -1;

@@ -5,8 +5,9 @@ using System.Windows.Forms;
 using VelmeTro.HardwareLayer;
 using VelmeTro.WinCE;
 using System.Threading;
-using AppSettings;
+using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
+using VelmeTro.QVGACompactGUI;
 using System.Diagnostics;
 using System.Drawing;
 
@@ -72,11 +73,11 @@ namespace VelmeTro.Embedded
         public STP6000TestForm(CoreWrapperClass core)
         {
             // Settings are loaded first because the style flag below is read from them.
-            AppSettingsLog.Load();
+            AppSettings.Load();
 
             // This is set before InitializeComponent, which reads CurrentColorScheme for the
             // form's BackColor.
-            CurrentStyleAssemblyName.IsNewStyle = AppSettingsLog.EnableNewStyle;
+            CurrentStyleAssemblyName.IsNewStyle = AppSettings.NewStyle;
 
             InitializeComponent();
 
@@ -524,7 +525,7 @@ namespace VelmeTro.Embedded
             system.Start();
 
             //>>>>>>>>>>>>>>>>>>>>> Popup Control <<<<<<<<<<<<<<<<<<<<<<<<<<<<<<
-            BRAVOZAMessageBox msg = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.OK, this, false);
+            BRAVOZAMessageBox msg = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, this, false);
             // ShowDialog is modal, so the constructor does not return until OK is pressed.
             msg.ShowDialog("STP6000ServiceMode", "STP6000 works now in the service mode. " + "\n" + "After next startup STP6000 will switch back to the normal application.");
             msg.Dispose();

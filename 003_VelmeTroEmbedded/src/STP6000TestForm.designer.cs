@@ -200,7 +200,7 @@ namespace VelmeTro.Embedded
             this.buttonTouchTest.AutoCheck = true;
             this.buttonTouchTest.BlackSelectedBackground = false;
             this.buttonTouchTest.Blinking = false;
-            this.buttonTouchTest.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Toggle;
+            this.buttonTouchTest.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonTouchTest.Checked = false;
             this.buttonTouchTest.iLeftImageIndex = -1;
             this.buttonTouchTest.ImageIndex = -1;
@@ -220,7 +220,7 @@ namespace VelmeTro.Embedded
             this.TouchCalibrate.AutoCheck = true;
             this.TouchCalibrate.BlackSelectedBackground = false;
             this.TouchCalibrate.Blinking = false;
-            this.TouchCalibrate.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Toggle;
+            this.TouchCalibrate.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.TouchCalibrate.Checked = false;
             this.TouchCalibrate.iLeftImageIndex = -1;
             this.TouchCalibrate.ImageIndex = -1;
@@ -240,7 +240,7 @@ namespace VelmeTro.Embedded
             this.buttonLogDialog.AutoCheck = true;
             this.buttonLogDialog.BlackSelectedBackground = false;
             this.buttonLogDialog.Blinking = false;
-            this.buttonLogDialog.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Toggle;
+            this.buttonLogDialog.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonLogDialog.Checked = false;
             this.buttonLogDialog.iLeftImageIndex = -1;
             this.buttonLogDialog.ImageIndex = -1;

@@ -216,7 +216,7 @@ namespace VelmeTro.Embedded
             this.buttonManualBit.AutoCheck = true;
             this.buttonManualBit.BlackSelectedBackground = false;
             this.buttonManualBit.Blinking = false;
-            this.buttonManualBit.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.buttonManualBit.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonManualBit.Checked = false;
             this.buttonManualBit.iLeftImageIndex = -1;
             this.buttonManualBit.ImageIndex = -1;
@@ -236,7 +236,7 @@ namespace VelmeTro.Embedded
             this.buttonBack.AutoCheck = true;
             this.buttonBack.BlackSelectedBackground = false;
             this.buttonBack.Blinking = false;
-            this.buttonBack.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.buttonBack.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonBack.Checked = false;
             this.buttonBack.iLeftImageIndex = -1;
             this.buttonBack.ImageIndex = -1;
@@ -256,7 +256,7 @@ namespace VelmeTro.Embedded
             this.buttonSaveLogfiles.AutoCheck = true;
             this.buttonSaveLogfiles.BlackSelectedBackground = false;
             this.buttonSaveLogfiles.Blinking = false;
-            this.buttonSaveLogfiles.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.buttonSaveLogfiles.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonSaveLogfiles.Checked = false;
             this.buttonSaveLogfiles.iLeftImageIndex = -1;
             this.buttonSaveLogfiles.ImageIndex = -1;
@@ -276,7 +276,7 @@ namespace VelmeTro.Embedded
             this.buttonHWLog.AutoCheck = true;
             this.buttonHWLog.BlackSelectedBackground = false;
             this.buttonHWLog.Blinking = false;
-            this.buttonHWLog.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.buttonHWLog.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonHWLog.Checked = false;
             this.buttonHWLog.iLeftImageIndex = -1;
             this.buttonHWLog.ImageIndex = -1;
@@ -296,7 +296,7 @@ namespace VelmeTro.Embedded
             this.buttonJALTETORLog.AutoCheck = true;
             this.buttonJALTETORLog.BlackSelectedBackground = false;
             this.buttonJALTETORLog.Blinking = false;
-            this.buttonJALTETORLog.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.buttonJALTETORLog.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonJALTETORLog.Checked = false;
             this.buttonJALTETORLog.iLeftImageIndex = -1;
             this.buttonJALTETORLog.ImageIndex = -1;
@@ -341,7 +341,7 @@ namespace VelmeTro.Embedded
             this.buttonLayout.AutoCheck = true;
             this.buttonLayout.BlackSelectedBackground = false;
             this.buttonLayout.Blinking = false;
-            this.buttonLayout.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.buttonLayout.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.buttonLayout.Checked = false;
             this.buttonLayout.iLeftImageIndex = -1;
             this.buttonLayout.ImageIndex = -1;

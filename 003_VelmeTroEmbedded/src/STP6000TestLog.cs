@@ -33,7 +33,7 @@ namespace VelmeTro.Embedded
             InitializeComponent();
             // Settings must be loaded before BuildGuiLayout, because the radio buttons are set
             // from them.
-            AppSettings.AppSettingsLog.Load();
+            AppSettings.Load();
             BuildGuiLayout();
         }
 
@@ -102,7 +102,7 @@ namespace VelmeTro.Embedded
         /// </summary>
         private void BuildLogRadiobutton()
         {
-            if (AppSettings.AppSettingsLog.EnableLogJALTETOR)
+            if (AppSettings.EnableLogJALTETOR)
             {
                 radioButtonJALTETOROn.Checked = true;
                 radioButtonJALTETOROff.Checked = false;
@@ -112,7 +112,7 @@ namespace VelmeTro.Embedded
                 radioButtonJALTETOROn.Checked = false;
                 radioButtonJALTETOROff.Checked = true;
             }
-            if (AppSettings.AppSettingsLog.EnableLogHWM)
+            if (AppSettings.EnableLogHWM)
             {
                 radioButtonHWOn.Checked = true;
                 radioButtonHWOff.Checked = false;
@@ -124,7 +124,7 @@ namespace VelmeTro.Embedded
             }
         }
         /// <summary>
-        /// Event handler for the buttonManualBit to toggle the Manual Bit in class AppSettingsLog,
+        /// Event handler for the buttonManualBit to toggle the Manual Bit in class AppSettings,
         /// save it and update the radio buttons for Manual Bit on/off.
         /// </summary>
       
@@ -133,17 +133,17 @@ namespace VelmeTro.Embedded
             // The buttons have AutoCheck set, so Checked is cleared to keep the button from
             // staying shown as pressed.
             buttonManualBit.Checked = false;
-            if (AppSettings.AppSettingsLog.EnableManualBit)
+            if (AppSettings.EnableManualBit)
             {
-                AppSettings.AppSettingsLog.EnableManualBit = false;
+                AppSettings.EnableManualBit = false;
             }
             else
             {
-                AppSettings.AppSettingsLog.EnableManualBit = true;
+                AppSettings.EnableManualBit = true;
             }
             // The setting is saved immediately after the toggle, and the radio buttons are then
             // rebuilt from the settings rather than from the click.
-            AppSettings.AppSettingsLog.Save();
+            AppSettings.Save();
             BuildManualBitRadioButton();
         }
         /// <summary>
@@ -151,7 +151,7 @@ namespace VelmeTro.Embedded
         /// </summary>
         private void BuildManualBitRadioButton()
         {
-            if (AppSettings.AppSettingsLog.EnableManualBit)
+            if (AppSettings.EnableManualBit)
             {
                 radioButtonManualBitOn.Checked = true;
                 radioButtonManualBitOff.Checked = false;
@@ -179,15 +179,15 @@ namespace VelmeTro.Embedded
         {
             // Clear the AutoCheck state, as with the other buttons.
             buttonJALTETORLog.Checked = false;
-            if (AppSettings.AppSettingsLog.EnableLogJALTETOR)
+            if (AppSettings.EnableLogJALTETOR)
             {
-                AppSettings.AppSettingsLog.EnableLogJALTETOR = false;
+                AppSettings.EnableLogJALTETOR = false;
             }
             else
             {
-                AppSettings.AppSettingsLog.EnableLogJALTETOR = true;
+                AppSettings.EnableLogJALTETOR = true;
             }
-            AppSettings.AppSettingsLog.Save();
+            AppSettings.Save();
             BuildLogRadiobutton();
             
         }
@@ -197,15 +197,15 @@ namespace VelmeTro.Embedded
         private void buttonHWLog_Click(object sender, System.EventArgs e)
         {
             buttonHWLog.Checked = false;
-            if (AppSettings.AppSettingsLog.EnableLogHWM)
+            if (AppSettings.EnableLogHWM)
             {
-                AppSettings.AppSettingsLog.EnableLogHWM = false;
+                AppSettings.EnableLogHWM = false;
             }
             else
             {
-                AppSettings.AppSettingsLog.EnableLogHWM = true;
+                AppSettings.EnableLogHWM = true;
             }
-            AppSettings.AppSettingsLog.Save();
+            AppSettings.Save();
             BuildLogRadiobutton();
         }
 
@@ -345,15 +345,15 @@ namespace VelmeTro.Embedded
         private void buttonLayout_Click(object sender, System.EventArgs e)
         {
             buttonLayout.Checked = false;
-            if (AppSettings.AppSettingsLog.EnableNewStyle)
+            if (AppSettings.NewStyle)
             {
-                AppSettings.AppSettingsLog.EnableNewStyle = false;
+                AppSettings.NewStyle = false;
             }
             else
             {
-                AppSettings.AppSettingsLog.EnableNewStyle = true;
+                AppSettings.NewStyle = true;
             }
-            AppSettings.AppSettingsLog.Save();
+            AppSettings.Save();
             BuildLayoutRadiobutton();
         }
         /// <summary>
@@ -361,7 +361,7 @@ namespace VelmeTro.Embedded
         /// </summary>
         private void BuildLayoutRadiobutton()
         {
-            if (AppSettings.AppSettingsLog.EnableNewStyle)
+            if (AppSettings.NewStyle)
             {
                 radioButtonNewLayout.Checked = true;
                 radioButtonOldLayout.Checked = false;

@@ -98,8 +98,8 @@ namespace JALTETOR.GUI.GalriNia
 
             // This overrides the designer's LargeStep, so the control always starts in small steps
             // (25 units per tick).
-            DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.SmallStep;
-            ShowStepMode(eDataStepMode.SmallStep);
+            DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.Fine;
+            ShowStepMode(eDataStepMode.Fine);
         }
 
         protected override void Dispose( bool disposing )
@@ -160,7 +160,7 @@ namespace JALTETOR.GUI.GalriNia
             this.DicFineAdjustmentUpDown.DataMax = 5000;
             this.DicFineAdjustmentUpDown.DataMin = -5000;
             this.DicFineAdjustmentUpDown.DataSmallStep = 25;
-            this.DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.LargeStep;
+            this.DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.Coarse;
             this.DicFineAdjustmentUpDown.DataValue = 0;
             this.DicFineAdjustmentUpDown.DisplayOverlayText = "";
             this.DicFineAdjustmentUpDown.EnableDataStepModeSwitching = true;
@@ -896,21 +896,21 @@ namespace JALTETOR.GUI.GalriNia
 
         private void ShowStepMode( eDataStepMode enumMode )
         {
-            if( enumMode == eDataStepMode.LargeStep )
+            if( enumMode == eDataStepMode.Coarse )
             {
                 DicFineAdjustmentUpDown.UserImageIndex = 1;
-                DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.LargeStep;
+                DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.Coarse;
             }
-            else if( enumMode == eDataStepMode.SmallStep )
+            else if( enumMode == eDataStepMode.Fine )
             {
                 DicFineAdjustmentUpDown.UserImageIndex = 0;
-                DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.SmallStep;
+                DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.Fine;
             }
             else
             {
                 // An unknown mode shows no icon and falls back to large steps.
                 DicFineAdjustmentUpDown.UserImageIndex = -1;
-                DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.LargeStep;
+                DicFineAdjustmentUpDown.DataStepMode = eDataStepMode.Coarse;
 
             }
         }

@@ -1033,7 +1033,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton1
 			// 
-			this.bravozaTinyButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton1.EnableRGBLine = false;
 			this.bravozaTinyButton1.iLeftImageIndex = -1;
 			this.bravozaTinyButton1.ImageList = null;
@@ -1048,7 +1048,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton2
 			// 
-			this.bravozaTinyButton2.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton2.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton2.EnableRGBLine = false;
 			this.bravozaTinyButton2.iLeftImageIndex = -1;
 			this.bravozaTinyButton2.ImageList = null;
@@ -1062,7 +1062,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton3
 			// 
-			this.bravozaTinyButton3.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton3.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton3.EnableRGBLine = false;
 			this.bravozaTinyButton3.iLeftImageIndex = -1;
 			this.bravozaTinyButton3.ImageList = null;
@@ -1076,7 +1076,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton4
 			// 
-			this.bravozaTinyButton4.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton4.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton4.EnableRGBLine = false;
 			this.bravozaTinyButton4.iLeftImageIndex = -1;
 			this.bravozaTinyButton4.ImageList = null;
@@ -1090,7 +1090,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton5
 			// 
-			this.bravozaTinyButton5.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton5.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton5.EnableRGBLine = false;
 			this.bravozaTinyButton5.iLeftImageIndex = -1;
 			this.bravozaTinyButton5.ImageList = null;
@@ -1104,7 +1104,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton6
 			// 
-			this.bravozaTinyButton6.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton6.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton6.EnableRGBLine = false;
 			this.bravozaTinyButton6.iLeftImageIndex = -1;
 			this.bravozaTinyButton6.ImageList = null;
@@ -1118,7 +1118,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton7
 			// 
-			this.bravozaTinyButton7.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton7.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton7.EnableRGBLine = false;
 			this.bravozaTinyButton7.iLeftImageIndex = -1;
 			this.bravozaTinyButton7.ImageList = null;
@@ -1132,7 +1132,7 @@ namespace JALTETOR.GUI.GalriNia
 			// 
 			// bravozaTinyButton8
 			// 
-			this.bravozaTinyButton8.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+			this.bravozaTinyButton8.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaTinyButton8.EnableRGBLine = false;
 			this.bravozaTinyButton8.iLeftImageIndex = -1;
 			this.bravozaTinyButton8.ImageList = null;

@@ -113,7 +113,7 @@ namespace JALTETOR.GUI.GalriNia
             this.CounterButton.DataMax = 1;
             this.CounterButton.DataMin = 0;
             this.CounterButton.DataSmallStep = 1;
-            this.CounterButton.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.SmallDataStep;
+            this.CounterButton.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.CounterButton.DataValue = 0;
             this.CounterButton.DisplayOverlayText = "";
             this.CounterButton.EnableDataStepModeSwitching = false;

@@ -616,7 +616,7 @@ namespace JALTETOR.GUI.GalriNia
             this.TLButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.TLButton.BlackSelectedBackground = false;
             this.TLButton.Blinking = false;
-            this.TLButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.TLButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.TLButton.Checked = true;
             this.TLButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F, System.Drawing.FontStyle.Regular);
             this.TLButton.ImageIndex = -1;
@@ -635,7 +635,7 @@ namespace JALTETOR.GUI.GalriNia
             this.ILButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.ILButton.BlackSelectedBackground = false;
             this.ILButton.Blinking = false;
-            this.ILButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.ILButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.ILButton.Checked = false;
             this.ILButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F, System.Drawing.FontStyle.Regular);
             this.ILButton.ImageIndex = -1;

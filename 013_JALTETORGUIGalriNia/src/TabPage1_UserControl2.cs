@@ -1105,7 +1105,7 @@ namespace JALTETOR.GUI.GalriNia
             this.MemoryFunctionButton6.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.MemoryFunctionButton6.BlackSelectedBackground = false;
             this.MemoryFunctionButton6.Blinking = false;
-            this.MemoryFunctionButton6.ButtonType = ButtonType.Normal;
+            this.MemoryFunctionButton6.ButtonType = ButtonType.CheckButton;
             this.MemoryFunctionButton6.Checked = false;
             this.MemoryFunctionButton6.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.MemoryFunctionButton6.ImageIndex = -1;
@@ -1126,7 +1126,7 @@ namespace JALTETOR.GUI.GalriNia
             this.MemoryFunctionButton5.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.MemoryFunctionButton5.BlackSelectedBackground = false;
             this.MemoryFunctionButton5.Blinking = false;
-            this.MemoryFunctionButton5.ButtonType = ButtonType.Normal;
+            this.MemoryFunctionButton5.ButtonType = ButtonType.CheckButton;
             this.MemoryFunctionButton5.Checked = false;
             this.MemoryFunctionButton5.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.MemoryFunctionButton5.ImageIndex = -1;
@@ -1147,7 +1147,7 @@ namespace JALTETOR.GUI.GalriNia
             this.MemoryFunctionButton4.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.MemoryFunctionButton4.BlackSelectedBackground = false;
             this.MemoryFunctionButton4.Blinking = false;
-            this.MemoryFunctionButton4.ButtonType = ButtonType.Normal;
+            this.MemoryFunctionButton4.ButtonType = ButtonType.CheckButton;
             this.MemoryFunctionButton4.Checked = false;
             this.MemoryFunctionButton4.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.MemoryFunctionButton4.ImageIndex = -1;
@@ -1168,7 +1168,7 @@ namespace JALTETOR.GUI.GalriNia
             this.MemoryFunctionButton3.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.MemoryFunctionButton3.BlackSelectedBackground = false;
             this.MemoryFunctionButton3.Blinking = false;
-            this.MemoryFunctionButton3.ButtonType = ButtonType.Normal;
+            this.MemoryFunctionButton3.ButtonType = ButtonType.CheckButton;
             this.MemoryFunctionButton3.Checked = false;
             this.MemoryFunctionButton3.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.MemoryFunctionButton3.ImageIndex = -1;
@@ -1189,7 +1189,7 @@ namespace JALTETOR.GUI.GalriNia
             this.MemoryFunctionButton2.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.MemoryFunctionButton2.BlackSelectedBackground = false;
             this.MemoryFunctionButton2.Blinking = false;
-            this.MemoryFunctionButton2.ButtonType = ButtonType.Normal;
+            this.MemoryFunctionButton2.ButtonType = ButtonType.CheckButton;
             this.MemoryFunctionButton2.Checked = false;
             this.MemoryFunctionButton2.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.MemoryFunctionButton2.ImageIndex = -1;
@@ -1210,7 +1210,7 @@ namespace JALTETOR.GUI.GalriNia
             this.MemoryFunctionButton1.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.MemoryFunctionButton1.BlackSelectedBackground = false;
             this.MemoryFunctionButton1.Blinking = false;
-            this.MemoryFunctionButton1.ButtonType = ButtonType.Normal;
+            this.MemoryFunctionButton1.ButtonType = ButtonType.CheckButton;
             this.MemoryFunctionButton1.Checked = false;
             this.MemoryFunctionButton1.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.MemoryFunctionButton1.ImageIndex = -1;
@@ -1231,7 +1231,7 @@ namespace JALTETOR.GUI.GalriNia
             this.GotoPositionButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.GotoPositionButton.BlackSelectedBackground = false;
             this.GotoPositionButton.Blinking = false;
-            this.GotoPositionButton.ButtonType = ButtonType.Small;
+            this.GotoPositionButton.ButtonType = ButtonType.PushButton;
             this.GotoPositionButton.Checked = false;
             this.GotoPositionButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.GotoPositionButton.iLeftImageIndex = -1;
@@ -1253,7 +1253,7 @@ namespace JALTETOR.GUI.GalriNia
             this.ClearPositionButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.ClearPositionButton.BlackSelectedBackground = false;
             this.ClearPositionButton.Blinking = false;
-            this.ClearPositionButton.ButtonType = ButtonType.Small;
+            this.ClearPositionButton.ButtonType = ButtonType.PushButton;
             this.ClearPositionButton.Checked = false;
             this.ClearPositionButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.ClearPositionButton.iLeftImageIndex = -1;
@@ -1275,7 +1275,7 @@ namespace JALTETOR.GUI.GalriNia
             this.SetPositionButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.SetPositionButton.BlackSelectedBackground = false;
             this.SetPositionButton.Blinking = false;
-            this.SetPositionButton.ButtonType = ButtonType.Small;
+            this.SetPositionButton.ButtonType = ButtonType.PushButton;
             this.SetPositionButton.Checked = false;
             this.SetPositionButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.SetPositionButton.iLeftImageIndex = -1;

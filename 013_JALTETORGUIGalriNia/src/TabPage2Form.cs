@@ -481,7 +481,7 @@ namespace JALTETOR.GUI.GalriNia
                 }
 
                 newButton.BackColor = Color.FromArgb(165, 166, 161);
-                newButton.ButtonType = ButtonType.RB;
+                newButton.ButtonType = ButtonType.CheckButton;
                 newButton.Checked = false;
                 newButton.ImageList = Library.ObjPropertiesImageList;
                 newButton.iLeftImageIndex = -1;
@@ -1589,7 +1589,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButton8.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButton8.BlackSelectedBackground = false;
 			this.bravozaSmallButton8.Blinking = false;
-			this.bravozaSmallButton8.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButton8.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButton8.Checked = false;
 			this.bravozaSmallButton8.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButton8.iLeftImageIndex = -1;
@@ -1612,7 +1612,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButton7.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButton7.BlackSelectedBackground = false;
 			this.bravozaSmallButton7.Blinking = false;
-			this.bravozaSmallButton7.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButton7.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButton7.Checked = false;
 			this.bravozaSmallButton7.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButton7.iLeftImageIndex = -1;
@@ -1635,7 +1635,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButton6.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButton6.BlackSelectedBackground = false;
 			this.bravozaSmallButton6.Blinking = false;
-			this.bravozaSmallButton6.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButton6.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButton6.Checked = false;
 			this.bravozaSmallButton6.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButton6.iLeftImageIndex = -1;
@@ -1658,7 +1658,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButton5.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButton5.BlackSelectedBackground = false;
 			this.bravozaSmallButton5.Blinking = false;
-			this.bravozaSmallButton5.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButton5.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButton5.Checked = false;
 			this.bravozaSmallButton5.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButton5.iLeftImageIndex = -1;
@@ -1681,7 +1681,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButton4.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButton4.BlackSelectedBackground = false;
 			this.bravozaSmallButton4.Blinking = false;
-			this.bravozaSmallButton4.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButton4.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButton4.Checked = false;
 			this.bravozaSmallButton4.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButton4.iLeftImageIndex = -1;
@@ -1704,7 +1704,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButtonTL.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButtonTL.BlackSelectedBackground = false;
 			this.bravozaSmallButtonTL.Blinking = false;
-			this.bravozaSmallButtonTL.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButtonTL.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButtonTL.Checked = false;
 			this.bravozaSmallButtonTL.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButtonTL.iLeftImageIndex = -1;
@@ -1727,7 +1727,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButtonIL.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButtonIL.BlackSelectedBackground = false;
 			this.bravozaSmallButtonIL.Blinking = false;
-			this.bravozaSmallButtonIL.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButtonIL.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButtonIL.Checked = true;
 			this.bravozaSmallButtonIL.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButtonIL.iLeftImageIndex = -1;
@@ -1750,7 +1750,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaSmallButtonCombi.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaSmallButtonCombi.BlackSelectedBackground = false;
 			this.bravozaSmallButtonCombi.Blinking = false;
-			this.bravozaSmallButtonCombi.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.RB;
+			this.bravozaSmallButtonCombi.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.bravozaSmallButtonCombi.Checked = false;
 			this.bravozaSmallButtonCombi.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaSmallButtonCombi.iLeftImageIndex = -1;

@@ -137,7 +137,7 @@ namespace JALTETOR.GUI.GalriNia
 			this.bravozaMiniButton1.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.bravozaMiniButton1.BlackSelectedBackground = false;
 			this.bravozaMiniButton1.Blinking = false;
-			this.bravozaMiniButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ButtonStyle3;
+			this.bravozaMiniButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
 			this.bravozaMiniButton1.Checked = false;
 			this.bravozaMiniButton1.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
 			this.bravozaMiniButton1.ImageIndex = -1;

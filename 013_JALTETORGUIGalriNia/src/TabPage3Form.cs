@@ -3247,7 +3247,7 @@ namespace JALTETOR.GUI.GalriNia
             this.Objective7Button.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.Objective7Button.BlackSelectedBackground = false;
             this.Objective7Button.Blinking = false;
-            this.Objective7Button.ButtonType = ButtonType.Normal;
+            this.Objective7Button.ButtonType = ButtonType.CheckButton;
             this.Objective7Button.Checked = false;
             this.Objective7Button.iLeftImageIndex = -1;
             this.Objective7Button.ImageIndex = -1;
@@ -3268,7 +3268,7 @@ namespace JALTETOR.GUI.GalriNia
             this.Objective6Button.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.Objective6Button.BlackSelectedBackground = false;
             this.Objective6Button.Blinking = false;
-            this.Objective6Button.ButtonType = ButtonType.Normal;
+            this.Objective6Button.ButtonType = ButtonType.CheckButton;
             this.Objective6Button.Checked = false;
             this.Objective6Button.iLeftImageIndex = -1;
             this.Objective6Button.ImageIndex = -1;
@@ -3289,7 +3289,7 @@ namespace JALTETOR.GUI.GalriNia
             this.Objective5Button.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.Objective5Button.BlackSelectedBackground = false;
             this.Objective5Button.Blinking = false;
-            this.Objective5Button.ButtonType = ButtonType.Normal;
+            this.Objective5Button.ButtonType = ButtonType.CheckButton;
             this.Objective5Button.Checked = false;
             this.Objective5Button.iLeftImageIndex = -1;
             this.Objective5Button.ImageIndex = -1;
@@ -3310,7 +3310,7 @@ namespace JALTETOR.GUI.GalriNia
             this.Objective4Button.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.Objective4Button.BlackSelectedBackground = false;
             this.Objective4Button.Blinking = false;
-            this.Objective4Button.ButtonType = ButtonType.Normal;
+            this.Objective4Button.ButtonType = ButtonType.CheckButton;
             this.Objective4Button.Checked = false;
             this.Objective4Button.iLeftImageIndex = -1;
             this.Objective4Button.ImageIndex = -1;
@@ -3331,7 +3331,7 @@ namespace JALTETOR.GUI.GalriNia
             this.Objective3Button.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.Objective3Button.BlackSelectedBackground = false;
             this.Objective3Button.Blinking = false;
-            this.Objective3Button.ButtonType = ButtonType.Normal;
+            this.Objective3Button.ButtonType = ButtonType.CheckButton;
             this.Objective3Button.Checked = true;
             this.Objective3Button.iLeftImageIndex = -1;
             this.Objective3Button.ImageIndex = -1;
@@ -3352,7 +3352,7 @@ namespace JALTETOR.GUI.GalriNia
             this.Objective2Button.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.Objective2Button.BlackSelectedBackground = false;
             this.Objective2Button.Blinking = false;
-            this.Objective2Button.ButtonType = ButtonType.Normal;
+            this.Objective2Button.ButtonType = ButtonType.CheckButton;
             this.Objective2Button.Checked = false;
             this.Objective2Button.iLeftImageIndex = -1;
             this.Objective2Button.ImageIndex = -1;
@@ -3373,7 +3373,7 @@ namespace JALTETOR.GUI.GalriNia
             this.Objective1Button.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.Objective1Button.BlackSelectedBackground = false;
             this.Objective1Button.Blinking = false;
-            this.Objective1Button.ButtonType = ButtonType.Normal;
+            this.Objective1Button.ButtonType = ButtonType.CheckButton;
             this.Objective1Button.Checked = false;
             this.Objective1Button.iLeftImageIndex = -1;
             this.Objective1Button.ImageIndex = -1;
@@ -3451,7 +3451,7 @@ namespace JALTETOR.GUI.GalriNia
             this.panel4.Controls.Add(this.labelTMPortDisplayMag);
             this.panel4.Controls.Add(this.labelTMPortDisplayText);
             this.panel4.ImageAlignment = eAlignment.Left;
-            this.panel4.ImageOrientation = eOrientation.Vertical;
+            this.panel4.ImageOrientation = eOrientation.Verical;
             this.panel4.LargeRoundings = true;
             this.panel4.Location = new Point(11, 14);
             this.panel4.Name = "panel4";
@@ -3474,7 +3474,7 @@ namespace JALTETOR.GUI.GalriNia
             this.bravozaMiniButtonRotatePortInfo.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButtonRotatePortInfo.BlackSelectedBackground = false;
             this.bravozaMiniButtonRotatePortInfo.Blinking = false;
-            this.bravozaMiniButtonRotatePortInfo.ButtonType = ButtonType.Mini;
+            this.bravozaMiniButtonRotatePortInfo.ButtonType = ButtonType.PushButton;
             this.bravozaMiniButtonRotatePortInfo.Checked = false;
             this.bravozaMiniButtonRotatePortInfo.ImageIndex = -1;
             this.bravozaMiniButtonRotatePortInfo.ImageIndexDisabled = -1;
@@ -3492,7 +3492,7 @@ namespace JALTETOR.GUI.GalriNia
             this.MiniButtonImmDry.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.MiniButtonImmDry.BlackSelectedBackground = false;
             this.MiniButtonImmDry.Blinking = false;
-            this.MiniButtonImmDry.ButtonType = ButtonType.Mini;
+            this.MiniButtonImmDry.ButtonType = ButtonType.PushButton;
             this.MiniButtonImmDry.Checked = false;
             this.MiniButtonImmDry.ImageIndex = -1;
             this.MiniButtonImmDry.ImageIndexDisabled = -1;

@@ -537,7 +537,7 @@ namespace JALTETOR.GUI.GalriNia
 
             // pressF12 is passed in as true and read back afterwards; only what the dialog reports
             // in StartSTP6000ServiceMode decides whether the service mode prompt follows.
-            using (BRAVOZAMessageBox dlgVersion = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Information, _theMainForm.theForm, pressF12))
+            using (BRAVOZAMessageBox dlgVersion = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, _theMainForm.theForm, pressF12))
             {
                 dlgVersion.IsNewStyle = AppSettings.NewStyle;
                 dlgVersion.ShowDialog(_sTextVersions, sText.ToString());
@@ -1035,7 +1035,7 @@ namespace JALTETOR.GUI.GalriNia
             this.bravozaMiniButton1.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButton1.BlackSelectedBackground = false;
             this.bravozaMiniButton1.Blinking = false;
-            this.bravozaMiniButton1.ButtonType = ButtonType.Icon;
+            this.bravozaMiniButton1.ButtonType = ButtonType.CheckButton;
             this.bravozaMiniButton1.Checked = false;
             this.bravozaMiniButton1.ImageIndex = -1;
             this.bravozaMiniButton1.ImageIndexDisabled = -1;
@@ -1095,7 +1095,7 @@ namespace JALTETOR.GUI.GalriNia
             this.SaveButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.SaveButton.BlackSelectedBackground = false;
             this.SaveButton.Blinking = false;
-            this.SaveButton.ButtonType = ButtonType.Text;
+            this.SaveButton.ButtonType = ButtonType.PushButton;
             this.SaveButton.Checked = false;
             this.SaveButton.Enabled = false;
             this.SaveButton.ImageIndex = -1;
@@ -1115,7 +1115,7 @@ namespace JALTETOR.GUI.GalriNia
             this.RestoreButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.RestoreButton.BlackSelectedBackground = false;
             this.RestoreButton.Blinking = false;
-            this.RestoreButton.ButtonType = ButtonType.Text;
+            this.RestoreButton.ButtonType = ButtonType.PushButton;
             this.RestoreButton.Checked = false;
             this.RestoreButton.Enabled = false;
             this.RestoreButton.ImageIndex = -1;
@@ -1135,7 +1135,7 @@ namespace JALTETOR.GUI.GalriNia
             this.DisplayOffButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.DisplayOffButton.BlackSelectedBackground = false;
             this.DisplayOffButton.Blinking = false;
-            this.DisplayOffButton.ButtonType = ButtonType.Text;
+            this.DisplayOffButton.ButtonType = ButtonType.PushButton;
             this.DisplayOffButton.Checked = false;
             this.DisplayOffButton.ImageIndex = -1;
             this.DisplayOffButton.ImageIndexDisabled = -1;
@@ -1183,7 +1183,7 @@ namespace JALTETOR.GUI.GalriNia
             this.CalibrateButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.CalibrateButton.BlackSelectedBackground = false;
             this.CalibrateButton.Blinking = false;
-            this.CalibrateButton.ButtonType = ButtonType.Icon;
+            this.CalibrateButton.ButtonType = ButtonType.CheckButton;
             this.CalibrateButton.Checked = false;
             this.CalibrateButton.ImageIndex = -1;
             this.CalibrateButton.ImageIndexDisabled = -1;
@@ -1210,7 +1210,7 @@ namespace JALTETOR.GUI.GalriNia
             this.VersionButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.VersionButton.BlackSelectedBackground = false;
             this.VersionButton.Blinking = false;
-            this.VersionButton.ButtonType = ButtonType.Icon;
+            this.VersionButton.ButtonType = ButtonType.CheckButton;
             this.VersionButton.Checked = false;
             this.VersionButton.ImageIndex = -1;
             this.VersionButton.ImageIndexDisabled = -1;
@@ -1234,7 +1234,7 @@ namespace JALTETOR.GUI.GalriNia
             this.BrightnessUpDown.DataMax = 17;
             this.BrightnessUpDown.DataMin = 1;
             this.BrightnessUpDown.DataSmallStep = 1;
-            this.BrightnessUpDown.DataStepMode = eDataStepMode.SmallStep;
+            this.BrightnessUpDown.DataStepMode = eDataStepMode.Fine;
             this.BrightnessUpDown.DataValue = 1;
             this.BrightnessUpDown.DisplayOverlayText = "";
             this.BrightnessUpDown.EnableDataStepModeSwitching = false;

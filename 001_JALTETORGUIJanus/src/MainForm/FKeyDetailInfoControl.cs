@@ -166,7 +166,7 @@ namespace JALTETOR.GUI.Janus.MainForm
             // 
             this.bravozaSmallButton1.AutoCheck = true;
             this.bravozaSmallButton1.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
-            this.bravozaSmallButton1.ButtonType = ButtonType.Push;
+            this.bravozaSmallButton1.ButtonType = ButtonType.PushButton;
             this.bravozaSmallButton1.BlackSelectedBackground = false;
             this.bravozaSmallButton1.Blinking = false;
             this.bravozaSmallButton1.iLeftImageIndex = -1;

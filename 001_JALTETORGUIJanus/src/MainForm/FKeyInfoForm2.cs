@@ -361,7 +361,7 @@ namespace JALTETOR.GUI.Janus.MainForm
             // bravozaMiniButton1
             // 
             this.bravozaMiniButton1.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
-            this.bravozaMiniButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Standard;
+            this.bravozaMiniButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaMiniButton1.ImageList = null;
             this.bravozaMiniButton1.Location = new System.Drawing.Point(542, 19);
             this.bravozaMiniButton1.Name = "bravozaMiniButton1";
@@ -467,7 +467,7 @@ namespace JALTETOR.GUI.Janus.MainForm
             // bravozaSmallButton1
             // 
             this.bravozaSmallButton1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(165)))), ((int)(((byte)(166)))), ((int)(((byte)(161)))));
-            this.bravozaSmallButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Standard;
+            this.bravozaSmallButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaSmallButton1.iLeftImageIndex = -1;
             this.bravozaSmallButton1.ImageList = null;
             this.bravozaSmallButton1.iRightImageIndex = -1;

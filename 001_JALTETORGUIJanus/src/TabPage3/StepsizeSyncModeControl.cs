@@ -545,7 +545,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
             this.StepSizeCounterButton.DataMax = 1;
             this.StepSizeCounterButton.DataMin = 0;
             this.StepSizeCounterButton.DataSmallStep = 1;
-            this.StepSizeCounterButton.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Small;
+            this.StepSizeCounterButton.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.StepSizeCounterButton.DataValue = 0;
             this.StepSizeCounterButton.DisplayOverlayText = "";
             this.StepSizeCounterButton.EnableDataStepModeSwitching = false;

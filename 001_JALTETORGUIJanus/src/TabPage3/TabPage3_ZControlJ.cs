@@ -525,7 +525,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 						// Fehlermeldung
 						if (_box == null)
 						{
-							_box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.OK, _theMainForm.theForm, false);
+							_box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, _theMainForm.theForm, false);
 							_box.ShowDialog(_sTextError, _sTextThresholdErrorFocus);
 							_box.Dispose();
 							_box = null;
@@ -561,7 +561,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 						// Fehlermeldung
 						if (_box == null)
 						{
-							_box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.OK, _theMainForm.theForm, false);
+							_box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, _theMainForm.theForm, false);
 							_box.ShowDialog(_sTextError, _sTextThresholdErrorLower);
 							_box.Dispose();
 							_box = null;
@@ -1400,7 +1400,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 			this.bravozaPanel1.Controls.Add(this.bravozaLargeIconButtonUp);
 			this.bravozaPanel1.Controls.Add(this.bravozaLargeIconButtonDown);
 			this.bravozaPanel1.ImageAlignment = eAlignment.Left;
-			this.bravozaPanel1.ImageOrientation = eOrientation.Vertical;
+			this.bravozaPanel1.ImageOrientation = eOrientation.Verical;
 			this.bravozaPanel1.LargeRoundings = true;
 			this.bravozaPanel1.Location = new Point(11, 14);
 			this.bravozaPanel1.Name = "bravozaPanel1";
@@ -1439,7 +1439,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 			this.SpeedCoarseButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.SpeedCoarseButton.BlackSelectedBackground = false;
 			this.SpeedCoarseButton.Blinking = false;
-			this.SpeedCoarseButton.ButtonType = ButtonType.RadioButton;
+			this.SpeedCoarseButton.ButtonType = ButtonType.CheckButton;
 			this.SpeedCoarseButton.Checked = true;
 			this.SpeedCoarseButton.iLeftImageIndex = -1;
 			this.SpeedCoarseButton.ImageIndex = -1;
@@ -1460,7 +1460,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 			this.SpeedFineButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
 			this.SpeedFineButton.BlackSelectedBackground = false;
 			this.SpeedFineButton.Blinking = false;
-			this.SpeedFineButton.ButtonType = ButtonType.RadioButton;
+			this.SpeedFineButton.ButtonType = ButtonType.CheckButton;
 			this.SpeedFineButton.Checked = false;
 			this.SpeedFineButton.iLeftImageIndex = -1;
 			this.SpeedFineButton.ImageIndex = -1;
@@ -1481,7 +1481,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 			this.InfoPanel.Controls.Add(this.labelStepsize);
 			this.InfoPanel.Controls.Add(this.labelSyncMode);
 			this.InfoPanel.ImageAlignment = eAlignment.Left;
-			this.InfoPanel.ImageOrientation = eOrientation.Vertical;
+			this.InfoPanel.ImageOrientation = eOrientation.Verical;
 			this.InfoPanel.LargeRoundings = true;
 			this.InfoPanel.Location = new Point(366, 14);
 			this.InfoPanel.Name = "InfoPanel";

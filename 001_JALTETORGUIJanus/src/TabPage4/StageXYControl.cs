@@ -1232,7 +1232,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             this.SpeedCoarseButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.SpeedCoarseButton.BlackSelectedBackground = false;
             this.SpeedCoarseButton.Blinking = false;
-            this.SpeedCoarseButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.SpeedCoarseButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.SpeedCoarseButton.Checked = false;
             this.SpeedCoarseButton.iLeftImageIndex = -1;
             this.SpeedCoarseButton.ImageIndex = -1;
@@ -1253,7 +1253,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             this.SpeedFineButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.SpeedFineButton.BlackSelectedBackground = false;
             this.SpeedFineButton.Blinking = false;
-            this.SpeedFineButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Normal;
+            this.SpeedFineButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.SpeedFineButton.Checked = false;
             this.SpeedFineButton.iLeftImageIndex = -1;
             this.SpeedFineButton.ImageIndex = -1;
@@ -1280,7 +1280,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             this.StoredPositionControl.DataMax = 5;
             this.StoredPositionControl.DataMin = 1;
             this.StoredPositionControl.DataSmallStep = 1;
-            this.StoredPositionControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Standard;
+            this.StoredPositionControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.StoredPositionControl.DataValue = 1;
             this.StoredPositionControl.DisplayOverlayText = "";
             this.StoredPositionControl.EnableDataStepModeSwitching = false;
@@ -1323,7 +1323,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             this.GotoPositionButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.GotoPositionButton.BlackSelectedBackground = false;
             this.GotoPositionButton.Blinking = false;
-            this.GotoPositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Connected;
+            this.GotoPositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.GotoPositionButton.Checked = false;
             this.GotoPositionButton.ImageIndex = -1;
             this.GotoPositionButton.ImageIndexDisabled = -1;
@@ -1342,7 +1342,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             this.StorePositionButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.StorePositionButton.BlackSelectedBackground = false;
             this.StorePositionButton.Blinking = false;
-            this.StorePositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Connected;
+            this.StorePositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.StorePositionButton.Checked = false;
             this.StorePositionButton.ImageIndex = -1;
             this.StorePositionButton.ImageIndexDisabled = -1;
@@ -1361,7 +1361,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             this.ResetLimitsButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.ResetLimitsButton.BlackSelectedBackground = false;
             this.ResetLimitsButton.Blinking = false;
-            this.ResetLimitsButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Connected;
+            this.ResetLimitsButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.ResetLimitsButton.Checked = false;
             this.ResetLimitsButton.ImageIndex = -1;
             this.ResetLimitsButton.ImageIndexDisabled = -1;

@@ -70,7 +70,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.bravozaPanel1.Controls.Add(this.pictureBox1);
             this.bravozaPanel1.Controls.Add(this.labelObjectiveMag);
             this.bravozaPanel1.Controls.Add(this.labelParzentrizitaet);
-            this.bravozaPanel1.ImageAlignment = VelmeTro.WinCE.QVGACompactGUI.eAlignment.TopLeft;
+            this.bravozaPanel1.ImageAlignment = VelmeTro.WinCE.QVGACompactGUI.eAlignment.Left;
             this.bravozaPanel1.ImageOrientation = VelmeTro.WinCE.QVGACompactGUI.eOrientation.Horizontal;
             this.bravozaPanel1.LargeRoundings = true;
             this.bravozaPanel1.Location = new System.Drawing.Point(11, 80);
@@ -109,7 +109,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.ButtonParzentrizitaetOk.AutoCheck = true;
             this.ButtonParzentrizitaetOk.BlackSelectedBackground = false;
             this.ButtonParzentrizitaetOk.Blinking = false;
-            this.ButtonParzentrizitaetOk.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Single;
+            this.ButtonParzentrizitaetOk.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.ButtonParzentrizitaetOk.Checked = false;
             this.ButtonParzentrizitaetOk.iLeftImageIndex = -1;
             this.ButtonParzentrizitaetOk.ImageIndex = -1;
@@ -129,7 +129,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.ButtonParzentrizitaetStartLeft.AutoCheck = true;
             this.ButtonParzentrizitaetStartLeft.BlackSelectedBackground = false;
             this.ButtonParzentrizitaetStartLeft.Blinking = false;
-            this.ButtonParzentrizitaetStartLeft.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Single;
+            this.ButtonParzentrizitaetStartLeft.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.ButtonParzentrizitaetStartLeft.Checked = false;
             this.ButtonParzentrizitaetStartLeft.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.ButtonParzentrizitaetStartLeft.iLeftImageIndex = -1;
@@ -150,7 +150,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.ButtonParzentrizitaetCancel.AutoCheck = true;
             this.ButtonParzentrizitaetCancel.BlackSelectedBackground = false;
             this.ButtonParzentrizitaetCancel.Blinking = false;
-            this.ButtonParzentrizitaetCancel.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Single;
+            this.ButtonParzentrizitaetCancel.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.ButtonParzentrizitaetCancel.Checked = false;
             this.ButtonParzentrizitaetCancel.iLeftImageIndex = -1;
             this.ButtonParzentrizitaetCancel.ImageIndex = -1;
@@ -170,7 +170,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.ButtonParzentrizitartStartRight.AutoCheck = true;
             this.ButtonParzentrizitartStartRight.BlackSelectedBackground = false;
             this.ButtonParzentrizitartStartRight.Blinking = false;
-            this.ButtonParzentrizitartStartRight.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Single;
+            this.ButtonParzentrizitartStartRight.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.ButtonParzentrizitartStartRight.Checked = false;
             this.ButtonParzentrizitartStartRight.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.ButtonParzentrizitartStartRight.iLeftImageIndex = -1;

@@ -494,7 +494,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.InitXYButton.AutoCheck = true;
             this.InitXYButton.BlackSelectedBackground = false;
             this.InitXYButton.Blinking = false;
-            this.InitXYButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.TwoTextLinesButton;
+            this.InitXYButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.InitXYButton.Checked = false;
             this.InitXYButton.iLeftImageIndex = -1;
             this.InitXYButton.ImageIndex = -1;
@@ -515,7 +515,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.InitZButton.AutoCheck = true;
             this.InitZButton.BlackSelectedBackground = false;
             this.InitZButton.Blinking = false;
-            this.InitZButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.TwoTextLinesButton;
+            this.InitZButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.InitZButton.Checked = false;
             this.InitZButton.iLeftImageIndex = -1;
             this.InitZButton.ImageIndex = -1;
@@ -536,7 +536,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.DiaphragmButtonSet.AutoCheck = true;
             this.DiaphragmButtonSet.BlackSelectedBackground = false;
             this.DiaphragmButtonSet.Blinking = false;
-            this.DiaphragmButtonSet.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.TwoTextLinesButton;
+            this.DiaphragmButtonSet.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.DiaphragmButtonSet.Checked = false;
             this.DiaphragmButtonSet.iLeftImageIndex = -1;
             this.DiaphragmButtonSet.ImageIndex = -1;
@@ -565,7 +565,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.ButtonActivateParzentrizitaet.AutoCheck = true;
             this.ButtonActivateParzentrizitaet.BlackSelectedBackground = false;
             this.ButtonActivateParzentrizitaet.Blinking = false;
-            this.ButtonActivateParzentrizitaet.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.TwoTextLinesButton;
+            this.ButtonActivateParzentrizitaet.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.ButtonActivateParzentrizitaet.Checked = false;
             this.ButtonActivateParzentrizitaet.iLeftImageIndex = -1;
             this.ButtonActivateParzentrizitaet.ImageIndex = -1;
@@ -585,7 +585,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             this.ButtonDeactivateParzentrizitaet.AutoCheck = true;
             this.ButtonDeactivateParzentrizitaet.BlackSelectedBackground = false;
             this.ButtonDeactivateParzentrizitaet.Blinking = false;
-            this.ButtonDeactivateParzentrizitaet.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.TwoTextLinesButton;
+            this.ButtonDeactivateParzentrizitaet.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.ButtonDeactivateParzentrizitaet.Checked = false;
             this.ButtonDeactivateParzentrizitaet.iLeftImageIndex = -1;
             this.ButtonDeactivateParzentrizitaet.ImageIndex = -1;

@@ -396,7 +396,7 @@ namespace JALTETOR
 
                 // The dialog is modal, so the first page is activated only after the user
                 // confirms.
-                BRAVOZAMessageBox mb = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.OK, this, false);
+                BRAVOZAMessageBox mb = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, this, false);
                 mb.ShowDialog("Initialize error", Global.theInitStatus.InitErrorMessage.ToString());
                 mb.Dispose();
 
@@ -467,7 +467,7 @@ namespace JALTETOR
                 // the field is cleared.
                 if (_RFIDReconfigMessageBox == null)
                 {
-                    _RFIDReconfigMessageBox = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.OK, this, false);
+                    _RFIDReconfigMessageBox = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, this, false);
                     _RFIDReconfigMessageBox.ShowDialog("RFID", ResourceManager.Instance.GetString("MobileTouchMainForm_ReconfigureILTurretText"));
                     _RFIDReconfigMessageBox.Dispose();
                     _RFIDReconfigMessageBox = null;

@@ -1,5 +1,4 @@
 using System;
-using System.Resources;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Drawing;
@@ -158,7 +157,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			this.ShutterCheckbox.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
 			this.ShutterCheckbox.BlackSelectedBackground = false;
 			this.ShutterCheckbox.Blinking = false;
-			this.ShutterCheckbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ImageButton;
+			this.ShutterCheckbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.ShutterCheckbox.Checked = false;
 			this.ShutterCheckbox.ImageIndex = -1;
 			this.ShutterCheckbox.ImageIndexDisabled = -1;
@@ -215,7 +214,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			this.ObliqueModeCheckbox.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
 			this.ObliqueModeCheckbox.BlackSelectedBackground = false;
 			this.ObliqueModeCheckbox.Blinking = false;
-			this.ObliqueModeCheckbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ImageButton;
+			this.ObliqueModeCheckbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.ObliqueModeCheckbox.Checked = false;
 			this.ObliqueModeCheckbox.ImageIndex = -1;
 			this.ObliqueModeCheckbox.ImageIndexDisabled = -1;

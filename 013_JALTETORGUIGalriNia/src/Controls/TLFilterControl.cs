@@ -769,7 +769,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			this.Filter1Checkbox.BackColor = QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
 			this.Filter1Checkbox.BlackSelectedBackground = false;
 			this.Filter1Checkbox.Blinking = false;
-			this.Filter1Checkbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.IdentifyToggleButton;
+			this.Filter1Checkbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.Filter1Checkbox.Checked = false;
 			this.Filter1Checkbox.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.Filter1Checkbox.ImageIndex = -1;
@@ -788,7 +788,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			this.Filter2Checkbox.BackColor = QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
 			this.Filter2Checkbox.BlackSelectedBackground = false;
 			this.Filter2Checkbox.Blinking = false;
-			this.Filter2Checkbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.IdentifyToggleButton;
+			this.Filter2Checkbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.Filter2Checkbox.Checked = false;
 			this.Filter2Checkbox.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.Filter2Checkbox.ImageIndex = -1;
@@ -807,7 +807,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			this.ShutterCheckbox.BackColor = QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
 			this.ShutterCheckbox.BlackSelectedBackground = false;
 			this.ShutterCheckbox.Blinking = false;
-			this.ShutterCheckbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.IdentifyToggleButton;
+			this.ShutterCheckbox.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.ShutterCheckbox.Checked = false;
 			this.ShutterCheckbox.ImageIndex = -1;
 			this.ShutterCheckbox.ImageIndexDisabled = -1;

@@ -249,8 +249,8 @@ namespace JALTETOR.GUI.GalriNia.Controls
             this.ControlPanelLED2.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.ControlPanelLED2.Controls.Add(this.labelValue);
             this.ControlPanelLED2.Controls.Add(this.labelPosition);
-            this.ControlPanelLED2.ImageAlignment = VelmeTro.WinCE.QVGACompactGUI.eAlignment.RightTop;
-            this.ControlPanelLED2.ImageOrientation = VelmeTro.WinCE.QVGACompactGUI.eOrientation.Normal;
+            this.ControlPanelLED2.ImageAlignment = VelmeTro.WinCE.QVGACompactGUI.eAlignment.Right;
+            this.ControlPanelLED2.ImageOrientation = VelmeTro.WinCE.QVGACompactGUI.eOrientation.Horizontal;
             this.ControlPanelLED2.LargeRoundings = true;
             this.ControlPanelLED2.Location = new System.Drawing.Point(0, 0);
             this.ControlPanelLED2.Name = "ControlPanelLED2";

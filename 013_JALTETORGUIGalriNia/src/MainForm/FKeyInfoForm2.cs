@@ -354,7 +354,7 @@ namespace JALTETOR.GUI.GalriNia.MainForm
             // bravozaMiniButton1
             // 
             this.bravozaMiniButton1.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
-            this.bravozaMiniButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Roundrect;
+            this.bravozaMiniButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaMiniButton1.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.bravozaMiniButton1.ImageList = null;
             this.bravozaMiniButton1.Location = new System.Drawing.Point(542, 19);
@@ -468,7 +468,7 @@ namespace JALTETOR.GUI.GalriNia.MainForm
             // bravozaSmallButton1
             // 
             this.bravozaSmallButton1.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
-            this.bravozaSmallButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Roundrect;
+            this.bravozaSmallButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaSmallButton1.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F, System.Drawing.FontStyle.Regular);
             this.bravozaSmallButton1.iLeftImageIndex = -1;
             this.bravozaSmallButton1.ImageList = null;

@@ -8,6 +8,7 @@ using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
+using QVGACompactGUI = VelmeTro.QVGACompactGUI;
 namespace JALTETOR.GUI.GalriNia.TabPage1
 {
 	/// <summary>

@@ -506,7 +506,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             this.FieldControl.DataMax = 6;
             this.FieldControl.DataMin = 1;
             this.FieldControl.DataSmallStep = 1;
-            this.FieldControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.DataStepModeSmall;
+            this.FieldControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.FieldControl.DataValue = 1;
             this.FieldControl.DisplayOverlayText = "";
             this.FieldControl.EnableDataStepModeSwitching = true;

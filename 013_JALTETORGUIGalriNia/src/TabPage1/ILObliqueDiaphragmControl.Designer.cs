@@ -61,7 +61,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             this.ObliqueControl.DataMax = 6;
             this.ObliqueControl.DataMin = 1;
             this.ObliqueControl.DataSmallStep = 1;
-            this.ObliqueControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.SmallStep;
+            this.ObliqueControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.ObliqueControl.DataValue = 1;
             this.ObliqueControl.DisplayOverlayText = "";
             this.ObliqueControl.EnableDataStepModeSwitching = true;

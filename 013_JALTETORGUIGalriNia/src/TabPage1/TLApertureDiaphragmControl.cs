@@ -444,7 +444,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             this.ApertureControl.DataMax = 16;
             this.ApertureControl.DataMin = 1;
             this.ApertureControl.DataSmallStep = 1;
-            this.ApertureControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.SmallStepping;
+            this.ApertureControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.ApertureControl.DataValue = 16;
             this.ApertureControl.DisplayOverlayText = "";
             this.ApertureControl.EnableDataStepModeSwitching = true;

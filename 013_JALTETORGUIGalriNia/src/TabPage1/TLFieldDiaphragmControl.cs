@@ -446,7 +446,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             this.FieldControl.DataMax = 6;
             this.FieldControl.DataMin = 1;
             this.FieldControl.DataSmallStep = 1;
-            this.FieldControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.e_SmallSteps;
+            this.FieldControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
             this.FieldControl.DataValue = 1;
             this.FieldControl.DisplayOverlayText = "";
             this.FieldControl.EnableDataStepModeSwitching = true;

@@ -861,7 +861,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
 			this.ButtonHold.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
 			this.ButtonHold.BlackSelectedBackground = false;
 			this.ButtonHold.Blinking = false;
-			this.ButtonHold.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Trigger;
+			this.ButtonHold.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.ButtonHold.Checked = false;
 			this.ButtonHold.iLeftImageIndex = -1;
 			this.ButtonHold.ImageIndex = -1;
@@ -882,7 +882,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
 			this.ButtonActivate.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
 			this.ButtonActivate.BlackSelectedBackground = false;
 			this.ButtonActivate.Blinking = false;
-			this.ButtonActivate.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Trigger;
+			this.ButtonActivate.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
 			this.ButtonActivate.Checked = false;
 			this.ButtonActivate.iLeftImageIndex = -1;
 			this.ButtonActivate.ImageIndex = -1;

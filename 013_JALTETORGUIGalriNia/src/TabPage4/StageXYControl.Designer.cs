@@ -104,7 +104,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         this.SpeedCoarseButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
         this.SpeedCoarseButton.BlackSelectedBackground = false;
         this.SpeedCoarseButton.Blinking = false;
-        this.SpeedCoarseButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.MomentaryAction;
+        this.SpeedCoarseButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
         this.SpeedCoarseButton.Checked = false;
         this.SpeedCoarseButton.iLeftImageIndex = -1;
         this.SpeedCoarseButton.ImageIndex = -1;
@@ -125,7 +125,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         this.SpeedFineButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
         this.SpeedFineButton.BlackSelectedBackground = false;
         this.SpeedFineButton.Blinking = false;
-        this.SpeedFineButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.MomentaryAction;
+        this.SpeedFineButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
         this.SpeedFineButton.Checked = false;
         this.SpeedFineButton.iLeftImageIndex = -1;
         this.SpeedFineButton.ImageIndex = -1;
@@ -152,7 +152,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         this.StoredPositionControl.DataMax = 5;
         this.StoredPositionControl.DataMin = 1;
         this.StoredPositionControl.DataSmallStep = 1;
-        this.StoredPositionControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Incremental;
+        this.StoredPositionControl.DataStepMode = VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Fine;
         this.StoredPositionControl.DataValue = 1;
         this.StoredPositionControl.DisplayOverlayText = "";
         this.StoredPositionControl.EnableDataStepModeSwitching = false;
@@ -195,7 +195,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         this.GotoPositionButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
         this.GotoPositionButton.BlackSelectedBackground = false;
         this.GotoPositionButton.Blinking = false;
-        this.GotoPositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.MomentanTwoIcons;
+        this.GotoPositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
         this.GotoPositionButton.Checked = false;
         this.GotoPositionButton.ImageIndex = -1;
         this.GotoPositionButton.ImageIndexDisabled = -1;
@@ -214,7 +214,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         this.StorePositionButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
         this.StorePositionButton.BlackSelectedBackground = false;
         this.StorePositionButton.Blinking = false;
-        this.StorePositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.MomentanTwoIcons;
+        this.StorePositionButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
         this.StorePositionButton.Checked = false;
         this.StorePositionButton.ImageIndex = -1;
         this.StorePositionButton.ImageIndexDisabled = -1;
@@ -233,7 +233,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         this.DeletePositionsButton.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
         this.DeletePositionsButton.BlackSelectedBackground = false;
         this.DeletePositionsButton.Blinking = false;
-        this.DeletePositionsButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.MomentanTwoIcons;
+        this.DeletePositionsButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
         this.DeletePositionsButton.Checked = false;
         this.DeletePositionsButton.ImageIndex = -1;
         this.DeletePositionsButton.ImageIndexDisabled = -1;
@@ -250,8 +250,8 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         // 
         this.bravozaPanel1.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
         this.bravozaPanel1.Controls.Add(this.StagePanel);
-        this.bravozaPanel1.ImageAlignment = VelmeTro.WinCE.QVGACompactGUI.eAlignment.NearBottom;
-        this.bravozaPanel1.ImageOrientation = VelmeTro.WinCE.QVGACompactGUI.eOrientation.BottomLeftRight;
+        this.bravozaPanel1.ImageAlignment = VelmeTro.WinCE.QVGACompactGUI.eAlignment.Left;
+        this.bravozaPanel1.ImageOrientation = VelmeTro.WinCE.QVGACompactGUI.eOrientation.Horizontal;
         this.bravozaPanel1.LargeRoundings = true;
         this.bravozaPanel1.Location = new System.Drawing.Point(11, 9);
         this.bravozaPanel1.Name = "bravozaPanel1";

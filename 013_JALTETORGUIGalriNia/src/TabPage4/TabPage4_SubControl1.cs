@@ -700,7 +700,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
                         // field cleared so that the next error can open a new one.
                         if (_box == null)
                         {
-                            _box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.OKButton, _theMainForm.theForm, false);
+                            _box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, _theMainForm.theForm, false);
                             _box.ShowDialog(_locTextError, _locTextThresholdFocus);
                             _box.Dispose();
                             _box = null;
@@ -739,7 +739,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
                         {
                             if (_box == null)
                             {
-                                _box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.OKButton, _theMainForm.theForm, false);
+                                _box = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, _theMainForm.theForm, false);
                                 _box.ShowDialog(_locTextError, _locTextThresholdLower);
                                 _box.Dispose();
                                 _box = null;
@@ -1330,7 +1330,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.LimitsClearButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.LimitsClearButton.BlackSelectedBackground = false;
             this.LimitsClearButton.Blinking = false;
-            this.LimitsClearButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ActionButton;
+            this.LimitsClearButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.LimitsClearButton.Checked = false;
             this.LimitsClearButton.Enabled = false;
             this.LimitsClearButton.iLeftImageIndex = -1;
@@ -1352,7 +1352,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.LimitsSetButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.LimitsSetButton.BlackSelectedBackground = false;
             this.LimitsSetButton.Blinking = false;
-            this.LimitsSetButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ActionButton;
+            this.LimitsSetButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.LimitsSetButton.Checked = false;
             this.LimitsSetButton.Enabled = false;
             this.LimitsSetButton.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
@@ -1375,7 +1375,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.SpeedFineButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.SpeedFineButton.BlackSelectedBackground = false;
             this.SpeedFineButton.Blinking = false;
-            this.SpeedFineButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.SelectButton;
+            this.SpeedFineButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.SpeedFineButton.Checked = false;
             this.SpeedFineButton.iLeftImageIndex = -1;
             this.SpeedFineButton.ImageIndex = -1;
@@ -1396,7 +1396,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.SpeedCoarseButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.SpeedCoarseButton.BlackSelectedBackground = false;
             this.SpeedCoarseButton.Blinking = false;
-            this.SpeedCoarseButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.SelectButton;
+            this.SpeedCoarseButton.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.SpeedCoarseButton.Checked = true;
             this.SpeedCoarseButton.iLeftImageIndex = -1;
             this.SpeedCoarseButton.ImageIndex = -1;
@@ -1469,7 +1469,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.bravozaLargeIconButtonUp.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaLargeIconButtonUp.BlackSelectedBackground = false;
             this.bravozaLargeIconButtonUp.Blinking = false;
-            this.bravozaLargeIconButtonUp.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ActionButton;
+            this.bravozaLargeIconButtonUp.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaLargeIconButtonUp.Checked = false;
             this.bravozaLargeIconButtonUp.ImageIndex = -1;
             this.bravozaLargeIconButtonUp.ImageIndexDisabled = -1;
@@ -1488,7 +1488,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.bravozaLargeIconButtonDown.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaLargeIconButtonDown.BlackSelectedBackground = false;
             this.bravozaLargeIconButtonDown.Blinking = false;
-            this.bravozaLargeIconButtonDown.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ActionButton;
+            this.bravozaLargeIconButtonDown.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaLargeIconButtonDown.Checked = false;
             this.bravozaLargeIconButtonDown.ImageIndex = -1;
             this.bravozaLargeIconButtonDown.ImageIndexDisabled = -1;
@@ -1507,7 +1507,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.bravozaSmallButtonDIP.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaSmallButtonDIP.BlackSelectedBackground = false;
             this.bravozaSmallButtonDIP.Blinking = false;
-            this.bravozaSmallButtonDIP.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ActionButton;
+            this.bravozaSmallButtonDIP.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaSmallButtonDIP.Checked = false;
             this.bravozaSmallButtonDIP.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.bravozaSmallButtonDIP.iLeftImageIndex = -1;
@@ -1533,7 +1533,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             this.bravozaPanel1.Controls.Add(this.bravozaLargeIconButtonUp);
             this.bravozaPanel1.Controls.Add(this.bravozaLargeIconButtonDown);
             this.bravozaPanel1.ImageAlignment = VelmeTro.WinCE.QVGACompactGUI.eAlignment.Left;
-            this.bravozaPanel1.ImageOrientation = VelmeTro.WinCE.QVGACompactGUI.eOrientation.vertical;
+            this.bravozaPanel1.ImageOrientation = VelmeTro.WinCE.QVGACompactGUI.eOrientation.Verical;
             this.bravozaPanel1.LargeRoundings = true;
             this.bravozaPanel1.Location = new System.Drawing.Point(11, 9);
             this.bravozaPanel1.Name = "bravozaPanel1";

@@ -451,7 +451,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaMiniButtonPageDown.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButtonPageDown.BlackSelectedBackground = false;
             this.bravozaMiniButtonPageDown.Blinking = false;
-            this.bravozaMiniButtonPageDown.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Momentary;
+            this.bravozaMiniButtonPageDown.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaMiniButtonPageDown.Checked = false;
             this.bravozaMiniButtonPageDown.ImageIndex = -1;
             this.bravozaMiniButtonPageDown.ImageIndexDisabled = -1;
@@ -469,7 +469,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaMiniButtonPageUp.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButtonPageUp.BlackSelectedBackground = false;
             this.bravozaMiniButtonPageUp.Blinking = false;
-            this.bravozaMiniButtonPageUp.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Momentary;
+            this.bravozaMiniButtonPageUp.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaMiniButtonPageUp.Checked = false;
             this.bravozaMiniButtonPageUp.ImageIndex = -1;
             this.bravozaMiniButtonPageUp.ImageIndexDisabled = -1;
@@ -487,7 +487,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaMiniButtonDown.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButtonDown.BlackSelectedBackground = false;
             this.bravozaMiniButtonDown.Blinking = false;
-            this.bravozaMiniButtonDown.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Momentary;
+            this.bravozaMiniButtonDown.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaMiniButtonDown.Checked = false;
             this.bravozaMiniButtonDown.ImageIndex = -1;
             this.bravozaMiniButtonDown.ImageIndexDisabled = -1;
@@ -505,7 +505,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaMiniButtonUp.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButtonUp.BlackSelectedBackground = false;
             this.bravozaMiniButtonUp.Blinking = false;
-            this.bravozaMiniButtonUp.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Momentary;
+            this.bravozaMiniButtonUp.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaMiniButtonUp.Checked = false;
             this.bravozaMiniButtonUp.ImageIndex = -1;
             this.bravozaMiniButtonUp.ImageIndexDisabled = -1;
@@ -534,7 +534,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaSmallButton3.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaSmallButton3.BlackSelectedBackground = false;
             this.bravozaSmallButton3.Blinking = false;
-            this.bravozaSmallButton3.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Momentary;
+            this.bravozaSmallButton3.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaSmallButton3.Checked = false;
             this.bravozaSmallButton3.iLeftImageIndex = -1;
             this.bravozaSmallButton3.ImageIndex = -1;
@@ -555,7 +555,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaSmallButton2.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaSmallButton2.BlackSelectedBackground = false;
             this.bravozaSmallButton2.Blinking = false;
-            this.bravozaSmallButton2.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Momentary;
+            this.bravozaSmallButton2.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaSmallButton2.Checked = false;
             this.bravozaSmallButton2.iLeftImageIndex = -1;
             this.bravozaSmallButton2.ImageIndex = -1;
@@ -576,7 +576,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaSmallButton1.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaSmallButton1.BlackSelectedBackground = false;
             this.bravozaSmallButton1.Blinking = false;
-            this.bravozaSmallButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Momentary;
+            this.bravozaSmallButton1.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.PushButton;
             this.bravozaSmallButton1.Checked = false;
             this.bravozaSmallButton1.iLeftImageIndex = -1;
             this.bravozaSmallButton1.ImageIndex = -1;

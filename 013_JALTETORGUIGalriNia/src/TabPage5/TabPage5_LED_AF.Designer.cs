@@ -169,7 +169,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.ButtonCalibrate.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.ButtonCalibrate.BlackSelectedBackground = false;
             this.ButtonCalibrate.Blinking = false;
-            this.ButtonCalibrate.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.Boolean;
+            this.ButtonCalibrate.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.ButtonCalibrate.Checked = false;
             this.ButtonCalibrate.Font = new System.Drawing.Font("Microsoft Sans Serif", 16F);
             this.ButtonCalibrate.ImageIndex = -1;

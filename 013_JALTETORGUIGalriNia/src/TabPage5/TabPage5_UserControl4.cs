@@ -582,7 +582,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.bravozaMiniButtonToggle.BackColor = VelmeTro.QVGACompactGUI.CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButtonToggle.BlackSelectedBackground = false;
             this.bravozaMiniButtonToggle.Blinking = false;
-            this.bravozaMiniButtonToggle.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.ToggleButton;
+            this.bravozaMiniButtonToggle.ButtonType = VelmeTro.WinCE.QVGACompactGUI.ButtonType.CheckButton;
             this.bravozaMiniButtonToggle.Checked = false;
             this.bravozaMiniButtonToggle.ImageIndex = -1;
             this.bravozaMiniButtonToggle.ImageIndexDisabled = -1;

@@ -38,7 +38,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             bravozaMicroButton1.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             bravozaMicroButton1.BlackSelectedBackground = false;
             bravozaMicroButton1.Blinking = false;
-            bravozaMicroButton1.ButtonType = ButtonType.toggle;
+            bravozaMicroButton1.ButtonType = ButtonType.CheckButton;
             bravozaMicroButton1.Checked = false;
             bravozaMicroButton1.ImageIndex = -1;
             bravozaMicroButton1.ImageIndexDisabled = -1;
@@ -55,7 +55,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             bravozaMicroButton2.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             bravozaMicroButton2.BlackSelectedBackground = false;
             bravozaMicroButton2.Blinking = false;
-            bravozaMicroButton2.ButtonType = ButtonType.toggle;
+            bravozaMicroButton2.ButtonType = ButtonType.CheckButton;
             bravozaMicroButton2.Checked = false;
             bravozaMicroButton2.ImageIndex = -1;
             bravozaMicroButton2.ImageIndexDisabled = -1;
@@ -72,7 +72,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             bravozaMicroButton3.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             bravozaMicroButton3.BlackSelectedBackground = false;
             bravozaMicroButton3.Blinking = false;
-            bravozaMicroButton3.ButtonType = ButtonType.toggle;
+            bravozaMicroButton3.ButtonType = ButtonType.CheckButton;
             bravozaMicroButton3.Checked = false;
             bravozaMicroButton3.ImageIndex = -1;
             bravozaMicroButton3.ImageIndexDisabled = -1;
@@ -96,7 +96,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
             this.RestartButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.RestartButton.BlackSelectedBackground = false;
             this.RestartButton.Blinking = false;
-            this.RestartButton.ButtonType = ButtonType.toggle;
+            this.RestartButton.ButtonType = ButtonType.CheckButton;
             this.RestartButton.Checked = false;
             RestartButton.iLeftImageIndex = -1;
             RestartButton.ImageIndex = -1;

@@ -92,7 +92,7 @@ namespace JALTETOR.GUI.Dali.TabPage1
                     _theLedSlider[i].SliderValueMax = 100;
                     _theLedSlider[i].SliderValueMin = 0;
                     _theLedSlider[i].LEDModuleNumber = i;
-                    _theLedSlider[i].SliderScrollMode = VelmeTro.WinCE.QVGACompactGUI.ScrollMode.Single;
+                    _theLedSlider[i].SliderScrollMode = VelmeTro.WinCE.QVGACompactGUI.ScrollMode.Off;
                     _theLedSlider[i].BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
                     _theLedSlider[i].SliderValueStepSize = 1;
                     _theLedSlider[i].TimerInterval = 200;
@@ -685,7 +685,7 @@ namespace JALTETOR.GUI.Dali.TabPage1
                 _theLedSlider[i].SliderValueMax = _theDaliLED.Max;
                 _theLedSlider[i].SliderValueMin = _theDaliLED.Min;
                 _theLedSlider[i].LEDModuleNumber = _theDaliLED.LEDs[i].LEDModuleNumber;
-                _theLedSlider[i].SliderScrollMode = VelmeTro.WinCE.QVGACompactGUI.ScrollMode.Single;
+                _theLedSlider[i].SliderScrollMode = VelmeTro.WinCE.QVGACompactGUI.ScrollMode.Off;
                 _theLedSlider[i].BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
                 _theLedSlider[i].SliderValueStepSize = 1;
                 _theLedSlider[i].TimerInterval = 200;

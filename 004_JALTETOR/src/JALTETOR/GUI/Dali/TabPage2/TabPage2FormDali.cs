@@ -464,7 +464,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
                 isExternal = true;
             }
             bool bIsNewStyle;
-            using (BRAVOZAMessageBox mb = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Normal, _theMainForm.theForm, isExternal))
+            using (BRAVOZAMessageBox mb = new BRAVOZAMessageBox(BRAVOZAMessageBox.eMessageboxType.Standard, _theMainForm.theForm, isExternal))
             {
                 mb.IsNewStyle = AppSettings.NewStyle;
                 mb.ShowDialog( _sTextVersions, "STP:  " + sSTPVersion + "\nFirmware:  " + sMicFWVersion);
@@ -764,7 +764,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
             this.bravozaMiniButton1.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.bravozaMiniButton1.BlackSelectedBackground = false;
             this.bravozaMiniButton1.Blinking = false;
-            this.bravozaMiniButton1.ButtonType = ButtonType.Normal;
+            this.bravozaMiniButton1.ButtonType = ButtonType.CheckButton;
             this.bravozaMiniButton1.Checked = false;
             this.bravozaMiniButton1.ImageIndex = -1;
             this.bravozaMiniButton1.ImageIndexDisabled = -1;
@@ -816,7 +816,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
             this.DisplayOffButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.DisplayOffButton.BlackSelectedBackground = false;
             this.DisplayOffButton.Blinking = false;
-            this.DisplayOffButton.ButtonType = ButtonType.Toggle;
+            this.DisplayOffButton.ButtonType = ButtonType.CheckButton;
             this.DisplayOffButton.Checked = false;
             this.DisplayOffButton.ImageIndex = -1;
             this.DisplayOffButton.ImageIndexDisabled = -1;
@@ -864,7 +864,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
             this.CalibrateButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.CalibrateButton.BlackSelectedBackground = false;
             this.CalibrateButton.Blinking = false;
-            this.CalibrateButton.ButtonType = ButtonType.Normal;
+            this.CalibrateButton.ButtonType = ButtonType.CheckButton;
             this.CalibrateButton.Checked = false;
             this.CalibrateButton.ImageIndex = -1;
             this.CalibrateButton.ImageIndexDisabled = -1;
@@ -890,7 +890,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
             this.VersionButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.VersionButton.BlackSelectedBackground = false;
             this.VersionButton.Blinking = false;
-            this.VersionButton.ButtonType = ButtonType.Normal;
+            this.VersionButton.ButtonType = ButtonType.CheckButton;
             this.VersionButton.Checked = false;
             this.VersionButton.ImageIndex = -1;
             this.VersionButton.ImageIndexDisabled = -1;
@@ -914,7 +914,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
             this.BrightnessUpDown.DataMax = 17;
             this.BrightnessUpDown.DataMin = 1;
             this.BrightnessUpDown.DataSmallStep = 1;
-            this.BrightnessUpDown.DataStepMode = eDataStepMode.SmallStep;
+            this.BrightnessUpDown.DataStepMode = eDataStepMode.Fine;
             this.BrightnessUpDown.DataValue = 1;
             this.BrightnessUpDown.DisplayOverlayText = "";
             this.BrightnessUpDown.EnableDataStepModeSwitching = false;
