@@ -16,7 +16,7 @@ namespace VelmeTro.Embedded
         /// <summary>
         /// Contains the cached method value
         /// </summary>
-        private VelmeTro.HardwareModel.Method _CacheValue = VelmeTro.HardwareModel.Method.UNDEF;
+        private VelmeTro.Embedded.HardwareModel.Method _CacheValue = VelmeTro.Embedded.HardwareModel.Method.UNDEF;
 
         public IdConverter Converter
         {
@@ -46,7 +46,7 @@ namespace VelmeTro.Embedded
         /// <summary>
         /// Gets current compound method
         /// </summary>
-        public VelmeTro.HardwareModel.Method Current
+        public VelmeTro.Embedded.HardwareModel.Method Current
         {
             get
             {
@@ -98,7 +98,7 @@ namespace VelmeTro.Embedded
                         HardwareModel.Method method = idConverter.FromHardware(hwMethod);
                         // Set flags whose code has no mapping are skipped, so a longer string
                         // cannot add entries.
-                        if (method != VelmeTro.HardwareModel.Method.UNDEF)
+                        if (method != VelmeTro.Embedded.HardwareModel.Method.UNDEF)
                         {
                             list.Items.Add(new EnumMatchesId<HardwareModel.Method>(method));
                         }
@@ -156,7 +156,7 @@ namespace VelmeTro.Embedded
         /// <remarks>
         /// This method sets the cached Compound Method value.
         /// </remarks>
-        public void CacheValue(VelmeTro.HardwareModel.Method methValue)
+        public void CacheValue(VelmeTro.Embedded.HardwareModel.Method methValue)
         {
             _CacheValue = methValue;
         }
@@ -169,7 +169,7 @@ namespace VelmeTro.Embedded
         /// <returns>True if the given value differs from the cached Compound Method value, otherwise False.</returns>
         /// <remarks>This method checks whether the given Compound Method value differs from the cached one.
         /// </remarks>
-        public bool HasCachedValueChanged(VelmeTro.HardwareModel.Method methValue)
+        public bool HasCachedValueChanged(VelmeTro.Embedded.HardwareModel.Method methValue)
         {
             if (_CacheValue != methValue)
             {
@@ -185,7 +185,7 @@ namespace VelmeTro.Embedded
         /// <remarks>
         /// This method returns the Compound Method value from the cache.
         /// </remarks>
-        public VelmeTro.HardwareModel.Method GetCachedValue()
+        public VelmeTro.Embedded.HardwareModel.Method GetCachedValue()
         {
             return _CacheValue;
         }
@@ -197,7 +197,7 @@ namespace VelmeTro.Embedded
         /// <returns>Returns true cache is valid else false</returns>
         public bool IsCachedValueValid()
         {
-            if (_CacheValue != VelmeTro.HardwareModel.Method.UNDEF)
+            if (_CacheValue != VelmeTro.Embedded.HardwareModel.Method.UNDEF)
             {
                 return true;
             }
@@ -208,7 +208,7 @@ namespace VelmeTro.Embedded
         public void ResetCache()
         {
             // The next read of Current then queries the device.
-            _CacheValue = VelmeTro.HardwareModel.Method.UNDEF;
+            _CacheValue = VelmeTro.Embedded.HardwareModel.Method.UNDEF;
         }
 
         /// <summary>
@@ -221,14 +221,14 @@ namespace VelmeTro.Embedded
             /// </summary>
             /// <param name="uniqueMethod">Unique method</param>
             /// <returns>Hardware method id</returns>
-            int ToHardware(VelmeTro.HardwareModel.Method uniqueMethod);
+            int ToHardware(VelmeTro.Embedded.HardwareModel.Method uniqueMethod);
 
             /// <summary>
             /// Converts a hardware method id to a unique method id
             /// </summary>
             /// <param name="hwMethod">Hardware method id</param>
             /// <returns>Unique method</returns>
-            VelmeTro.HardwareModel.Method FromHardware(int hwMethod);
+            VelmeTro.Embedded.HardwareModel.Method FromHardware(int hwMethod);
         }
     }
 }

@@ -82,7 +82,7 @@ namespace VelmeTro.Embedded
                 case HardwareModel.Method.IL_DF: return (int)RealMethod.IL_DF;
                 case HardwareModel.Method.IL_DIC: return (int)RealMethod.IL_DIC;
                 case HardwareModel.Method.IL_POL: return (int)RealMethod.IL_POL;
-                case HardwareModel.Method.FLUO: return (int)RealMethod.FLUO;
+                case HardwareModel.Method.Fluo: return (int)RealMethod.FLUO;
                 case HardwareModel.Method.FLUO_PH: return (int)RealMethod.FLUO_PH;
                 case HardwareModel.Method.FLUO_DIC: return (int)RealMethod.FLUO_DIC;
                 case HardwareModel.Method.BF_BF: return (int)RealMethod.BF_BF;
@@ -129,7 +129,7 @@ namespace VelmeTro.Embedded
                 case (int)RealMethod.IL_DF: return HardwareModel.Method.IL_DF;
                 case (int)RealMethod.IL_DIC: return HardwareModel.Method.IL_DIC;
                 case (int)RealMethod.IL_POL: return HardwareModel.Method.IL_POL;
-                case (int)RealMethod.FLUO: return HardwareModel.Method.FLUO;
+                case (int)RealMethod.FLUO: return HardwareModel.Method.Fluo;
                 case (int)RealMethod.FLUO_PH: return HardwareModel.Method.FLUO_PH;
                 case (int)RealMethod.FLUO_DIC: return HardwareModel.Method.FLUO_DIC;
                 case (int)RealMethod.BF_BF: return HardwareModel.Method.BF_BF;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
-using HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Collections.ObjectModel;
 
 namespace VelmeTro.Embedded
@@ -734,12 +734,18 @@ namespace VelmeTro.Embedded
     {
         UNDEF = 0,
         DM = 1,
-        DMI = 2,
+        Dmi = 2,
         CFS = 3,
         FSC = 4,
         Dali4000 = 5,
         FS = 6,
         Viper = 7,
+        DMI8_M = 8,
+        Stative = 9,
+        DaliStands = 10,
+        PrimoObserver = 11,
+        Orion = 12,
+        Pathology = 13,
     }
 
     public interface THouse : Unit, IDisposable, BasicControl

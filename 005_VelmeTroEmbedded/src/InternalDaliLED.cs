@@ -1,6 +1,6 @@
 using System;
 
-using HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 
 namespace VelmeTro.Embedded

@@ -1,5 +1,5 @@
 using System;
-using HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Globalization;
 
 namespace VelmeTro.Embedded

@@ -3,8 +3,7 @@ using System.Runtime.CompilerServices;
 using System.ComponentModel.Design;
 using System.Globalization;
 
-using HardwareModel;
-using Common;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace VelmeTro.Embedded {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System;
-using HwmHelper;
 
 namespace VelmeTro.Embedded
 {

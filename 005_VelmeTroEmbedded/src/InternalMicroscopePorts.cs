@@ -75,7 +75,7 @@ namespace VelmeTro.Embedded
 				if (tubePort != null)
 					BuildDMTubePorts(tubePort, bottomPort);
 			}
-			if (_standType == StandType.DMI)
+			if (_standType == StandType.Dmi)
 			{
 				// Must run before the DMI builders, which look up magnifications from the map it
 				// fills.

@@ -1,11 +1,9 @@
 using System;
-using VelmeTro.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Runtime.CompilerServices;
-using VelmeTro.HardwareModel.Internal;
 
 namespace VelmeTro.Embedded
 {
-    using VelmeTro.Embedded.Hardware.Native.Stage;
 
 
     internal class InternalStage: InternalUnit, Stage 
@@ -58,15 +56,15 @@ namespace VelmeTro.Embedded
         #endregion
 
         #region Events
-        private VelmeTro.HardwareModel.StagePosChanged _positionChanged;
-		private VelmeTro.HardwareModel.StageLimitChanged _limitChanged;
-		private VelmeTro.HardwareModel.StepModeChangedEventHandler _stepModeChanged;
+        private VelmeTro.Embedded.HardwareModel.StagePosChanged _positionChanged;
+		private VelmeTro.Embedded.HardwareModel.StageLimitChanged _limitChanged;
+		private VelmeTro.Embedded.HardwareModel.StepModeChangedEventHandler _stepModeChanged;
 
         protected int hardwareIdZ;
         protected int hardwareIdY;
         protected int hardwareIdX;
 
-        public event VelmeTro.HardwareModel.StagePosChanged PositionChanged
+        public event VelmeTro.Embedded.HardwareModel.StagePosChanged PositionChanged
         {
             // Synchronized locks on this instance so concurrent subscriptions do not lose handlers
             // in the delegate combine.
@@ -82,7 +80,7 @@ namespace VelmeTro.Embedded
             }
         }
 
-        public event VelmeTro.HardwareModel.StageLimitChanged LimitChanged
+        public event VelmeTro.Embedded.HardwareModel.StageLimitChanged LimitChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
@@ -96,7 +94,7 @@ namespace VelmeTro.Embedded
             }
         }
 
-        public event VelmeTro.HardwareModel.StepModeChangedEventHandler StepModeChanged
+        public event VelmeTro.Embedded.HardwareModel.StepModeChangedEventHandler StepModeChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add

@@ -1,5 +1,5 @@
 using System;
-using VelmeTro.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace VelmeTro.Embedded
 {

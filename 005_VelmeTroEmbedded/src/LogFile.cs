@@ -4,6 +4,7 @@ namespace VelmeTro.Embedded
     using System.IO;
     using System.Text;
     using System.Threading;
+    using VelmeTro.WinCE.HelperClasses;
     
     // Logging class to create 'HWModel.log'
     internal class LogFile
@@ -71,7 +72,7 @@ namespace VelmeTro.Embedded
 
         public void WriteException(Exception ex)
         {
-            if (!AppSettings.AppSettingsLog.EnableLogHWM) return;
+            if (!AppSettings.EnableLogHWM) return;
 
             var w = new InternalOfflineFileWriter(Encoding);
             WriteEntryStart(w, null);
@@ -86,7 +87,7 @@ namespace VelmeTro.Embedded
         // internal  ----------------------------------------------------------------------
         private void WriteLineInternal(Object o, String category)
         {
-            if (!AppSettings.AppSettingsLog.EnableLogHWM) return;
+            if (!AppSettings.EnableLogHWM) return;
 
             var w = new InternalOfflineFileWriter(Encoding);
             WriteEntryStart(w, category);
@@ -103,7 +104,7 @@ namespace VelmeTro.Embedded
         /// </summary>
         internal void WriteInternal(StreamWriter w)
         {
-            if (!AppSettings.AppSettingsLog.EnableLogHWM) return;
+            if (!AppSettings.EnableLogHWM) return;
 
             try
             {
@@ -135,7 +136,7 @@ namespace VelmeTro.Embedded
         // entry is a single log block
         private static void WriteEntryStart(TextWriter w, string category)
         {
-            if (!AppSettings.AppSettingsLog.EnableLogHWM) return;
+            if (!AppSettings.EnableLogHWM) return;
 
             string cat = "";
             // A null or empty category leaves out the attribute entirely.
@@ -158,7 +159,7 @@ namespace VelmeTro.Embedded
 
         private static void WriteEntryEnd(TextWriter w)
         {
-            if (!AppSettings.AppSettingsLog.EnableLogHWM) return;
+            if (!AppSettings.EnableLogHWM) return;
 
             w.WriteLine("</entry>");
         }
@@ -184,7 +185,7 @@ namespace VelmeTro.Embedded
         // log stuff for dispatcher with a object instance name
         public static void LogEvent(int cmd, String parm, Object obj, String a, String b)
         {
-            if (!AppSettings.AppSettingsLog.EnableLogHWM) return;
+            if (!AppSettings.EnableLogHWM) return;
 #pragma warning disable 219
             String n = obj.GetType().Name;
 #pragma warning restore 219

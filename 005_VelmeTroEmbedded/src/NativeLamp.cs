@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System;
 
 namespace VelmeTro.Embedded

@@ -1,4 +1,4 @@
-using HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace VelmeTro.Embedded
 {

@@ -1,8 +1,7 @@
 namespace VelmeTro.Embedded
 {
     using System;
-    using VelmeTro.HardwareModel;
-    using VelmeTro.HardwareModel.Internal;
+    using static VelmeTro.Embedded.HardwareModel;
     using System.Collections.Generic;
 
 

@@ -1,5 +1,5 @@
 using System;
-using HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace VelmeTro.Embedded
 {
@@ -40,7 +40,7 @@ namespace VelmeTro.Embedded
 				return (int)RealMethod.IL_DIC;
 			case Method.IL_POL:
 				return (int)RealMethod.IL_POL;
-			case Method.FLUO:
+			case Method.Fluo:
 				return (int)RealMethod.FLUO;
 			case Method.BF_UV:
 				return (int)RealMethod.BF_UV;
@@ -85,7 +85,7 @@ namespace VelmeTro.Embedded
 			case (int)RealMethod.IL_POL:
 				return Method.IL_POL;
 			case (int)RealMethod.FLUO:
-				return Method.FLUO;
+				return Method.Fluo;
 			case (int)RealMethod.BF_UV:
 				return Method.BF_UV;
 			case (int)RealMethod.FLUO_DIC:

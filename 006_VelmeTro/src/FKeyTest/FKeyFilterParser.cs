@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Text.RegularExpressions;
 
 namespace FKeyTest
@@ -169,29 +169,29 @@ namespace FKeyTest
 		{
 			switch (tid) {
 				case TID.MICROSCOPE:                     return TypeId.MICROSCOPE;
-				case TID.MICROSCOPE_NOSEPIECE:           return TypeId.MICROSCOPE_NOSEPIECE;
-				case TID.MICROSCOPE_IL_TURRET:           return TypeId.MICROSCOPE_IL_TURRET;
-				case TID.MICROSCOPE_DIC_TURRET:          return TypeId.MICROSCOPE_DIC_TURRET;
-				case TID.MICROSCOPE_ZDRIVE:              return TypeId.MICROSCOPE_ZDRIVE;
-				case TID.MICROSCOPE_IL_ATTENUATOR:       return TypeId.MICROSCOPE_IL_ATTENUATOR;
-				case TID.MICROSCOPE_IL_FAST_FILTERS:     return TypeId.MICROSCOPE_IL_FAST_FILTERS;
-				case TID.MICROSCOPE_STAGE:               return TypeId.MICROSCOPE_STAGE;
-				case TID.MICROSCOPE_TL_APERTURE_DIAPHRAGM: return TypeId.MICROSCOPE_TL_APERTURE_DIAPHRAGM;
-				case TID.MICROSCOPE_TL_SHUTTER:          return TypeId.MICROSCOPE_TL_SHUTTER;
-				case TID.MICROSCOPE_IL_SHUTTER:          return TypeId.MICROSCOPE_IL_SHUTTER;
-				case TID.MICROSCOPE_IL_FIELD_DIAPHRAGM:  return TypeId.MICROSCOPE_IL_FIELD_DIAPHRAGM;
-				case TID.MICROSCOPE_TL_FIELD_DIAPHRAGM:  return TypeId.MICROSCOPE_TL_FIELD_DIAPHRAGM;
-				case TID.MICROSCOPE_LAMP:                return TypeId.MICROSCOPE_LAMP;
-				case TID.MICROSCOPE_IL_APERTURE_DIAPHRAGM: return TypeId.MICROSCOPE_IL_APERTURE_DIAPHRAGM;
-				case TID.MICROSCOPE_PORTS:               return TypeId.MICROSCOPE_PORTS;
+				case TID.MICROSCOPE_NOSEPIECE:           return TypeId.NOSEPIECE;
+				case TID.MICROSCOPE_IL_TURRET:           return TypeId.IdILTurret;
+				case TID.MICROSCOPE_DIC_TURRET:          return TypeId.DIC_TURRET;
+				case TID.MICROSCOPE_ZDRIVE:              return TypeId.IdZDrive;
+				case TID.MICROSCOPE_IL_ATTENUATOR:       return TypeId.IL_ATTENUATOR;
+				case TID.MICROSCOPE_IL_FAST_FILTERS:     return TypeId.IdIFW;
+				case TID.MICROSCOPE_STAGE:               return TypeId.STAGE;
+				case TID.MICROSCOPE_TL_APERTURE_DIAPHRAGM: return TypeId.IdTLApertureDiaphragm;
+				case TID.MICROSCOPE_TL_SHUTTER:          return TypeId.IdTLShutter;
+				case TID.MICROSCOPE_IL_SHUTTER:          return TypeId.IdILShutter;
+				case TID.MICROSCOPE_IL_FIELD_DIAPHRAGM:  return TypeId.IdILFieldDiaphragm;
+				case TID.MICROSCOPE_TL_FIELD_DIAPHRAGM:  return TypeId.IdTLFieldDiaphragm;
+				case TID.MICROSCOPE_LAMP:                return TypeId.LAMP;
+				case TID.MICROSCOPE_IL_APERTURE_DIAPHRAGM: return TypeId.IdILApertureDiaphragm;
+				case TID.MICROSCOPE_PORTS:               return TypeId.MicroscopePorts;
 				case TID.MICROSCOPE_BOTTOMPORT:          return TypeId.MICROSCOPE_BOTTOMPORT;
 				case TID. MICROSCOPE_IL_EXCITATION_MANAGER: return TypeId. MICROSCOPE_IL_EXCITATION_MANAGER;
 				case TID.MICROSCOPE_TL_FILTER: return TypeId. MICROSCOPE_TL_FILTER;
-				case TID.MICROSCOPE_MEMORY_FUNCTION_UNIT: return TypeId. MICROSCOPE_MEMORY_FUNCTION_UNIT;
+				case TID.MICROSCOPE_MEMORY_FUNCTION_UNIT: return TypeId. IdMemoryFunction;
 				case TID.MICROSCOPE_IL_MIRROR: return TypeId.MICROSCOPE_IL_MIRROR;
-				case TID.MICROSCOPE_TL_IL_LAMP_SWITCH: return TypeId.MICROSCOPE_TL_IL_LAMP_SWITCH;
-				case TID.MICROSCOPE_EXACT_ZFOCUS: return TypeId.MICROSCOPE_EXACT_ZFOCUS;
-				default:                                 return TypeId.UNKNOWN;
+				case TID.MICROSCOPE_TL_IL_LAMP_SWITCH: return TypeId.TL_IL_LAMP_SWITCH;
+				case TID.MICROSCOPE_EXACT_ZFOCUS: return TypeId.EXACT_ZFOCUS;
+				default:                                 return TypeId.UNDEF;
 			}
 		}
 		
@@ -202,10 +202,10 @@ namespace FKeyTest
 				// Coded, motorized and manual are not unit types but motorization states, so these
 				// three pseudo-types are checked on the Motorization property instead of the type
 				// hierarchy.
-				case TID.MICROSCOPE_CODED_UNIT:  return u.Motorization == MotorizationType.Coded;
+				case TID.MICROSCOPE_CODED_UNIT:  return u.Motorization == MotorizationType.Encoded;
 				case TID.MICROSCOPE_MOTORIZED_UNIT:  return u.Motorization == MotorizationType.Motorized;
 				case TID.MICROSCOPE_MANUAL_UNIT: return u.Motorization == MotorizationType.Manual;
-				// TIDs without a case in Convert map to TypeId.UNKNOWN, so filtering on an
+				// TIDs without a case in Convert map to TypeId.UNDEF, so filtering on an
 				// unmapped unit name such as "u:lens" only matches what IsA accepts for UNKNOWN.
 				default:                         return u.Type.IsA(Convert(tid));
 			}

@@ -133,6 +133,24 @@ namespace VelmeTro.Embedded
         [DllImport("MicLink.dll")]
         public static extern int GetMicLinkDecodersEnableMask(IntPtr hLink);
 
+        [DllImport("MicLink.dll")]
+        public static extern int GetDisplayContrast(IntPtr hLink);
+
+        [DllImport("MicLink.dll")]
+        public static extern int SetDisplayContrast(IntPtr hLink, int nContrast);
+
+        [DllImport("MicLink.dll")]
+        public static extern int GetDisplayMaxContrast(IntPtr hLink);
+
+        [DllImport("MicLink.dll")]
+        public static extern int BacklightOn(IntPtr hLink);
+
+        [DllImport("MicLink.dll")]
+        public static extern int BacklightOff(IntPtr hLink);
+
+        [DllImport("MicLink.dll")]
+        public static extern int IsI2CAvailable(IntPtr hLink);
+
         /// <summary>
         /// Signature of the receiver given to AttachMicLinkReceiver; the native side supplies the
         /// string.

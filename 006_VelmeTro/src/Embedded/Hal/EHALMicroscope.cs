@@ -1,7 +1,7 @@
 namespace VelmeTro.Embedded.Hal
 {
 	using System;
-	using HardwareModel;
+	using static VelmeTro.Embedded.HardwareModel;
 
 	/// <summary>
 	/// This class is the central access point for higher layers to the functionality
@@ -57,6 +57,7 @@ namespace VelmeTro.Embedded.Hal
         private DaliLED _theDaliLED;
         private LEDAutofocus _theLEDAutofocus;
         private OpticGrid _theOpticGrid;
+        private THouse _theTHouse;
 		#endregion
 		#region public methods
 		/// <summary>
@@ -100,7 +101,7 @@ namespace VelmeTro.Embedded.Hal
 				var theJanus = (MicroscopeJanus)_theRootUnit;
 				_sFirmwareVersion = theJanus.FirmwareVersion;
 			}
-            else if (_theRootUnit.Type.Exposed == HardwareModel.TypeId.IdRootDaliLED4000Sptd)
+            else if (_theRootUnit.Type.Exposed == HardwareModel.TypeId.DaliLED4000Stand)
             {
                 var th4000 = (iDaliLED4000Stand)_theRootUnit;
                 _sFirmwareVersion = th4000.FirmwareVersion;
@@ -118,25 +119,25 @@ namespace VelmeTro.Embedded.Hal
 			Unit theILTurret = FindUnit(HardwareModel.TypeId.IdILTurret);
 			if (theILTurret != null)
 				_theILTurret = theILTurret as ILTurret;
-			Unit theNosepiece = FindUnit(HardwareModel.TypeId.IdNosepiece);
+			Unit theNosepiece = FindUnit(HardwareModel.TypeId.NOSEPIECE);
 			if (theNosepiece != null)
 				_theNosepiece = theNosepiece as Nosepiece;
 			Unit theZDrive = FindUnit(HardwareModel.TypeId.IdZDrive);
 			if (theZDrive != null)
 				_theZDrive = (ZDrive)theZDrive;
-			Unit theStage = FindUnit(HardwareModel.TypeId.IdStage);
+			Unit theStage = FindUnit(HardwareModel.TypeId.STAGE);
 			if (theStage != null)
 				_theStage = theStage as Stage;
 			Unit theFKeys = FindUnit(HardwareModel.TypeId.IdFunctionKeys);
 			if (theFKeys != null)
 				_theFKeys = theFKeys as FunctionKeys;
-			Unit theLamp = FindUnit(HardwareModel.TypeId.IdLamp);
+			Unit theLamp = FindUnit(HardwareModel.TypeId.LAMP);
 			if (theLamp != null)
 			{
 				_theLamp = theLamp as Lamp;
 				// The lamp switch is looked up only when a lamp exists, so it stays null on stands
 				// without a lamp even if the unit is present.
-				Unit theLampSwitch = FindUnit(TypeId.IdLampSwitch);
+				Unit theLampSwitch = FindUnit(TypeId.TL_IL_LAMP_SWITCH);
 				if (theLampSwitch != null)
 				{
 					_theLampSwitch = theLampSwitch as TLILLampSwitch;
@@ -166,7 +167,7 @@ namespace VelmeTro.Embedded.Hal
 			Unit theTubePorts = FindUnit(HardwareModel.TypeId.IdTubePorts);
 			if (theTubePorts != null)
 				_theTubePorts = theTubePorts as BasicMicroscopePort;
-			Unit theFIM = FindUnit(HardwareModel.TypeId.IdFIM);
+			Unit theFIM = FindUnit(HardwareModel.TypeId.IL_ATTENUATOR);
 			if (theFIM != null)
 				_theFIM = theFIM as FIM;
 			Unit thePortMC = FindUnit(HardwareModel.TypeId.IdBasicPortMagchanger);
@@ -190,7 +191,7 @@ namespace VelmeTro.Embedded.Hal
 			Unit theILApertureDiaphragm = FindUnit(HardwareModel.TypeId.IdILApertureDiaphragm);
 			if (theILApertureDiaphragm != null)
 				_theILApertureDiaphragm = (ILApertureDiaphragm)theILApertureDiaphragm;
-			Unit theDICTurret = FindUnit(HardwareModel.TypeId.IdDICTurret);
+			Unit theDICTurret = FindUnit(HardwareModel.TypeId.DIC_TURRET);
 			if (theDICTurret != null)
 				_theDICTurret = (DICTurret)theDICTurret;
 			Unit theExM = FindUnit(HardwareModel.TypeId.IdExternalMagchanger);
@@ -202,7 +203,7 @@ namespace VelmeTro.Embedded.Hal
 			Unit theCondenserTurret = FindUnit(HardwareModel.TypeId.IdCondenserTurret);
 			if (theCondenserTurret != null)
 				_theCondenserTurret = (CondenserTurret)theCondenserTurret;
-            Unit theMicroscopePorts = FindUnit(HardwareModel.TypeId.IdTubePortSwitcher);
+            Unit theMicroscopePorts = FindUnit(HardwareModel.TypeId.MicroscopePorts);
             if (theMicroscopePorts != null)
                 _theMicroscopePorts = (MicroscopePorts)theMicroscopePorts;
             // stand2
@@ -215,10 +216,10 @@ namespace VelmeTro.Embedded.Hal
             theZDrive = FindUnit(HardwareModel.TypeId.IdRightZDrive);
             if (theZDrive != null)
                 _theZDriveRight = (ZDrive)theZDrive;
-            theStage = FindUnit(HardwareModel.TypeId.IdRightStage);
+            theStage = FindUnit(HardwareModel.TypeId.STAGERight);
             if (theStage != null)
                 _theStageRight = theStage as Stage;
-            theLamp = FindUnit(HardwareModel.TypeId.IdRightLamp);
+            theLamp = FindUnit(HardwareModel.TypeId.LAMPRight);
             if (theLamp != null)
                 _theLampRight = theLamp as Lamp;
             Unit theJanusDiaphragm = FindUnit(HardwareModel.TypeId.IdJanusDiaphragm);
@@ -228,10 +229,10 @@ namespace VelmeTro.Embedded.Hal
             if (theSimultanfunction != null)
                 _theSimultanfunction = (Simultanfunction)theSimultanfunction;
             // end stand2
-            Unit theDaliLED = FindUnit(HardwareModel.TypeId.IdDaliLED4000);
+            Unit theDaliLED = FindUnit(HardwareModel.TypeId.IL_LEDs);
             if (theDaliLED != null)
                 _theDaliLED = (DaliLED)theDaliLED;
-            Unit theLEDAutofocus = FindUnit(HardwareModel.TypeId.IdLEDAutofocus);
+            Unit theLEDAutofocus = FindUnit(HardwareModel.TypeId.EXACT_ZFOCUS);
             if (theLEDAutofocus != null)
                 _theLEDAutofocus = (LEDAutofocus)theLEDAutofocus;
             // The same type id was already resolved above, so this lookup yields the same unit
@@ -239,6 +240,9 @@ namespace VelmeTro.Embedded.Hal
             Unit theOpticGridSlider = FindUnit(HardwareModel.TypeId.IdOpticSlider);
             if (theOpticGridSlider != null)
                 _theOpticGrid = (OpticGrid)theOpticGridSlider;
+            Unit theTHouse = FindUnit(HardwareModel.TypeId.IdTHouse);
+            if (theTHouse != null)
+                _theTHouse = (THouse)theTHouse;
         }
 		/// <summary>
 		/// Nothing as of now
@@ -295,6 +299,7 @@ namespace VelmeTro.Embedded.Hal
             _theLEDAutofocus = null;
             _theOpticGrid = null;
             _theUVShutter = null;
+            _theTHouse = null;
         }
 		/// <summary>
 		/// Returns the unit with the given type id
@@ -402,6 +407,18 @@ namespace VelmeTro.Embedded.Hal
 			theMicroscope.Subscribe(handler);
 		}
 
+		public void SubscribeMethodsConfigEvent(ContrastingMethodConfigChanged handler)
+		{
+			Microscope theMicroscope = (Microscope)_theRootUnit;
+			theMicroscope.SubscribeMethodsConfig(handler);
+		}
+
+		public void SubscribeTirfModeEvent(TirfModeChanged handler)
+		{
+			Microscope theMicroscope = (Microscope)_theRootUnit;
+			theMicroscope.SubscribeTIRFMode(handler);
+		}
+
         public void SubscribeNosepieceControlEvent(ControlChanged handler)
         {
             if (_theNosepiece != null)
@@ -436,6 +453,12 @@ namespace VelmeTro.Embedded.Hal
         {
             if (_theILTurret != null)
                 _theILTurret.Subscribe(handler);
+        }
+
+        public void SubscribeILTurretConfigChangedEvent(ControlChanged handler)
+        {
+            if (_theILTurret != null)
+                _theILTurret.SubscribeConfigChanged(handler);
         }
 
         public void SubscribeZDriveEvent(ControlChanged handler)
@@ -489,6 +512,12 @@ namespace VelmeTro.Embedded.Hal
 		{
 			if (_theILShutter != null)
 				_theILShutter.Subscribe(handler);
+		}
+
+		public void SubscribeExtILLightSourceShutter(ControlChanged handler)
+		{
+			if (_theILShutter != null)
+				_theILShutter.SubscribeExtILLightSourceShutter(handler);
 		}
 
 		public void SubscribeUVShutterControlEvent(ControlChanged handler)
@@ -1134,6 +1163,14 @@ namespace VelmeTro.Embedded.Hal
                 return _theUVShutter;
             }
         }
+
+        public THouse THouse
+        {
+            get
+            {
+                return _theTHouse;
+            }
+        }
         /// <summary>
         /// Stand uses right or left FSC
         /// </summary>
@@ -1201,7 +1238,7 @@ namespace VelmeTro.Embedded.Hal
 		/// </summary>
 		public void SetDICShearing(int index, string axis)
 		{
-			((HardwareModel.Microscope)_theRootUnit).SetDICShearing(index, axis);
+			((Microscope)_theRootUnit).SetDICShearing(index, axis);
 		}
 
 		#endregion

@@ -1,6 +1,5 @@
 using System;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.Types;
 using VelmeTro.Embedded.Hal;
 using System.IO;
 using System.Windows.Forms;

@@ -21,6 +21,7 @@ namespace VelmeTro.WinCE.HelperClasses
 		/// </summary>
 		private string _sStatusMessage = "";
 		private ISplashControl _Splash;
+		private VelmeTro.Embedded.StandType _demoStandType = VelmeTro.Embedded.StandType.UNDEF;
 
 		/// <summary>
 		/// Error message from initialization
@@ -58,6 +59,18 @@ namespace VelmeTro.WinCE.HelperClasses
 			set
 			{
 				_sStatusMessage = value;
+			}
+		}
+
+		public VelmeTro.Embedded.StandType DemoStandType
+		{
+			get
+			{
+				return _demoStandType;
+			}
+			set
+			{
+				_demoStandType = value;
 			}
 		}
 

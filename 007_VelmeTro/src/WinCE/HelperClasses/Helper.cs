@@ -1,5 +1,5 @@
 using System;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace VelmeTro.WinCE.HelperClasses
 {

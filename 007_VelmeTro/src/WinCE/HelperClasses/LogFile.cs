@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Text;
+using VelmeTro.Embedded;
 
 namespace VelmeTro.WinCE.HelperClasses
 {

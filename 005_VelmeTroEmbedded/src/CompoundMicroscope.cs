@@ -1,0 +1,419 @@
+using System;
+using System.Collections.Generic;
+using static VelmeTro.Embedded.HardwareModel;
+
+namespace VelmeTro.Embedded
+{
+    /// <summary>
+    /// Commands of the master module that concern the whole stand.
+    /// </summary>
+    internal static class NativeMicroscope
+    {
+        private static bool _pioneer;
+
+        /// <summary>
+        /// True when the attached stand is a Pioneer stand; set when its root unit is built.
+        /// </summary>
+        public static bool Pioneer
+        {
+            get { return _pioneer; }
+            set { _pioneer = value; }
+        }
+    }
+
+    /// <summary>
+    /// Root of a stand whose master answers with its name and module list: reads the stand's
+    /// identification and builds a unit for every module it knows in that list.
+    /// </summary>
+    internal abstract class InternalBasicMicroscope : InternalRootUnit, BasicMicroscope
+    {
+        protected delegate Unit CreateUnit();
+
+        protected int id;
+        protected StandType standType;
+        protected List<int> idList = new List<int>();
+        private string _sFirmwareVersion = "?";
+        private string _sSerialNumber = "?";
+        private string _sIOName = "";
+
+        protected InternalBasicMicroscope(int id, Connection connection, DisposeDelegate OnDispose)
+            : base(connection, OnDispose)
+        {
+            this.id = id;
+            name = connection.SendReceive001(id, idList);
+            InternalType.Exposed = TypeId.MICROSCOPE;
+            standType = GetMicroscopeStandType(connection);
+            NativeMicroscope.Pioneer = IsPioneerStand(connection);
+            ReadMasterData();
+        }
+
+        /// <summary>
+        /// Firmware from "&lt;id&gt;002", the serial number from "&lt;id&gt;024 2" ("&lt;id&gt;013 2" on
+        /// Pioneer stands), the name of the panel's port from "&lt;id&gt;058".
+        /// </summary>
+        private void ReadMasterData()
+        {
+            try
+            {
+                string[] answer = connection.SendReceive(BuildMicroscopeCommand(id, 2));
+                _sFirmwareVersion = answer.Length >= 2 ? answer[1] : "?";
+
+                answer = connection.SendReceive(BuildMicroscopeCommand(id, IsPioneerStand(connection) ? 13 : 24) + " 2");
+                _sSerialNumber = answer.Length == 3 ? answer[2] : "?";
+
+                _sIOName = connection.SendReceiveString(BuildMicroscopeCommand(id, 58), 1);
+            }
+            catch (CommunicationException e)
+            {
+                e.Ignore();
+            }
+        }
+
+        /// <summary>
+        /// Builds a unit when its module is present and adds it to the stand; a unit whose module
+        /// does not answer is left out.
+        /// </summary>
+        protected Unit ProbeUnit(bool present, CreateUnit create)
+        {
+            if (!present)
+                return null;
+            try
+            {
+                Unit unit = create();
+                Add(unit);
+                return unit;
+            }
+            catch (CommunicationException e)
+            {
+                e.Ignore();
+            }
+            return null;
+        }
+
+        protected bool IsListed(int moduleId)
+        {
+            return idList.IndexOf(moduleId) >= 0;
+        }
+
+        /// <summary>
+        /// Sets up the hand wheels for the focus drive and the stage on it.
+        /// </summary>
+        protected void ConfigureHandWheels(int hardwareIdZ)
+        {
+            try
+            {
+                string[] answer = connection.SendReceive(BuildMicroscopeCommand(hardwareIdZ, 2));
+                if (answer.Length >= 2)
+                    connection.FirmwareVersionZ = answer[1];
+            }
+            catch (CommunicationException e)
+            {
+                e.Ignore();
+            }
+            connection.ConfigureDecoders(hardwareIdZ);
+        }
+
+        #region BasicMicroscope implementation
+
+        public string FirmwareVersion
+        {
+            get { return _sFirmwareVersion; }
+        }
+
+        public string IOName
+        {
+            get { return _sIOName; }
+        }
+
+        public StandType StandType
+        {
+            get { return standType; }
+        }
+
+        public string SerialNumber
+        {
+            get { return _sSerialNumber; }
+        }
+
+        public bool IsInitialized
+        {
+            get { return connection.IsConnected(); }
+        }
+
+        public void ResetInstance()
+        {
+            ReadMasterData();
+        }
+
+        public event ControlChanged ConfigurationModeChanged;
+
+        public bool ConfigurationMode
+        {
+            get { return false; }
+        }
+
+        public void DisableDecoder()
+        {
+            connection.DisableDecoder();
+        }
+
+        public void EnableDecoder()
+        {
+            connection.EnableDecoder();
+        }
+
+        public void DisableFunkenKeys()
+        {
+            connection.DisableFunkenKeys();
+        }
+
+        public void EnableFunkenKeys()
+        {
+            connection.EnableFunkenKeys();
+        }
+
+        public void SetDecoder(int id)
+        {
+            connection.ConfigureDecoders(id);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// A compound stand on master node 70, with its contrasting methods.
+    /// </summary>
+    internal class CompoundMicroscope : InternalBasicMicroscope, Microscope
+    {
+        private const int MethodEvent = 70028;
+        private const int MethodsConfigEvent = 70026;
+
+        private CompoundMethods _methods;
+
+        private event ContrastingMethodChanged MethodChanged;
+        private event ContrastingMethodConfigChanged MethodsConfigChanged;
+        private event TirfModeChanged TirfModeChanged;
+
+        public event InitError InitError;
+
+        internal CompoundMicroscope(int id, Connection connection, DisposeDelegate OnDispose)
+            : base(id, connection, OnDispose)
+        {
+            try
+            {
+                _methods = new CompoundMethods(connection, GetMethodConverter());
+            }
+            catch (CommunicationException e)
+            {
+                e.Ignore();
+            }
+
+            ProbeUnits();
+
+            connection.EventReceiver.Dispatcher.Add(MethodEvent, EventReceived);
+            connection.EventReceiver.Dispatcher.Add(MethodsConfigEvent, EventReceived);
+        }
+
+        /// <summary>
+        /// Viper stands number their methods their own way, Pioneer stands use the 32 codes of the
+        /// DMi8, all others the 16 codes of the Discovery table.
+        /// </summary>
+        private CompoundMethods.IdConverter GetMethodConverter()
+        {
+            if (standType == StandType.Viper)
+                return new ViperMethodConverter();
+            if (NativeMicroscope.Pioneer)
+                return new GardazoeMethodConverter();
+            return new DiscoveryMethodConverter();
+        }
+
+        /// <summary>
+        /// The units of the modules in the stand's list: stage 72/73 on focus drive 71, lamp 77
+        /// (with the TL/IL lamp switch), LED module 49, autofocus 48, and the ports of prism 80,
+        /// bottom port 60 and side port 59.
+        /// </summary>
+        private void ProbeUnits()
+        {
+            InternalLampSwitchEventProvider lampSwitchEvents = new InternalLampSwitchEventProvider(connection);
+
+            ProbeUnit(IsListed(72) || IsListed(73), delegate { return new InternalStage(connection, standType, 71, 72, 73); });
+            ProbeUnit(IsListed(77), delegate { return new InternalLamp(connection, 77, lampSwitchEvents, LampType.ILT_Lamp); });
+            ProbeUnit(IsListed(49), delegate { return new InternalDaliLED(connection, 49); });
+            ProbeUnit(IsListed(48), delegate { return new InternalLEDAutofocus(connection, 48); });
+
+            InternalTubePorts tubePorts = (InternalTubePorts)ProbeUnit(IsListed(80), delegate { return new InternalTubePorts(connection, 80); });
+            InternalBottomPort bottomPort = (InternalBottomPort)ProbeUnit(IsListed(60), delegate { return new InternalBottomPort(connection, 60); });
+            InternalSidePort sidePort = (InternalSidePort)ProbeUnit(IsListed(59), delegate { return new InternalSidePort(connection, 59); });
+            ProbeUnit(tubePorts != null || bottomPort != null || sidePort != null,
+                delegate { return new InternalMicroscopePorts(connection, bottomPort, sidePort, tubePorts); });
+
+            if (IsListed(71))
+                ConfigureHandWheels(71);
+        }
+
+        /// <summary>
+        /// The stand reports a new method on 70028 and a new set of methods on 70026.
+        /// </summary>
+        private void EventReceived(int cmd, string parm)
+        {
+            InternalUnit.LogEvent(cmd, parm, this, "Microscope", cmd.ToString());
+            if (_methods == null)
+                return;
+            string[] token = Tools.Split(parm, " ");
+            switch (cmd)
+            {
+                case MethodEvent:
+                    if (token.Length == 0)
+                        return;
+                    Method method = _methods.Converter.FromHardware(int.Parse(token[0]));
+                    _methods.CacheValue(method);
+                    if (MethodChanged != null)
+                        MethodChanged(this, method);
+                    break;
+                case MethodsConfigEvent:
+                    _methods.UpdateSupportedMethods();
+                    if (MethodsConfigChanged != null)
+                        MethodsConfigChanged(this);
+                    break;
+            }
+        }
+
+        #region Microscope implementation
+
+        public ContrastingMethods Methods
+        {
+            get { return _methods; }
+        }
+
+        public void Subscribe(ContrastingMethodChanged handler)
+        {
+            MethodChanged += handler;
+        }
+
+        public void SubscribeMethodsConfig(ContrastingMethodConfigChanged handler)
+        {
+            MethodsConfigChanged += handler;
+        }
+
+        public void SubscribeTIRFMode(TirfModeChanged handler)
+        {
+            TirfModeChanged += handler;
+        }
+
+        public void SetDecoderLMDInspMode()
+        {
+            connection.ConfigureDecodersLMDInspMode();
+        }
+
+        public void DisableLMDInspMode()
+        {
+            connection.DisableLMDInspMode();
+        }
+
+        public TIRFMode GetTirfMode()
+        {
+            throw new NotImplementedException();
+        }
+
+        public DICShearingPairList GetDICShearingPairs(int objpos)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DICShearingPairList GetDICShearingPairsIL(int objpos)
+        {
+            throw new NotImplementedException();
+        }
+
+        public DICShearingTable DICShearing
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public DICShearingTable DICShearingIL
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public bool IsPioneerM
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public void SetDICShearing(int value, string axis)
+        {
+            throw new NotImplementedException();
+        }
+
+        public string GetCustomerSettings()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetCustomerSettings(string settings)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void CopySettings(int v)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ClearSettings(int c)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetConfigurationMode(bool configurationActive, bool configurationChanged)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetPultID()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SetInterfaceManBit(bool ManBit)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// An FSC stand on master node 20: two stands side by side, each with its focus drive, stage
+    /// and lamp (31..35 left, 41..45 right).
+    /// </summary>
+    internal class InternalJanusMicroscope : InternalBasicMicroscope, MicroscopeJanus
+    {
+        internal InternalJanusMicroscope(int id, Connection connection, DisposeDelegate OnDispose)
+            : base(id, connection, OnDispose)
+        {
+            try
+            {
+                NativeMicroscopeJanus.SET_EVENTS(connection, true);
+            }
+            catch (CommunicationException e)
+            {
+                e.Ignore();
+            }
+
+            ProbeUnit(IsListed(32) || IsListed(33), delegate { return new InternalStage(connection, standType, 31, 32, 33); });
+            ProbeUnit(IsListed(42) || IsListed(43), delegate { return new InternalStage(connection, standType, 41, 42, 43); });
+            ProbeUnit(IsListed(35), delegate { return new InternalLamp(connection, 35, null, LampType.ILT_Lamp); });
+            ProbeUnit(IsListed(45), delegate { return new InternalLamp(connection, 45, null, LampType.ILT_Lamp); });
+
+            if (IsListed(31))
+                ConfigureHandWheels(31);
+        }
+
+        public int Parzentrizitaet
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+    }
+}

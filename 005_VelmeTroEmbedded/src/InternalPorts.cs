@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using static VelmeTro.Embedded.HardwareModel;
+
+namespace VelmeTro.Embedded
+{
+    /// <summary>
+    /// A module that switches the light path between ports. Its positions count from 1:
+    /// "&lt;id&gt;032 pos" answers the position and the letter of its port (V visual, T top, B bottom,
+    /// L left, R right), "&lt;id&gt;025 pos" the position and its magnification; the module goes to a
+    /// position with "&lt;id&gt;022 pos" and reports it on "&lt;id&gt;023".
+    /// </summary>
+    internal abstract class InternalBasicMicroscopePort : InternalUnit, BasicMicroscopePort
+    {
+        private const int GET_MODUL_TYPE = 1;
+        private const int POS_ABS = 22;
+        private const int GET_POS = 23;
+        private const int GET_MAGNIFICATION = 25;
+        private const int GET_PORT = 32;
+        private const int MaxPositions = 8;
+
+        protected int hardwareId;
+        protected List<string> portLetters = new List<string>();
+        private ControlChanged _positionChanged;
+
+        protected InternalBasicMicroscopePort(Connection connection, int hardwareId)
+            : base(connection)
+        {
+            this.hardwareId = hardwareId;
+            name = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MODUL_TYPE));
+            motorization = detectMotorization(name);
+            control = this;
+            ReadPortLetters();
+            connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, GET_POS)), EventReceived);
+        }
+
+        /// <summary>
+        /// Reads the positions up to the first one that does not answer.
+        /// </summary>
+        private void ReadPortLetters()
+        {
+            for (int pos = 1; pos <= MaxPositions; pos++)
+            {
+                string letter;
+                try
+                {
+                    letter = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_PORT) + " " + pos, 1);
+                }
+                catch (CommunicationException e)
+                {
+                    e.Ignore();
+                    break;
+                }
+                if (letter == null)
+                    break;
+                portLetters.Add(letter.ToUpper());
+            }
+        }
+
+        /// <summary>
+        /// The magnification of each position; one that cannot be read counts 0, one that is not
+        /// a number counts 1.
+        /// </summary>
+        protected FixList<double> ReadMagnifications()
+        {
+            InternalFixList<double> magnifications = new InternalFixList<double>();
+            for (int pos = 1; pos <= portLetters.Count; pos++)
+            {
+                double magnification = 0;
+                try
+                {
+                    string value = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MAGNIFICATION) + " " + pos, 1);
+                    if (value != null && !double.TryParse(value, NumberStyles.Float, new CultureInfo("en-US"), out magnification))
+                        magnification = 1;
+                }
+                catch (CommunicationException e)
+                {
+                    e.Ignore();
+                }
+                magnifications.Items.Add(magnification);
+            }
+            return magnifications;
+        }
+
+        public int Min
+        {
+            get { return 1; }
+        }
+
+        public int Max
+        {
+            get { return portLetters.Count; }
+        }
+
+        public int Current
+        {
+            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_POS)); }
+            set { connection.SendReceive(BuildMicroscopeCommand(hardwareId, POS_ABS) + " " + value); }
+        }
+
+        public IdBasedList<MetricsConverter, Metrics> Converters
+        {
+            get { return null; }
+        }
+
+        public FixList<Property> ControlProperties
+        {
+            get { return null; }
+        }
+
+        public void Subscribe(ControlChanged handler)
+        {
+            _positionChanged += handler;
+        }
+
+        private void EventReceived(int cmd, string parm)
+        {
+            InternalUnit.LogEvent(cmd, parm, this, "Port", cmd.ToString());
+            string[] token = Tools.Split(parm, " ");
+            if (token.Length == 0)
+                return;
+            int pos = int.Parse(token[0]);
+            if (_positionChanged != null)
+                _positionChanged(this, pos);
+        }
+    }
+
+    /// <summary>
+    /// The tube's port switch (prism 80).
+    /// </summary>
+    internal class InternalTubePorts : InternalBasicMicroscopePort
+    {
+        internal FixList<double> portMagnification;
+        internal int maxPort;
+        internal bool validTopPort;
+        internal bool validVisualPort;
+
+        internal InternalTubePorts(Connection connection, int hardwareId)
+            : base(connection, hardwareId)
+        {
+            InternalType.Exposed = TypeId.IdTubePorts;
+            portMagnification = ReadMagnifications();
+            maxPort = portLetters.Count;
+            validTopPort = portLetters.Contains("T");
+            validVisualPort = portLetters.Contains("V");
+        }
+    }
+
+    internal class InternalBottomPort : InternalBasicMicroscopePort
+    {
+        internal InternalBottomPort(Connection connection, int hardwareId)
+            : base(connection, hardwareId)
+        {
+            InternalType.Exposed = TypeId.MICROSCOPE_BOTTOMPORT;
+        }
+
+        internal PortType PortType
+        {
+            get { return PortType.BottomPort; }
+        }
+    }
+
+    /// <summary>
+    /// The side ports; a position that is not a left or right port has type UNDEF.
+    /// </summary>
+    internal class InternalSidePort : InternalBasicMicroscopePort
+    {
+        internal PortType[] existPortType;
+
+        internal InternalSidePort(Connection connection, int hardwareId)
+            : base(connection, hardwareId)
+        {
+            existPortType = new PortType[portLetters.Count];
+            for (int i = 0; i < portLetters.Count; i++)
+            {
+                switch (portLetters[i])
+                {
+                    case "L":
+                        existPortType[i] = PortType.LeftPort;
+                        break;
+                    case "R":
+                        existPortType[i] = PortType.RightPort;
+                        break;
+                    default:
+                        existPortType[i] = PortType.UNDEF;
+                        break;
+                }
+            }
+        }
+    }
+}
