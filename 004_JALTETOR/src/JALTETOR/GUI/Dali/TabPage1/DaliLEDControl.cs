@@ -8,10 +8,9 @@ using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.Embedded.Hal;
 using System.Windows.Forms;
 using VelmeTro.WinCE.HelperClasses;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Reflection;
 using System.Drawing;
-using LockSystemWrapper;
 
 namespace JALTETOR.GUI.Dali.TabPage1
 {
@@ -399,10 +398,10 @@ namespace JALTETOR.GUI.Dali.TabPage1
                     }
                     if (cubeWL != null && cubeWL.Length > 0)
                     {
-                        // sliderBF always falls into the case that deactivates everything. Every
+                        // EL always falls into the case that deactivates everything. Every
                         // slider and shutter is cleared first, and only those whose wavelength
                         // matches the cube are turned back on.
-                        DeaktivateAllLEDSlider(VelmeTro.Embedded.HardwareModel.LEDSlider.sliderBF);
+                        DeaktivateAllLEDSlider(VelmeTro.Embedded.HardwareModel.LEDSlider.EL);
 
                         foreach (BRAVOZAMicroButton ledshutter in _theShutter)
                         {
@@ -419,10 +418,10 @@ namespace JALTETOR.GUI.Dali.TabPage1
                                     if (_theShutter.Count > i)
                                     {
                                         // Shutters are enabled again only while the LED slider
-                                        // position is DF or DFFL3000. In other positions a
+                                        // position is LED or LED_EL. In other positions a
                                         // matching slider is activated but its shutter stays
                                         // disabled.
-                                        if (sliderPos == VelmeTro.Embedded.HardwareModel.LEDSlider.sliderDFFL3000 || sliderPos == VelmeTro.Embedded.HardwareModel.LEDSlider.sliderDF)
+                                        if (sliderPos == VelmeTro.Embedded.HardwareModel.LEDSlider.LED_EL || sliderPos == VelmeTro.Embedded.HardwareModel.LEDSlider.LED)
                                         {
                                             // Checked states are refreshed before each shutter is
                                             // enabled, so the slider's Enabled state follows the
@@ -476,9 +475,8 @@ namespace JALTETOR.GUI.Dali.TabPage1
         {
             switch (sliderPos)
             {
-                case VelmeTro.Embedded.HardwareModel.LEDSlider.sliderNone:
-                case VelmeTro.Embedded.HardwareModel.LEDSlider.sliderBF:
-                case VelmeTro.Embedded.HardwareModel.LEDSlider.sliderFL:
+                case VelmeTro.Embedded.HardwareModel.LEDSlider.Undef:
+                case VelmeTro.Embedded.HardwareModel.LEDSlider.EL:
                     for (int i = 0; i < _theLedSlider.Count; i++)
                     {
                         this._theLedSlider[i].Activated = false;
