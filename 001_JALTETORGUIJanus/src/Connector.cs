@@ -1,7 +1,6 @@
 using System;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.Embedded;
-using VelmeTro.WinCE.Interfaces.HWModel;
 using VelmeTro.WinCE.QVGACompactGUI;
 
 namespace JALTETOR.GUI.Janus

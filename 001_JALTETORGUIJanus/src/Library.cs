@@ -7,7 +7,6 @@ using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
-using VelmeTro.WinCE.Interfaces.HWModel;
 using JALTETOR.GUI.Janus.MainForm;
 using JALTETOR.GUI.Janus.TabPage3;
 
@@ -127,7 +126,7 @@ namespace JALTETOR.GUI.Janus
             _tabPages.Add(new TabPage3FormJ(_mainForm));
             _tabPages.Add(new TabPage4FormJ(_mainForm));
             _tabPages.Add(new TabPage5FormJ(_mainForm));
-            _tabPages.Add(new TabPage6FormJ(_mainForm));
+            _tabPages.Add(new GalriNia.TabPage6Form(_mainForm));
 
             // Layout is built only after all six pages are constructed. The order of the list is
             // the order of the returned array.

@@ -8,7 +8,7 @@ using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 
 namespace JALTETOR.GUI.Janus
@@ -329,7 +329,7 @@ namespace JALTETOR.GUI.Janus
             {
                 return;
             }
-            if (_theDiaphragm.Motorization != MotorizationType.Present)
+            if (_theDiaphragm.Motorization != MotorizationType.Motorized)
             {
                 return;
             }

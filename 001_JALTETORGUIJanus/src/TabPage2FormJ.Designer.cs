@@ -10,7 +10,7 @@ using System.Text;
 using System.Windows.Forms;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.Interfaces.GUI;
@@ -957,25 +957,25 @@ namespace JALTETOR.GUI.Janus
             if (_NosepieceMagnificationDifferent == true)
             {
                 _TMPortText.Add(_sTextEyepieces + " " + _sTextLeft);
-                _TMPortMagnification.Add(_thePorts.Ports[PortType.Eyepieces].PortMagnification);
+                _TMPortMagnification.Add(_thePorts.Ports[PortType.Visual].PortMagnification);
                 _TMPortText.Add(_sTextCamera + " " + _sTextLeft);
-                _TMPortMagnification.Add(_thePorts.Ports[PortType.Camera].PortMagnification);
+                _TMPortMagnification.Add(_thePorts.Ports[PortType.DocTop].PortMagnification);
 
                 _TMPortText.Add(_sTextEyepieces + " " + _sTextRight);
-                _TMPortMagnification.Add(_thePorts.Ports[PortType.Eyepieces].PortMagnification);
+                _TMPortMagnification.Add(_thePorts.Ports[PortType.Visual].PortMagnification);
                 _TMPortText.Add(_sTextCamera + " " + _sTextRight);
-                _TMPortMagnification.Add(_thePorts.Ports[PortType.Camera].PortMagnification);
+                _TMPortMagnification.Add(_thePorts.Ports[PortType.DocTop].PortMagnification);
                 _TMPortIndexMax = 4;
             }
             else
             {
                 //Eyepiece
                 _TMPortText.Add(_sTextEyepieces);
-                _TMPortMagnification.Add(_thePorts.Ports[PortType.Eyepieces].PortMagnification);
+                _TMPortMagnification.Add(_thePorts.Ports[PortType.Visual].PortMagnification);
 
                 //Camera
                 _TMPortText.Add(_sTextCamera);
-                _TMPortMagnification.Add(_thePorts.Ports[PortType.Camera].PortMagnification);
+                _TMPortMagnification.Add(_thePorts.Ports[PortType.DocTop].PortMagnification);
                 _TMPortIndexMax = 2;
                 if (_TMPortIndexMax <= _TMPortIndex)
                 {

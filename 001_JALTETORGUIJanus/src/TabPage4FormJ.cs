@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using VelmeTro.WinCE.Interfaces.GUI;
-using VelmeTro.WinCE.UtilityClasses;
 using VelmeTro.Embedded.Hal;
 using VelmeTro.WinCE.HelperClasses;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.WinCE.QVGACompactGUI;
-using VelmeTro.WinCE.MicroscopeInterfaces;
 using VelmeTro.Embedded;
 using VelmeTro;
 

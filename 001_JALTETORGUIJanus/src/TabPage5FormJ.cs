@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.WinCE.QVGACompactGUI;
-using VelmeTro.Hardware.PeripheralClasses;
-using VelmeTro.WinCE.GUI;
 using VelmeTro.Embedded;
-using VelmeTro.WinCE.GUI.VGACompactGUI;
 using JALTETOR.GUI.Janus.TabPage5;
 using VelmeTro.Embedded.Hal;
 
@@ -75,7 +72,7 @@ namespace JALTETOR.GUI.Janus
                 int lTempIndex = this.bravozaHorizontalToolbar1.NoOfButtons;
                 this.bravozaHorizontalToolbar1.NoOfButtons++;
 
-                TabPage5_UserControl4J tabpage5_UserControl4J = new TabPage5_UserControl4J(_theMainForm);
+                GalriNia.TabPage5.TabPage5_UserControl4 tabpage5_UserControl4J = new GalriNia.TabPage5.TabPage5_UserControl4(_theMainForm);
                 _standardControls.Add(tabpage5_UserControl4J);
                 tabpage5_UserControl4J.Visible = false;
                 // The panel is hidden before its layout is built, so it does not show until

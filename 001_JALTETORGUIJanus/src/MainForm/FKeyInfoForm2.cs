@@ -10,7 +10,7 @@ using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 
 namespace JALTETOR.GUI.Janus.MainForm

@@ -13,7 +13,7 @@ using VelmeTro.QVGACompactGUI;
 
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace JALTETOR.GUI.Janus.TabPage3
 {

@@ -12,7 +12,7 @@ using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.QVGACompactGUI;
 
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace JALTETOR.GUI.Janus.TabPage3
 {

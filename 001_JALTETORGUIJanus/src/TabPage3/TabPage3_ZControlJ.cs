@@ -2,8 +2,6 @@ namespace JALTETOR.GUI.Janus.TabPage3
 {
 	#region
 
-	using Resources;
-	using CommonLibrary;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;
@@ -11,17 +9,14 @@ namespace JALTETOR.GUI.Janus.TabPage3
 	using System.IO;
 	using System.Reflection;
 	using System.Windows.Forms;
-	using LASConfigLib;
 	using VelmeTro.Embedded;
 	using VelmeTro.Embedded.Hal;
-	using VelmeTro.Embedded.HardwareModel;
-	using VelmeTro.Embedded.Hal.EhalHardware;
+	using static VelmeTro.Embedded.HardwareModel;
 	using VelmeTro.QVGACompactGUI;
 	using VelmeTro.WinCE.HelperClasses;
 	using VelmeTro.WinCE.Interfaces;
 	using VelmeTro.WinCE.Interfaces.GUI;
 	using VelmeTro.WinCE.QVGACompactGUI;
-	using LMS.Utils;
 	#endregion
 
 	/// <summary>
@@ -440,7 +435,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 				{
 					// Displayed positions are converted to micrometres. A failed lookup leaves the
 					// previous converter in place.
-					_mconv = _theZDrive.Converters.Find(Metrics.MICRO_METER);
+					_mconv = _theZDrive.Converters.Find(Metrics.Microns);
 				}
 			}
 			catch (CommunicationException ex)
@@ -679,16 +674,16 @@ namespace JALTETOR.GUI.Janus.TabPage3
 				{
 					// In the left and right modes only the first drive is moved. That drive was
 					// chosen by operating side when the components were mapped.
-					case SyncModus.STAGES_LEFT:
+					case SyncModus.Left:
 						if (_theZDrive != null) _theZDrive.MoveAsynctoLowLimit();
 						break;
-					case SyncModus.STAGES_RIGHT:
+					case SyncModus.Right:
 						if (_theZDrive != null) _theZDrive.MoveAsynctoLowLimit();
 						break;
 					// In sync mode both drives move, and each is handled on its own. A drive with
 					// a lower limit set (0 or more) goes to that limit. A drive without one goes
 					// to its own Min, so one stage can travel farther than the other.
-					case SyncModus.STAGES_SYNC:
+					case SyncModus.Both:
 						if ((_theZDrive != null) && (_theZDriveSecond != null))
 						{
 							if (_theZDrive.LowerThreshold >= 0) _theZDrive.MoveAsynctoLowLimit();
@@ -714,16 +709,16 @@ namespace JALTETOR.GUI.Janus.TabPage3
 			{
 				switch (_theMicroscope.SelectedSyncModus)
 				{
-					case SyncModus.STAGES_LEFT:
+					case SyncModus.Left:
 						if (_theZDrive != null) _theZDrive.MoveAsynctoFocus();
 						break;
-					case SyncModus.STAGES_RIGHT:
+					case SyncModus.Right:
 						if (_theZDrive != null) _theZDrive.MoveAsynctoFocus();
 						break;
 					// In sync mode both drives move, and each is handled on its own. A drive with
 					// a focus limit set goes to that limit. A drive without one goes to its own
 					// Max.
-					case SyncModus.STAGES_SYNC:
+					case SyncModus.Both:
 						if ((_theZDrive != null) && (_theZDriveSecond != null))
 						{
 							if (_theZDrive.FocusThreshold >= 0) _theZDrive.MoveAsynctoFocus();
@@ -749,7 +744,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 			{
 				// Stopping follows the same mode split as moving. In sync mode both drives are
 				// stopped, and otherwise only the first.
-				if (_theMicroscope.SelectedSyncModus == SyncModus.STAGES_SYNC)
+				if (_theMicroscope.SelectedSyncModus == SyncModus.Both)
 				{
 					if (!(_theZDrive == null) & !(_theZDriveSecond == null))
 					{
@@ -1026,8 +1021,8 @@ namespace JALTETOR.GUI.Janus.TabPage3
 		{
 			// The buttons are checked right away rather than waiting for the change event. They
 			// reflect the request even when no simultaneous function exists and nothing is sent.
-			SetStepMode(StepMode.COARSE);
-			ShowStepMode(StepMode.COARSE);
+			SetStepMode(StepMode.Coarse);
+			ShowStepMode(StepMode.Coarse);
 		}
 
 		/// <summary>
@@ -1037,8 +1032,8 @@ namespace JALTETOR.GUI.Janus.TabPage3
 		/// <param name="e">das Event Argument</param>
 		private void SpeedFineButton_Click(object sender, EventArgs e)
 		{
-			SetStepMode(StepMode.FINE);
-			ShowStepMode(StepMode.FINE);
+			SetStepMode(StepMode.Fine);
+			ShowStepMode(StepMode.Fine);
 		}
 
 		/// <summary>
@@ -1080,11 +1075,11 @@ namespace JALTETOR.GUI.Janus.TabPage3
 		{
 			switch (mode)
 			{
-				case StepMode.COARSE:
+				case StepMode.Coarse:
 					SpeedCoarseButton.Checked = true;
 					SpeedFineButton.Checked = false;
 					break;
-				case StepMode.FINE:
+				case StepMode.Fine:
 					SpeedCoarseButton.Checked = false;
 					SpeedFineButton.Checked = true;
 					break;
@@ -1151,13 +1146,13 @@ namespace JALTETOR.GUI.Janus.TabPage3
 			var s = "??";
 			switch (_theMicroscope.SelectedSyncModus)
 			{
-				case SyncModus.STAGES_LEFT:
+				case SyncModus.Left:
 					s = _sTextSyncModeLeft;
 					break;
-				case SyncModus.STAGES_RIGHT:
+				case SyncModus.Right:
 					s = _sTextSyncModeRight;
 					break;
-				case SyncModus.STAGES_SYNC:
+				case SyncModus.Both:
 					s = _sTextSyncModeSync;
 					break;
 			}

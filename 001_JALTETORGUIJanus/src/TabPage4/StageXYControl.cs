@@ -5,11 +5,10 @@ using System.Windows.Forms;
 
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 using VelmeTro.WinCE;
 using VelmeTro.WinCE.Interfaces.GUI;
-using VelmeTro.WinCE.Interfaces.LAS;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 
@@ -35,7 +34,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
         private StagePoint _pStagePosStored;
 	    private StagePoint _pStagePosStoredSecond;
 	    private StagePoint _pStoredPultPosSecond;
-	    private SyncModus _controlStageSide = SyncModus.Normal;
+	    private SyncModus _controlStageSide = SyncModus.None;
 
         private Simultanfunction _theSimultanfunction;
         private IMainForm _theMainForm = null;
@@ -45,7 +44,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
         private Point _newPos;
         private StagePoint _currentPos;
 	    private StagePoint _currentPosSecond;
-        private StepMode _stepMode = StepMode.Slow;
+        private StepMode _stepMode = StepMode.Fine;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label XPositionLabel;
@@ -143,15 +142,15 @@ namespace JALTETOR.GUI.Janus.TabPage4
             if (_theMicroscope.IsRightFSCSide == true)
             {
                 _theStage = _theMicroscope.StageRight;
-                _theStageSecond = _theMicroscope.FindUnit(TypeId.MCStageLeft) as Stage;
+                _theStageSecond = _theMicroscope.FindUnit(TypeId.STAGE) as Stage;
                 _theZDrive = _theMicroscope.ZDriveRight;
-                _theZDriveSecond = _theMicroscope.FindUnit(TypeId.MCZDriveLeft) as ZDrive;
+                _theZDriveSecond = _theMicroscope.FindUnit(TypeId.IdZDrive) as ZDrive;
             }
             else
             {
-                _theStage = _theMicroscope.FindUnit(TypeId.MCStageLeft) as Stage;
+                _theStage = _theMicroscope.FindUnit(TypeId.STAGE) as Stage;
                 _theStageSecond = _theMicroscope.StageRight;
-                _theZDrive = _theMicroscope.FindUnit(TypeId.MCZDriveLeft) as ZDrive;
+                _theZDrive = _theMicroscope.FindUnit(TypeId.IdZDrive) as ZDrive;
                 _theZDriveSecond = _theMicroscope.ZDriveRight;
             }
 
@@ -421,11 +420,11 @@ namespace JALTETOR.GUI.Janus.TabPage4
         {
             switch (mode)
             {
-                case StepMode.Fast:
+                case StepMode.Coarse:
                     this.SpeedCoarseButton.Checked = true;
                     this.SpeedFineButton.Checked = false;
                     break;
-                case StepMode.Slow:
+                case StepMode.Fine:
                     this.SpeedCoarseButton.Checked = false;
                     this.SpeedFineButton.Checked = true;
                     break;
@@ -744,7 +743,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
                 return;
 	        }
 
-	        if(_theMicroscope.SelectedSyncModus == SyncModus.Fsc)
+	        if(_theMicroscope.SelectedSyncModus == SyncModus.Both)
 	        {
            	        _theStage.MoveToAsync(pos) ; 
 		            // _pStoredPultPosSecond is set by GetStagePos in sync mode, so GetStagePos has
@@ -771,7 +770,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
                 return point;
             }
 
-            if (_theMicroscope.SelectedSyncModus == SyncModus.Fsc)
+            if (_theMicroscope.SelectedSyncModus == SyncModus.Both)
             {
                 _pStoredPultPosSecond = _StoredPointsSecond[pos - 1];
             }
@@ -784,20 +783,20 @@ namespace JALTETOR.GUI.Janus.TabPage4
          */
         public SyncModus ConvertSavedStageSide(string side)
         {
-            SyncModus sideMode = SyncModus.Normal;
+            SyncModus sideMode = SyncModus.None;
 
             switch (side)
             {
-                // The letters map to the opposite side's mode: "L" gives RightOnly and "R" gives
-                // LeftOnlyOrLegacy.
+                // The letters map to the opposite side's mode: "L" gives Right and "R" gives
+                // Left.
                 case "L":
-                    sideMode = SyncModus.RightOnly;
+                    sideMode = SyncModus.Right;
                     break;
                 case "R":
-                    sideMode = SyncModus.LeftOnlyOrLegacy;
+                    sideMode = SyncModus.Left;
                     break;
                 case "S":
-                    sideMode = SyncModus.Fsc;
+                    sideMode = SyncModus.Both;
                     break;
             }
 
@@ -1032,7 +1031,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             // coordinates below.
             _newPos = ConvertPoint(_pStagePosStored);
 
-            if (_theMicroscope.SelectedSyncModus != SyncModus.Fsc)
+            if (_theMicroscope.SelectedSyncModus != SyncModus.Both)
             {
                 try
                 {
@@ -1075,7 +1074,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
             _newPos = new Point(e.X, e.Y);
             StagePoint newPoint = ConvertPoint(MapOrientation(_newPos));
 
-            if (_theMicroscope.SelectedSyncModus != SyncModus.Fsc)
+            if (_theMicroscope.SelectedSyncModus != SyncModus.Both)
             {
                 try
                 {
@@ -1150,14 +1149,14 @@ namespace JALTETOR.GUI.Janus.TabPage4
 
         private void SpeedCoarseButton_Click(object sender, EventArgs e)
         {
-            SetStepMode(StepMode.Fast);
-            ShowStepMode(StepMode.Fast);
+            SetStepMode(StepMode.Coarse);
+            ShowStepMode(StepMode.Coarse);
         }
 
         private void SpeedFineButton_Click(object sender, EventArgs e)
         {
-            SetStepMode(StepMode.Slow);
-            ShowStepMode(StepMode.Slow);
+            SetStepMode(StepMode.Fine);
+            ShowStepMode(StepMode.Fine);
         }
 
         private void StoredPositionControl_DataValueChanged(object sender, EventArgs e)

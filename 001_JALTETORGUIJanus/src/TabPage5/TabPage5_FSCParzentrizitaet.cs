@@ -6,9 +6,7 @@ using VelmeTro.Embedded; //Hardware Access
 using VelmeTro.Embedded.Hal; //Hardware Access
 using VelmeTro.WinCE.Interfaces.GUI; // Reference to QGlobal.Instance.theMainForm
 using VelmeTro.WinCE.HelperClasses; // for Demomode
-using VelmeTro.Embedded.HardwareModel; //Hardware Access
-using VelmeTro.WinCE.DataProvider;
-using VelmeTro.Embedded.Utility; //StageRef
+using static VelmeTro.Embedded.HardwareModel; //Hardware Access
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.QVGACompactGUI;
 using System.Drawing.Imaging;
@@ -38,9 +36,9 @@ namespace JALTETOR.GUI.Janus.TabPage5
         private int _objectiveListIndex = 1;
         private int _objectivePosition = 1;
         /// <summary>
-        /// SimuOff means no calibration is running; the handlers use it to ignore turret events.
+        /// None means no calibration is running; the handlers use it to ignore turret events.
         /// </summary>
-        private SyncModus _parzentrizitaetSide = SyncModus.SimuOff;
+        private SyncModus _parzentrizitaetSide = SyncModus.None;
 
 
         // Local Strings
@@ -153,9 +151,9 @@ namespace JALTETOR.GUI.Janus.TabPage5
 
             _objectiveList.Clear();
 
-            if (objectiveSide == SyncModus.SimuLeft)
+            if (objectiveSide == SyncModus.Left)
             {
-                _parzentrizitaetSide = SyncModus.SimuLeft;
+                _parzentrizitaetSide = SyncModus.Left;
                 for (int i = 0; i < _theNosepieceLeft.ObjecrivesJanus.Count; i++)
                 {
                     if (_theNosepieceLeft.ObjecrivesJanus[i].Magnification != null)
@@ -164,9 +162,9 @@ namespace JALTETOR.GUI.Janus.TabPage5
                     }
                 }
             }
-            if (objectiveSide == SyncModus.SimuRight)
+            if (objectiveSide == SyncModus.Right)
             {
-                _parzentrizitaetSide = SyncModus.SimuRight;
+                _parzentrizitaetSide = SyncModus.Right;
                 for (int i = 0; i < _theNosepieceRight.ObjecrivesJanus.Count; i++)
                 {
                     if (_theNosepieceRight.ObjecrivesJanus[i].Magnification != null)
@@ -230,7 +228,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
         }
 
         /// <summary>
-        /// Returns the page to idle: the index and position go back to 1, the side to SimuOff, and
+        /// Returns the page to idle: the index and position go back to 1, the side to None, and
         /// only the start buttons stay enabled. The status picks the text shown, 2 for end and 3
         /// for abort.
         /// </summary>
@@ -242,7 +240,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
 
             _objectiveListIndex = 1;
             _objectivePosition = 1;
-            _parzentrizitaetSide = SyncModus.SimuOff;
+            _parzentrizitaetSide = SyncModus.None;
 
             labelObjectiveMag.Text = string.Empty;
             SetParzentriziaetLabel(0, status);
@@ -268,7 +266,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
 
         /// <summary>
         /// Must run after StartParzentrizitaet has set the side, because SetParzentrizitaet writes
-        /// nothing while the side is SimuOff. Zero is written for positions 1 to 6 of the current
+        /// nothing while the side is None. Zero is written for positions 1 to 6 of the current
         /// objective.
         /// </summary>
         private void ClearParzentrizitaet()
@@ -321,7 +319,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             if (base.InvokeSelf(new VelmeTro.Embedded.HardwareModel.ControlChanged(NosepieceLeft_PositionChanged), theUnit, pos))
                 return;
 
-            CheckNosepieceObjective(pos, SyncModus.SimuLeft);
+            CheckNosepieceObjective(pos, SyncModus.Left);
         }
         private void NosepieceRight_PositionChanged(Unit theUnit, int pos)
         {
@@ -331,7 +329,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             if (base.InvokeSelf(new VelmeTro.Embedded.HardwareModel.ControlChanged(NosepieceRight_PositionChanged), theUnit, pos))
                 return;
 
-            CheckNosepieceObjective(pos, SyncModus.SimuRight);
+            CheckNosepieceObjective(pos, SyncModus.Right);
         }
         /// <summary>
         /// Only a turret change on the side being calibrated counts. OK is enabled only while that
@@ -343,7 +341,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             if (_theNosepieceLeft == null || _theNosepieceRight == null)
                 return;
 
-            if (side == _parzentrizitaetSide && side == SyncModus.SimuLeft)
+            if (side == _parzentrizitaetSide && side == SyncModus.Left)
             {
                 // Check if the actual Objective fits the index
                 if (pos == _objectivePosition)
@@ -355,7 +353,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
                     ButtonParzentrizitaetOk.Enabled = false;
                 }
             }
-            if (side == _parzentrizitaetSide && side == SyncModus.SimuRight)
+            if (side == _parzentrizitaetSide && side == SyncModus.Right)
             {
                 // Check if the actual Objective fits the index
                 if (pos == _objectivePosition)
@@ -435,28 +433,28 @@ namespace JALTETOR.GUI.Janus.TabPage5
             if (Global.DemoMode == true)
                 return;
 
-            if (nosepieceSide == SyncModus.SimuLeft)
+            if (nosepieceSide == SyncModus.Left)
             {
                 int pos = _theNosepieceLeft.Current;
-                CheckNosepieceObjective(pos, SyncModus.SimuLeft);
+                CheckNosepieceObjective(pos, SyncModus.Left);
             }
-            if (nosepieceSide == SyncModus.SimuRight)
+            if (nosepieceSide == SyncModus.Right)
             {
                 int pos = _theNosepieceRight.Current;
-                CheckNosepieceObjective(pos, SyncModus.SimuRight);
+                CheckNosepieceObjective(pos, SyncModus.Right);
             }
         }
 
         /// <summary>
         /// The stage reports µm and the stored values are whole nm, so 12.5 µm becomes 12500.
-        /// Nothing is stored while the side is SimuOff or the stage for that side is missing.
+        /// Nothing is stored while the side is None or the stage for that side is missing.
         /// </summary>
         private void CalculateParzentrizitaet()
         {
             double Px = 0;
             double Py = 0;
 
-            if (_parzentrizitaetSide == SyncModus.SimuLeft)
+            if (_parzentrizitaetSide == SyncModus.Left)
             {
                 if (_theStageLeft == null)
                     return;
@@ -466,7 +464,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
 
                 SetParzentrizitaet(Px , Py , _objectivePosition);
             }
-            if (_parzentrizitaetSide == SyncModus.SimuRight)
+            if (_parzentrizitaetSide == SyncModus.Right)
             {
                 if (_theStageRight == null)
                     return;
@@ -485,7 +483,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
         /// </summary>
         private void SetParzentrizitaet(double parzentrizitaetXnm, double parzentrizitaetYnm, int idx )
         {
-            if (_parzentrizitaetSide == SyncModus.SimuLeft)
+            if (_parzentrizitaetSide == SyncModus.Left)
             {
                 if (_theNosepieceLeft == null || _objectiveListIndex > _theNosepieceLeft.ObjecrivesJanus.Count || _objectiveListIndex < 1)
                     return;
@@ -493,7 +491,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
                 _theNosepieceLeft.ObjecrivesJanus[_objectiveListIndex-1].SetParzentrizitaetX(idx, Convert.ToInt32(parzentrizitaetXnm));
                 _theNosepieceLeft.ObjecrivesJanus[_objectiveListIndex-1].SetParzentrizitaetY(idx, Convert.ToInt32(parzentrizitaetYnm));
             }
-            if (_parzentrizitaetSide == SyncModus.SimuRight)
+            if (_parzentrizitaetSide == SyncModus.Right)
             {
                 if (_theNosepieceRight == null || _objectiveListIndex > _theNosepieceRight.ObjecrivesJanus.Count || _objectiveListIndex < 1)
                     return;
@@ -516,7 +514,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
         /// <summary>
         /// The order matters: the turret is read again so the OK state matches the hardware, the
         /// stage position is stored under the current index, and only then does the index move on
-        /// and skip empty entries. If that ends the run, the side is SimuOff and the prompt below
+        /// and skip empty entries. If that ends the run, the side is None and the prompt below
         /// is skipped, so the end text stays.
         /// </summary>
         private void ButtonParzentrizitaetOk_Click(object sender, EventArgs e)
@@ -526,7 +524,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
             IncrementObjectiveListIndex();
             CheckObjectiveIndex();
 
-            if (_parzentrizitaetSide != SyncModus.SimuOff)
+            if (_parzentrizitaetSide != SyncModus.None)
             {
                 SetMagnificationLabel(_objectiveListIndex);
                 SetParzentriziaetLabel(_objectivePosition, 1);
@@ -560,7 +558,7 @@ namespace JALTETOR.GUI.Janus.TabPage5
         /// </summary>
         private void ButtonParzentrizitartStartRight_Click(object sender, EventArgs e)
         {
-            StartParzentrizitaet(SyncModus.SimuRight);
+            StartParzentrizitaet(SyncModus.Right);
             ClearParzentrizitaet();
             CheckObjectiveIndex();
 
@@ -568,13 +566,13 @@ namespace JALTETOR.GUI.Janus.TabPage5
             if (_theMicroscope != null)
             {
                 // The sync mode is set to the calibrated side before the user is prompted.
-                _theMicroscope.SelectedSyncModus = SyncModus.SimuRight;
+                _theMicroscope.SelectedSyncModus = SyncModus.Right;
                 _theSimultanfunction.SimuXYZ = 0;
             }
 
             SetParzentriziaetLabel(_objectivePosition, 1);
             SetMagnificationLabel(_objectiveListIndex);
-            ReadandCheckNosepieceObjective(SyncModus.SimuRight);
+            ReadandCheckNosepieceObjective(SyncModus.Right);
 
             // Disable Buttons
             ButtonParzentrizitaetStartLeft.Enabled = false;
@@ -592,20 +590,20 @@ namespace JALTETOR.GUI.Janus.TabPage5
         /// </summary>
         private void ButtonParzentrizitaetStartLeft_Click(object sender, EventArgs e)
         {
-            StartParzentrizitaet(SyncModus.SimuLeft);
+            StartParzentrizitaet(SyncModus.Left);
             ClearParzentrizitaet();
             CheckObjectiveIndex();
 
             //Simultanmode einstellen
             if (_theMicroscope != null)
             {
-                _theMicroscope.SelectedSyncModus = SyncModus.SimuLeft;
+                _theMicroscope.SelectedSyncModus = SyncModus.Left;
                 _theSimultanfunction.SimuXYZ = 0;
             }
                 
             SetMagnificationLabel(_objectiveListIndex);
             SetParzentriziaetLabel(_objectivePosition, 1);
-            ReadandCheckNosepieceObjective(SyncModus.SimuLeft);
+            ReadandCheckNosepieceObjective(SyncModus.Left);
 
             // Disable Buttons
             ButtonParzentrizitaetStartLeft.Enabled = false;

@@ -3,14 +3,12 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Text;
-using VelmeTro.Interfaces;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
 using VelmeTro.QVGACompactGUI;
-using VelmeTro.Common.ErrorHandling;
 namespace JALTETOR.GUI.Janus.TabPage5
 {
     /// <summary>
