@@ -187,6 +187,11 @@ namespace VelmeTro.Embedded
     {
         private const int MethodEvent = 70028;
         private const int MethodsConfigEvent = 70026;
+        /// <summary>
+        /// "70045" answers the TIRF mode (0 none, 1 TIRF, 2 epiTIRF, 3 GSD) and the stand reports
+        /// a change on it; a command no code names, chosen here.
+        /// </summary>
+        private const int TirfModeEvent = 70045;
 
         private CompoundMethods _methods;
 
@@ -212,6 +217,7 @@ namespace VelmeTro.Embedded
 
             connection.EventReceiver.Dispatcher.Add(MethodEvent, EventReceived);
             connection.EventReceiver.Dispatcher.Add(MethodsConfigEvent, EventReceived);
+            connection.EventReceiver.Dispatcher.Add(TirfModeEvent, EventReceived);
         }
 
         /// <summary>
@@ -257,9 +263,15 @@ namespace VelmeTro.Embedded
         private void EventReceived(int cmd, string parm)
         {
             InternalUnit.LogEvent(cmd, parm, this, "Microscope", cmd.ToString());
+            string[] token = Tools.Split(parm, " ");
+            if (cmd == TirfModeEvent)
+            {
+                if (token.Length > 0 && TirfModeChanged != null)
+                    TirfModeChanged(this, (TIRFMode)int.Parse(token[0]));
+                return;
+            }
             if (_methods == null)
                 return;
-            string[] token = Tools.Split(parm, " ");
             switch (cmd)
             {
                 case MethodEvent:
@@ -312,7 +324,7 @@ namespace VelmeTro.Embedded
 
         public TIRFMode GetTirfMode()
         {
-            throw new NotImplementedException();
+            return (TIRFMode)connection.SendReceiveInt(TirfModeEvent.ToString());
         }
 
         public DICShearingPairList GetDICShearingPairs(int objpos)
@@ -410,10 +422,17 @@ namespace VelmeTro.Embedded
                 ConfigureHandWheels(31);
         }
 
+        private const int SetParzentrizitaetCommand = 30;
+        private const int GetParzentrizitaetCommand = 31;
+
+        /// <summary>
+        /// Whether the stand corrects the stage for the parcentricity of the objectives: 1 on,
+        /// 0 off; "&lt;id&gt;031" reads it, "&lt;id&gt;030 &lt;value&gt;" sets it.
+        /// </summary>
         public int Parzentrizitaet
         {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
+            get { return connection.SendReceiveInt(BuildMicroscopeCommand(id, GetParzentrizitaetCommand)); }
+            set { connection.SendReceive(BuildMicroscopeCommand(id, SetParzentrizitaetCommand) + " " + value); }
         }
     }
 }

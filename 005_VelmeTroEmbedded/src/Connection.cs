@@ -6,7 +6,7 @@ using System.Net.Sockets;
 
 namespace VelmeTro.Embedded
 {
-	public class Connection : IDisposable
+	public class Connection : IDisposable, iTransportPeer
 	{
 
 		//member variables

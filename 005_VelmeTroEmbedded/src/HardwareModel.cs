@@ -73,6 +73,9 @@ namespace VelmeTro.Embedded
             MICROSCOPE_IL_EXCITATION_MANAGER,
             MICROSCOPE_TL_FILTER,
             MICROSCOPE_IL_MIRROR,
+            TLFilter1,
+            TLFilter2,
+            TLPolarizer,
         }
 
         /// <summary>
@@ -123,6 +126,9 @@ namespace VelmeTro.Embedded
             TL_DIC = 103,
             TL_POL = 104,
             TL_IMC = 105,
+            // from here to the end of each range: methods the GUI names that no stand converter
+            // produces yet
+            TLPlAm = 106,
             IL_BF = 200,
             IL_OBL = 201,
             IL_DF = 202,
@@ -131,11 +137,31 @@ namespace VelmeTro.Embedded
             Fluo = 205,
             IL_MACRO = 206,
             IL_UV = 207,
+            PC = 208,
+            IA = 209,
+            IL_DIC_NPL = 210,
+            ObliqueCondensor = 211,
+            ObliqueContrast = 212,
+            ObliqueFluorescent = 213,
+            ObliqueConfocal = 214,
+            ObliqueApo360 = 215,
+            APOTOME = 216,
+            DMSTOP = 217,
+            DFC = 218,
             FLUO_PH = 300,
             FLUO_DIC = 301,
             BF_BF = 302,
             CS = 303,
             BF_UV = 304,
+            PC_DeltaFL = 305,
+            PC_StressFL = 306,
+            IC = 307,
+            FluoIC = 308,
+            DenseFluo = 309,
+            CMDC_RC = 310,
+            CMDC_DIC = 311,
+            CMDC_Pol = 312,
+            TLILDF = 313,
         }
 
         public enum MotorizationType
@@ -146,6 +172,13 @@ namespace VelmeTro.Embedded
             Left,
             Right,
             Oblique,
+            MOTORIZED_LARGE_STAGES,
+            MOTORIZED_TOUCH_LARGE_STAGES,
+            Undefined,
+            Software,
+            BothKinds,
+            PlanApoZDrive,
+            PlanApoZDrive_OneLines,
         }
 
         public enum PortType
@@ -176,6 +209,14 @@ namespace VelmeTro.Embedded
             NoOffset,
             NoFocus,
             Focus,
+            eLEDAFSensorOff,
+            eLEDAFSensorOn,
+            eLEDAFStealthOn,
+            eLEDAFSensorFailure,
+            eLEDAFControlOff,
+            eLEDAFControlOn,
+            eLEDAFControlStealthOn,
+            eLEDAFControlFailure,
         }
 
         /// <summary>
@@ -204,38 +245,90 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
-        /// Step modes come from the stand as numbers.
+        /// Which shutter a shutter button drives: the transmitted-light or the UV shutter of the
+        /// TL tile, the incident-light (IllumTL) or the UV (IllumEpi) shutter of the mirror-house
+        /// tile; with DarkField the button drives none.
+        /// </summary>
+        public enum ShutterType
+        {
+            TransmittedLight,
+            UV,
+            IllumTL,
+            IllumEpi,
+            DarkField,
+        }
+
+        /// <summary>
+        /// Step modes come from the stand as numbers: 0 the speed that follows the objective
+        /// (fine), 1 the fixed fast speed (coarse), as Connection configures the hand wheels.
         /// </summary>
         public enum StepMode
         {
+            UNDEFINED = -1,
+            Fine = 0,
+            Coarse = 1,
         }
 
         public enum Metrics
         {
+            Microns,
+            mm,
         }
 
         public enum PropertyId
         {
         }
 
+        /// <summary>
+        /// Which side of an FSC stand the hand wheels and the pages drive: none, the left, both
+        /// together, or the right.
+        /// </summary>
         public enum SyncModus
         {
+            None,
+            Left,
+            Both,
+            Right,
         }
 
         public enum TIRFMode
         {
+            none,
+            TIRF,
+            epiTIRF,
+            GSD,
         }
 
+        /// <summary>
+        /// Whether the nosepiece serves dry objectives, immersion objectives or both.
+        /// </summary>
         public enum ImmDryMode
         {
+            Dry,
+            Imm,
+            Combi,
         }
 
+        /// <summary>
+        /// The shape of a position of the incident-light field diaphragm wheel.
+        /// </summary>
         public enum FieldShape
         {
+            FullyOpen,
+            PartiallyOpenByLutex,
         }
 
+        /// <summary>
+        /// Fixed positions of the FSC split diaphragm, numbered as the stand reports them
+        /// (1 left in, 2 right in, 3 split, 4 mix).
+        /// </summary>
         public enum JanusDiaphragmFixPos
         {
+            Undefined = 0,
+            Left_In = 1,
+            Right_In = 2,
+            All_In = 3,
+            All_Out = 4,
         }
 
         public delegate void ControlChanged(Unit unit, int value);

@@ -746,6 +746,16 @@ namespace VelmeTro.Embedded
         PrimoObserver = 11,
         Orion = 12,
         Pathology = 13,
+        // stands the GUI names that GetMicroscopeStandType does not produce yet
+        DMI6000_Motorized = 14,
+        InfMot = 15,
+        IX3 = 16,
+        EPIPHOT = 17,
+        DMRE = 18,
+        CYTO = 19,
+        Andromeda = 20,
+        Fluo = 21,
+        Applicare = 22,
     }
 
     public interface THouse : Unit, IDisposable, BasicControl

@@ -111,7 +111,7 @@ namespace VelmeTro.Embedded
             if (stand.IndexOf("FSC") >= 0)
                 return StandType.FSC;
             if (stand.IndexOf("LED_4000") >= 0)
-                return StandType.Dali4000;
+                return stand.IndexOf("PATHO") >= 0 ? StandType.Pathology : StandType.Dali4000;
             if (stand.IndexOf("CFS") >= 0)
                 return StandType.CFS;
             if (stand.IndexOf("DMI") >= 0)

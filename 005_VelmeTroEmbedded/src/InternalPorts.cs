@@ -114,6 +114,25 @@ namespace VelmeTro.Embedded
             _positionChanged += handler;
         }
 
+        /// <summary>
+        /// The port letter each position answers on "&lt;id&gt;032 pos".
+        /// </summary>
+        public List<string> PortProperties
+        {
+            get { return new List<string>(portLetters); }
+        }
+
+        public List<int> PortPositions
+        {
+            get
+            {
+                List<int> positions = new List<int>();
+                for (int pos = 1; pos <= portLetters.Count; pos++)
+                    positions.Add(pos);
+                return positions;
+            }
+        }
+
         private void EventReceived(int cmd, string parm)
         {
             InternalUnit.LogEvent(cmd, parm, this, "Port", cmd.ToString());

@@ -64,7 +64,8 @@ namespace VelmeTro.Embedded {
 					connection.MasterId = id;
 
 					if (id == 70) {
-						if (InternalUnit.GetMicroscopeStandType(connection) == StandType.Dali4000) {
+						StandType standType = InternalUnit.GetMicroscopeStandType(connection);
+						if (standType == StandType.Dali4000 || standType == StandType.Pathology) {
 							return new InternalDaliLED4000Stand(id, connection, OnDispose);
 						} else {
 							return new CompoundMicroscope(id, connection, OnDispose);

@@ -6,7 +6,7 @@ using VelmeTro;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.QVGACompactGUI;
 
 namespace JALTETOR.GUI.GalriNia
@@ -347,10 +347,10 @@ namespace JALTETOR.GUI.GalriNia
             if( _theDIC.Motorization == MotorizationType.Motorized )
             {
                 int nrObjective = 0;
-                Method currentMethod = Method.NONE;
+                Method currentMethod = Method.UNDEF;
 
-                // On a communication failure the fallbacks are objective 0 and Method.NONE.
-                // Method.NONE is not a DIC case, so the prism parts end up disabled.
+                // On a communication failure the fallbacks are objective 0 and Method.UNDEF.
+                // Method.UNDEF is not a DIC case, so the prism parts end up disabled.
                 try
                 {
                     nrObjective = _theNosepiece.Current;
@@ -818,7 +818,7 @@ namespace JALTETOR.GUI.GalriNia
                 _theMethods = _theMicroscope.Methods;
                 // The condenser turret is looked up by unit type, so it may be absent and stays
                 // null in that case.
-                _theCondenserTurret = (CondenserTurret)_theMicroscope.FindUnit( TypeId.ID_KONDENSORREVOLVER );
+                _theCondenserTurret = (CondenserTurret)_theMicroscope.FindUnit( TypeId.IdCondenserTurret );
             }
         }
 

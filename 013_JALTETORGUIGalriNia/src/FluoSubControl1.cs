@@ -96,7 +96,7 @@ namespace JALTETOR.GUI.GalriNia
 				SubscribeEventhandlers();
 
 				// set all buttons enable/disable depending of motorization
-				if (_theILTurret.Motorization != HardwareModel.MotorizationType.Motorised)
+				if (_theILTurret.Motorization != HardwareModel.MotorizationType.Motorized)
 				{
 					// A turret that is not motorised cannot be moved from here, so its buttons
 					// only show the cubes.
@@ -357,7 +357,7 @@ namespace JALTETOR.GUI.GalriNia
 										button.Visible = true;
 
 										/// show the RGB line if the stand is no DMI8 and the cube has emitter bands
-										if (_theMicroscope.Microscope.StandType != StandType.DMI8_Motorized
+										if (_theMicroscope.Microscope.StandType != StandType.DMI8_M
 											&& theCube.EmmitterBands != "-")
 										{
 											// EnableRGBLine is only ever set true here. It is
@@ -394,7 +394,7 @@ namespace JALTETOR.GUI.GalriNia
 			if (	(null != _theCM) 
 				 && (_theCM.Current != HardwareModel.Method.IC)
 				 && (_theCM.Current != HardwareModel.Method.FluoIC)
-				 && (_theCM.Current != HardwareModel.Method.DIC)
+				 && (_theCM.Current != HardwareModel.Method.TL_DIC)
 				 && (_theCM.Current != HardwareModel.Method.DenseFluo)
 				 && (_theILTurret.Motorization != HardwareModel.MotorizationType.Software))
 			{
@@ -607,7 +607,7 @@ namespace JALTETOR.GUI.GalriNia
 					// Any turret that is not motorised always gets the all-cubes bar, because its
 					// buttons are disabled and only show the cubes.
 					if ( _theCM.Current == HardwareModel.Method.IC || 
-						 _theILTurret.Motorization != HardwareModel.MotorizationType.Motorised)
+						 _theILTurret.Motorization != HardwareModel.MotorizationType.Motorized)
 					{
 						// show every Cube if the ContrastMethod 'IC' is active
 						if (!_bCSBar || bfirstTime)
@@ -678,7 +678,7 @@ namespace JALTETOR.GUI.GalriNia
 				// A position of 0 or less is ignored, and only a motorised turret is moved.
 				if ( (_theMicroscope != null) && (iNewPos > 0) && (_theILTurret != null) )
 				{
-					if ( _theILTurret.Motorization == HardwareModel.MotorizationType.Motorised )
+					if ( _theILTurret.Motorization == HardwareModel.MotorizationType.Motorized )
 					{
 						// adjusting filter
 						_theILTurret.Current = iNewPos;
@@ -721,7 +721,7 @@ namespace JALTETOR.GUI.GalriNia
 			{
 				if ( (_theMicroscope != null) && (iNewPos > 0) && (_theILTurret != null) )
 				{
-					if ( _theILTurret.Motorization == HardwareModel.MotorizationType.Motorised )
+					if ( _theILTurret.Motorization == HardwareModel.MotorizationType.Motorized )
 					{
 						_theILTurret.SetAimedPos(iNewPos);
 						// The method is switched right after the aimed position is set. The aim

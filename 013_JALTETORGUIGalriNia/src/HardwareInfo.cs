@@ -306,7 +306,7 @@ namespace JALTETOR.GUI.GalriNia
 			TreeNode node = new TreeNode();
 			nodes.Add(node);
 			try {
-				if (unit.Motorization == HardwareModel.MotorizationType.ReadOnly) {
+				if (unit.Motorization == HardwareModel.MotorizationType.Encoded) {
 					node.Text = String.Format("Control ({0}, {1}-{2} read-only)",
 						control.Current, control.Min, control.Max);
 				}

@@ -9,7 +9,7 @@ using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.Embedded.Hal;
 
 namespace JALTETOR.GUI.GalriNia

@@ -177,4 +177,27 @@ namespace JALTETOR.GUI.GalriNia {
 		Lamp,
 		FIM
 	}
+	/// <summary>
+	/// Positions of the incident-light mirror house (ILMirrorHouse.Current).
+	/// </summary>
+	internal enum EType {
+		Inclined = 1,
+		Straight = 2
+	}
+	/// <summary>
+	/// Values of the incident-light and UV shutters and of the external light source shutter;
+	/// Autorun is the toggle request written to a shutter.
+	/// </summary>
+	internal enum LemsModes {
+		None = 0,
+		Light = 1,
+		Autorun = 2
+	}
+	/// <summary>
+	/// Indexes of the standard and the selected image in a button's image list.
+	/// </summary>
+	internal enum Button_Images {
+		STANDARD = 0,
+		SELECTED = 1
+	}
 }

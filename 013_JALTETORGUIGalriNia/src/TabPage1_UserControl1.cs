@@ -5,10 +5,9 @@ using System.Reflection;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.QVGACompactGUI;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.WinCE.HelperClasses.JALTETORInterfaces;
 
 
 namespace JALTETOR.GUI.GalriNia
@@ -217,7 +216,7 @@ namespace JALTETOR.GUI.GalriNia
 
         private void UpdateUVShutter(Method method)
             {
-            if ((method == Method.FLUO_UV))
+            if ((method == Method.IL_UV))
             {
                 ilControl.IsUVControl = true;
             }
@@ -306,7 +305,7 @@ namespace JALTETOR.GUI.GalriNia
                 // This reads the method from the hardware outside any try block, so a
                 // CommunicationException here is not caught in this method; callers such as
                 // UpdateLampSwitch and SwitchLamp catch it instead.
-                if (_theMethods.Current == Method.FLUO_UV)
+                if (_theMethods.Current == Method.IL_UV)
                 {
                     ILButton.Checked = true;
                 }
@@ -418,7 +417,7 @@ namespace JALTETOR.GUI.GalriNia
             {
                 return;
             }
-            if (method == Method.DLR_IMPR_UV) //CR169238
+            if (method == Method.BF_UV) //CR169238
             {
                 TLButton.Text = _sButtonAxisUVText;
             }

@@ -11,7 +11,7 @@ using VelmeTro.Embedded.Hal;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Reflection;
 
 namespace JALTETOR.GUI.GalriNia
@@ -412,7 +412,7 @@ namespace JALTETOR.GUI.GalriNia
                 // 1) contrast method
                 if (_theCM != null)
                 {
-                    if (mempos.Method != Method.UNKNOWN_METHOD)
+                    if (mempos.Method != Method.UNDEF)
                     {
                         string sValue = mempos.Method.ToString();
                         // Enum names use underscores, so a name such as TL_BF is shown as "TL-BF".
@@ -745,7 +745,7 @@ namespace JALTETOR.GUI.GalriNia
             if (iIndex < 0 || iIndex >= this._theMemoryFunction.MemoryPositions.Count)
                 return true;
 
-            if (this._theMemoryFunction.MemoryPositions[iIndex].Method == Method.UNKNOWN_METHOD)
+            if (this._theMemoryFunction.MemoryPositions[iIndex].Method == Method.UNDEF)
                 return true;
 
             return false;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Windows.Forms;
 using System.ComponentModel;
 using VelmeTro.QVGACompactGUI;
@@ -170,14 +170,14 @@ namespace JALTETOR.GUI.GalriNia
             }
             else
             {
-                this.bravozaSmallButtonCombi.Tag = Method.TLILContrast;
-                this.bravozaSmallButtonIL.Tag = Method.ILFluorescence;
-                this.bravozaSmallButtonTL.Tag = Method.TLBrightfield;
-                this.bravozaSmallButton4.Tag = Method.TLPolarization;
-                this.bravozaSmallButton5.Tag = Method.TLPhaseContrast;
-                this.bravozaSmallButton6.Tag = Method.ILFluorescenceSingleFilter;
-                this.bravozaSmallButton7.Tag = Method.TLIntDIC;
-				this.bravozaSmallButton8.Tag = Method.TLDF;
+                this.bravozaSmallButtonCombi.Tag = Method.FLUO_DIC;
+                this.bravozaSmallButtonIL.Tag = Method.Fluo;
+                this.bravozaSmallButtonTL.Tag = Method.TL_BF;
+                this.bravozaSmallButton4.Tag = Method.TL_POL;
+                this.bravozaSmallButton5.Tag = Method.TL_PH;
+                this.bravozaSmallButton6.Tag = Method.Fluo;
+                this.bravozaSmallButton7.Tag = Method.TL_DIC;
+				this.bravozaSmallButton8.Tag = Method.TL_DF;
 
                 this._allButtons.Add(this.bravozaSmallButtonCombi);
                 this._allButtons.Add(this.bravozaSmallButtonIL);
@@ -846,7 +846,7 @@ namespace JALTETOR.GUI.GalriNia
 
             // If the current method cannot be read, this combined method is assumed, and then both
             // shutter controls are shown.
-            Method m = Method.TLILContrast;
+            Method m = Method.FLUO_DIC;
             try
             {
                 m = this._theMicroscope.Methods.Current;
@@ -898,18 +898,18 @@ namespace JALTETOR.GUI.GalriNia
             }
             else
             {
-                this.tlFilterControl1.ShutterType = ShutterType.Normal;
+                this.tlFilterControl1.ShutterType = ShutterType.TransmittedLight;
             }
 
             // Reflected dark field uses a dark-field shutter. Every other method uses the
             // switchable shutter.
-            if (m == Method.ILDF)
+            if (m == Method.IL_DF)
             {
                 this.ilMirrorControl1.ShutterType = ShutterType.DarkField;
             }
             else
             {
-                this.ilMirrorControl1.ShutterType = ShutterType.SwitchableShutter;
+                this.ilMirrorControl1.ShutterType = ShutterType.IllumTL;
             }
 
         }
@@ -1033,7 +1033,7 @@ namespace JALTETOR.GUI.GalriNia
 
                 //if there is an opticgrid slider,then assume it is used at UV and it is not configured
                 //(otherwise it should have been configured as ILFluorescenceSingleFilter method which combines opticgrid and filters)
-                if ((_theOpticGrid != null) && (_theOpticGrid.GetOpticGridSlider()) && (theTurretCube != null) && (_theMethods.Current == Method.ILFluorescence))
+                if ((_theOpticGrid != null) && (_theOpticGrid.GetOpticGridSlider()) && (theTurretCube != null) && (_theMethods.Current == Method.Fluo))
                 {
                     hasSlider = true;
                 }
@@ -1043,7 +1043,7 @@ namespace JALTETOR.GUI.GalriNia
                 // && binds tighter than ||, so this means (cube, bands and fluorescence) or
                 // hasSlider. hasSlider already requires a cube, so theTurretCube.Name is never
                 // read on null.
-                if ((theTurretCube != null) && (theBands != "-") && (_theMethods.Current == Method.ILFluorescence) || hasSlider)
+                if ((theTurretCube != null) && (theBands != "-") && (_theMethods.Current == Method.Fluo) || hasSlider)
                 {
 
                     SwitchSubControl(this._subIFWExMControl, theTurretCube.Name);
@@ -1192,7 +1192,7 @@ namespace JALTETOR.GUI.GalriNia
 
                 // A turret change only matters when a cube is in place (position above 0) and
                 // fluorescence is the current method.
-                if ((value > 0) && (this._theMethods.Current == Method.ILFluorescence))
+                if ((value > 0) && (this._theMethods.Current == Method.Fluo))
                 {
                     this.ShowSubControl3(0);
                 }
@@ -1224,7 +1224,7 @@ namespace JALTETOR.GUI.GalriNia
                     return;
                 }
 
-				if ((_theILTurret.Current > 0) && (this._theMethods.Current == Method.ILFluorescence))
+				if ((_theILTurret.Current > 0) && (this._theMethods.Current == Method.Fluo))
                 {
                     this.ShowSubControl3(0);
                 }
@@ -1269,8 +1269,8 @@ namespace JALTETOR.GUI.GalriNia
             switch (method)
             {
                 // Both DIC methods open the fine-adjustment panel, unless it is already visible.
-                case (Method.TLIntDIC):
-                case (Method.ILSIDCircular):
+                case (Method.TL_DIC):
+                case (Method.IL_DIC):
                     if (_SubDicFineAdjustmentControl.Visible == false)
                     {
                         this.SwitchSubControl(this._SubDicFineAdjustmentControl, "");
@@ -1282,7 +1282,7 @@ namespace JALTETOR.GUI.GalriNia
                     break;
                 // For this combined method, each call flips between the fine-adjustment panel and
                 // the default panel.
-                case (Method.TLILContrast):
+                case (Method.FLUO_DIC):
                     if (this._SubDicFineAdjustmentControl.Visible == true)
                     {
                         if (QVGACompactGUI.CurrentStyleAssemblyName.IsNewStyle)
@@ -1309,7 +1309,7 @@ namespace JALTETOR.GUI.GalriNia
                     }
 
                     break;
-                case (Method.ILFluorescence):
+                case (Method.Fluo):
 
                         // A refresh, or a click while the aperture panel is inactive, picks the
                         // panel from the hardware. A click while it is active returns to the

@@ -3,12 +3,10 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro;
-using VelmeTro.Common;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.Workflow;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using System.Windows.Forms.Design;
 using VelmeTro.QVGACompactGUI;
 
@@ -259,7 +257,7 @@ namespace JALTETOR.GUI.GalriNia
 		{
 			// The RGB line is off for RC, DIC, Pol and UV and when no method object exists. It is
 			// on for every other method.
-			if (_theCM != null && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.CMDC_RC && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.CMDC_DIC  && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.CMDC_Pol  && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.UV)
+			if (_theCM != null && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.CMDC_RC && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.CMDC_DIC  && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.CMDC_Pol  && _theCM.Current != VelmeTro.Embedded.HardwareModel.Method.IL_UV)
 			{
 				Toolbar.EnableRGBLine=true;
 			}
@@ -448,7 +446,7 @@ namespace JALTETOR.GUI.GalriNia
 			// These methods allow a direct cube switch. For any other method, Toolbar_Click
 			// switches to Fluo with an aimed position instead.
 			if (theMethod == VelmeTro.Embedded.HardwareModel.Method.Fluo 
-				|| theMethod == VelmeTro.Embedded.HardwareModel.Method.UV 
+				|| theMethod == VelmeTro.Embedded.HardwareModel.Method.IL_UV 
 				|| theMethod == VelmeTro.Embedded.HardwareModel.Method.CMDC_Pol 
 				|| theMethod == VelmeTro.Embedded.HardwareModel.Method.CMDC_DIC)
 			{  	

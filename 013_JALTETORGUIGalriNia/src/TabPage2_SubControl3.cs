@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Drawing;
-using Leica.CoreCommunication;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
 using System.Windows.Forms;

@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.Interfaces.GUI;
@@ -948,28 +948,28 @@ namespace JALTETOR.GUI.GalriNia
 
             bool bShowPortState = false;
 
-            if (_thePorts.Ports.ContainsKey(PortType.Ocular))
+            if (_thePorts.Ports.ContainsKey(PortType.Visual))
             {
                 // The port state is shown only when at least one port unit reports its position
                 // (encoded or motorized).
-                if (_thePorts.Ports[PortType.Ocular].Parent.Motorization == MotorizationType.Encoded
-                    || _thePorts.Ports[PortType.Ocular].Parent.Motorization == MotorizationType.Motorized)
+                if (_thePorts.Ports[PortType.Visual].Parent.Motorization == MotorizationType.Encoded
+                    || _thePorts.Ports[PortType.Visual].Parent.Motorization == MotorizationType.Motorized)
                 {
                     bShowPortState = true;
                 }
             }
-            if (_thePorts.Ports.ContainsKey(PortType.Prisma3)) 
+            if (_thePorts.Ports.ContainsKey(PortType.SidePort)) 
             {
-                if (_thePorts.Ports[PortType.Prisma3].Parent.Motorization == MotorizationType.Encoded
-                    || _thePorts.Ports[PortType.Prisma3].Parent.Motorization == MotorizationType.Motorized)
+                if (_thePorts.Ports[PortType.SidePort].Parent.Motorization == MotorizationType.Encoded
+                    || _thePorts.Ports[PortType.SidePort].Parent.Motorization == MotorizationType.Motorized)
                 {
                     bShowPortState = true;
                 }
             }
-            if (_thePorts.Ports.ContainsKey(PortType.Left))
+            if (_thePorts.Ports.ContainsKey(PortType.BottomPort))
             {
-                if (_thePorts.Ports[PortType.Left].Parent.Motorization == MotorizationType.Encoded
-                    || _thePorts.Ports[PortType.Left].Parent.Motorization == MotorizationType.Motorized)
+                if (_thePorts.Ports[PortType.BottomPort].Parent.Motorization == MotorizationType.Encoded
+                    || _thePorts.Ports[PortType.BottomPort].Parent.Motorization == MotorizationType.Motorized)
                 {
                     bShowPortState = true;
                 }
@@ -1045,51 +1045,51 @@ namespace JALTETOR.GUI.GalriNia
                     switch (_sPorts[_iTMPortIndex])
                     {
                         case "TubePort":
-                            if (_thePorts.Ports.ContainsKey(PortType.Ocular))
+                            if (_thePorts.Ports.ContainsKey(PortType.Visual))
                             {
-                                dPortMagChgMag = _thePorts.Ports[PortType.Ocular].PortMagnification;
+                                dPortMagChgMag = _thePorts.Ports[PortType.Visual].PortMagnification;
                             }
                             break;
 
                         case "DOC-TOP":
-                            if (_thePorts.Ports.ContainsKey(PortType.Prisma1))
+                            if (_thePorts.Ports.ContainsKey(PortType.DocTop))
                             {
-                                dPortMagChgMag = _thePorts.Ports[PortType.Prisma1].PortMagnification;
+                                dPortMagChgMag = _thePorts.Ports[PortType.DocTop].PortMagnification;
                             }
                             bConsiderPortMagChgMag = true;
                             break;
 
                         case "BottomPort":
-                            if (_thePorts.Ports.ContainsKey(PortType.Left))
+                            if (_thePorts.Ports.ContainsKey(PortType.BottomPort))
                             {
-                                dPortMagChgMag = _thePorts.Ports[PortType.Left].PortMagnification;
+                                dPortMagChgMag = _thePorts.Ports[PortType.BottomPort].PortMagnification;
                             }
                             break;
 
                         case "RightPort":
-                            if (_thePorts.Ports.ContainsKey(PortType.Prisma4))
+                            if (_thePorts.Ports.ContainsKey(PortType.RightPort))
                             {
-                                dPortMagChgMag = _thePorts.Ports[PortType.Prisma4].PortMagnification;
+                                dPortMagChgMag = _thePorts.Ports[PortType.RightPort].PortMagnification;
                             }
                             break;
 
                         case "LeftPort":
-                            if (_thePorts.Ports.ContainsKey(PortType.LeftSide))
+                            if (_thePorts.Ports.ContainsKey(PortType.LeftPort))
                             {
-                                dPortMagChgMag = _thePorts.Ports[PortType.LeftSide].PortMagnification;
+                                dPortMagChgMag = _thePorts.Ports[PortType.LeftPort].PortMagnification;
                             }
                             break;
                         case "DOC-REAR":
-                            if (_thePorts.Ports.ContainsKey(PortType.Prisma2))
+                            if (_thePorts.Ports.ContainsKey(PortType.DocRear))
                             {
-                                dPortMagChgMag = _thePorts.Ports[PortType.Prisma2].PortMagnification;
+                                dPortMagChgMag = _thePorts.Ports[PortType.DocRear].PortMagnification;
                             }
                             break;
 
                         case "TopPort":
-                            if (_thePorts.Ports.ContainsKey(PortType.Cube))
+                            if (_thePorts.Ports.ContainsKey(PortType.TopPort))
                             {
-                                dPortMagChgMag = _thePorts.Ports[PortType.Cube].PortMagnification;
+                                dPortMagChgMag = _thePorts.Ports[PortType.TopPort].PortMagnification;
                             }
                             bConsiderPortMagChgMag = true;
                             break;
@@ -1249,7 +1249,7 @@ namespace JALTETOR.GUI.GalriNia
         private void BuildObjectiveButtons()
         {
             BRAVOZATinyButton _currentTinyButton = null;
-            Method cCurrentMethod = Method.NOTAVAILABLE;
+            Method cCurrentMethod = Method.UNDEF;
 
             try
             {
@@ -1380,7 +1380,7 @@ namespace JALTETOR.GUI.GalriNia
 
             try
             {
-                if (_thePorts == null || !_thePorts.Ports.ContainsKey(PortType.Ocular))
+                if (_thePorts == null || !_thePorts.Ports.ContainsKey(PortType.Visual))
                 {
                     lblPort.Text = "Tube: not configured";
                     TubeToolbar.Visible = false;
@@ -1409,7 +1409,7 @@ namespace JALTETOR.GUI.GalriNia
                             string sIndex = iPortState.ToString();
 
                             // Build Icons
-                            sPortstate = _thePorts.Ports[PortType.Ocular].Parent.PortProperties[iPortState];
+                            sPortstate = _thePorts.Ports[PortType.Visual].Parent.PortProperties[iPortState];
 
                             switch (sPortstate)
                             {
@@ -1423,7 +1423,7 @@ namespace JALTETOR.GUI.GalriNia
                                 case "1,50;2,50;":
                                 case "1,100;2,100;":
                                     // there was no port at 3,
-                                    if (!_thePorts.Ports.ContainsKey(PortType.Prisma2))
+                                    if (!_thePorts.Ports.ContainsKey(PortType.DocRear))
                                     {
                                         BuildTubeToolbarIcon(iPortState, 1, iPosition, 1);
                                     }
@@ -1437,7 +1437,7 @@ namespace JALTETOR.GUI.GalriNia
                                     break;
 
                                 case "2,100;":
-                                    if (_thePorts.Ports.ContainsKey(PortType.Prisma2))
+                                    if (_thePorts.Ports.ContainsKey(PortType.DocRear))
                                     {
                                         BuildTubeToolbarIcon(iPortState, 18, iPosition, 1);
                                     }
@@ -1481,9 +1481,9 @@ namespace JALTETOR.GUI.GalriNia
 
                         // Extra documentation buttons are added only when the rear unit exists and
                         // the ocular unit is encoded.
-                        if (_thePorts.Ports.ContainsKey(PortType.Prisma2))
+                        if (_thePorts.Ports.ContainsKey(PortType.DocRear))
                         {
-                            if (_thePorts.Ports[PortType.Ocular].Parent.Motorization == MotorizationType.Encoded)
+                            if (_thePorts.Ports[PortType.Visual].Parent.Motorization == MotorizationType.Encoded)
                             {
                                 AddDokuPortIcons();
                             }
@@ -1491,15 +1491,15 @@ namespace JALTETOR.GUI.GalriNia
 
                         // A motorized (non-encoded) ocular unit is shown but cannot be clicked.
                         // With BothKinds, clicking depends on whether Prisma2 is encoded.
-                        if (_thePorts.Ports[PortType.Ocular].Parent.Motorization == MotorizationType.Motorized)
+                        if (_thePorts.Ports[PortType.Visual].Parent.Motorization == MotorizationType.Motorized)
                         {
                             TubeToolbar.Enabled = false;
                         }
-                        else if (_thePorts.Ports[PortType.Ocular].Parent.Motorization == MotorizationType.BothKinds)
+                        else if (_thePorts.Ports[PortType.Visual].Parent.Motorization == MotorizationType.BothKinds)
                         {
-                            if (_thePorts.Ports.ContainsKey(PortType.Prisma2))
+                            if (_thePorts.Ports.ContainsKey(PortType.DocRear))
                             {
-                                if (_thePorts.Ports[PortType.Prisma2].Parent.Motorization == MotorizationType.Encoded)
+                                if (_thePorts.Ports[PortType.DocRear].Parent.Motorization == MotorizationType.Encoded)
                                 {
                                     TubeToolbar.Enabled = true;
                                 }
@@ -1549,7 +1549,7 @@ namespace JALTETOR.GUI.GalriNia
 
             // A Prisma3 unit that is not encoded cannot be switched from here, so the whole
             // toolbar is disabled.
-            if (_thePorts.Ports.ContainsKey(PortType.Prisma3) && _thePorts.Ports[PortType.Prisma3].Parent.Motorization != MotorizationType.Encoded)
+            if (_thePorts.Ports.ContainsKey(PortType.SidePort) && _thePorts.Ports[PortType.SidePort].Parent.Motorization != MotorizationType.Encoded)
             {
                 TubeToolbar.Enabled = false;
             }
@@ -1568,9 +1568,9 @@ namespace JALTETOR.GUI.GalriNia
                 if (_sSidePortProperties[iCount].IndexOf('P') >= 0) ++iSidePorts;
             }
 
-            if (_thePorts.Ports.ContainsKey(PortType.Ocular)) bBottomPortExists = true;
-            if (_thePorts.Ports.ContainsKey(PortType.Left)) bHasSideportAndBottomport = true;
-            if (_thePorts.Ports.ContainsKey(PortType.Cube)) _validTopPort = true;
+            if (_thePorts.Ports.ContainsKey(PortType.Visual)) bBottomPortExists = true;
+            if (_thePorts.Ports.ContainsKey(PortType.BottomPort)) bHasSideportAndBottomport = true;
+            if (_thePorts.Ports.ContainsKey(PortType.TopPort)) _validTopPort = true;
 
             
             // Example: 4 side states, one of which contains 'P'. Without an ocular port this gives
@@ -1589,7 +1589,7 @@ namespace JALTETOR.GUI.GalriNia
             TubeToolbar.NoOfButtons = iNoOfButtons;
 		
             //Icons for Ports with sidePort
-            if (_thePorts.Ports.ContainsKey(PortType.Prisma3))
+            if (_thePorts.Ports.ContainsKey(PortType.SidePort))
             {
                 // iPortIndex advances together with iCount. Branches that add a second button
                 // advance it an extra time, and branches that add none step it back.
@@ -1758,7 +1758,7 @@ namespace JALTETOR.GUI.GalriNia
             } // If doc prism
 		
             //Icons for Ports with Absolut Port State
-            if (!_thePorts.Ports.ContainsKey(PortType.Prisma3))
+            if (!_thePorts.Ports.ContainsKey(PortType.SidePort))
             {
                 if (bHasSideportAndBottomport)
                 {
@@ -1790,7 +1790,7 @@ namespace JALTETOR.GUI.GalriNia
             }
 		
             // Icon for Ports without SidePort & without bottomPort
-            if ((!_thePorts.Ports.ContainsKey(PortType.Prisma3)) && (!bHasSideportAndBottomport))
+            if ((!_thePorts.Ports.ContainsKey(PortType.SidePort)) && (!bHasSideportAndBottomport))
             {
                 iSidePorts =  -1 ;
                 if (bBottomPortExists && _sSidePortProperties.Count < iCount)
@@ -1819,30 +1819,30 @@ namespace JALTETOR.GUI.GalriNia
         {
             var bptEncoded = false;
 
-            if (_thePorts.Ports.ContainsKey(PortType.Ocular))
+            if (_thePorts.Ports.ContainsKey(PortType.Visual))
             {
-                if (_thePorts.Ports[PortType.Ocular].Parent.Motorization == MotorizationType.Encoded)
+                if (_thePorts.Ports[PortType.Visual].Parent.Motorization == MotorizationType.Encoded)
                 {
                     bptEncoded = true;
                 }
             }
-            if (_thePorts.Ports.ContainsKey(PortType.Prisma2))
+            if (_thePorts.Ports.ContainsKey(PortType.DocRear))
             {
-                if (_thePorts.Ports[PortType.Prisma2].Parent.Motorization == MotorizationType.Encoded)
+                if (_thePorts.Ports[PortType.DocRear].Parent.Motorization == MotorizationType.Encoded)
                 {
                     bptEncoded = true;
                 }
             }
-            if (_thePorts.Ports.ContainsKey(PortType.Prisma3))
+            if (_thePorts.Ports.ContainsKey(PortType.SidePort))
             {
-                if (_thePorts.Ports[PortType.Prisma3].Parent.Motorization == MotorizationType.Encoded)
+                if (_thePorts.Ports[PortType.SidePort].Parent.Motorization == MotorizationType.Encoded)
                 {
                     bptEncoded = true;
                 }
             }
-            if (_thePorts.Ports.ContainsKey(PortType.Left))
+            if (_thePorts.Ports.ContainsKey(PortType.BottomPort))
             {
-                if (_thePorts.Ports[PortType.Left].Parent.Motorization == MotorizationType.Encoded)
+                if (_thePorts.Ports[PortType.BottomPort].Parent.Motorization == MotorizationType.Encoded)
                 {
                     bptEncoded = true;
                 }
@@ -2012,9 +2012,9 @@ namespace JALTETOR.GUI.GalriNia
             int iDokuPortNo = 0;
             int iPortIndex = 0;
 
-            if (_thePorts.Ports.ContainsKey(PortType.Ocular))
+            if (_thePorts.Ports.ContainsKey(PortType.Visual))
             {
-                iPortIndex = _thePorts.Ports[PortType.Ocular].Parent.PortProperties.Count;
+                iPortIndex = _thePorts.Ports[PortType.Visual].Parent.PortProperties.Count;
             }
 
             iNoOfPorts = TubeToolbar.NoOfButtons;
@@ -2024,7 +2024,7 @@ namespace JALTETOR.GUI.GalriNia
                   // Get the positions ot the doku ports
                 int iPosition = iNoOfPorts + iDokuPortNo;
 
-                string sPortstate = _thePorts.Ports[PortType.Ocular].Parent.PortProperties[iCounter];
+                string sPortstate = _thePorts.Ports[PortType.Visual].Parent.PortProperties[iCounter];
               
 
                 switch (sPortstate)
@@ -2234,14 +2234,14 @@ namespace JALTETOR.GUI.GalriNia
 
             try
             {
-                if (_thePorts.Ports.ContainsKey(PortType.Ocular))
+                if (_thePorts.Ports.ContainsKey(PortType.Visual))
                 {
-                    int iMax = _thePorts.Ports[PortType.Ocular].Parent.PortProperties.Count;
+                    int iMax = _thePorts.Ports[PortType.Visual].Parent.PortProperties.Count;
 
                     int iPortstate;
                     for (iPortstate = 0; iPortstate < iMax; iPortstate++)
                     {
-                        sPortstate = _thePorts.Ports[PortType.Ocular].Parent.PortProperties[iPortstate];
+                        sPortstate = _thePorts.Ports[PortType.Visual].Parent.PortProperties[iPortstate];
                         // Empty property strings are not counted and do not affect
                         // _iMaxUsedPortNo.
                         if (sPortstate.Length > 0)
@@ -2263,13 +2263,13 @@ namespace JALTETOR.GUI.GalriNia
                 return -1;
             }
 
-            if (_thePorts.Ports.ContainsKey(PortType.Ocular))
+            if (_thePorts.Ports.ContainsKey(PortType.Visual))
             {
-                if (_thePorts.Ports[PortType.Ocular].Parent.Motorization != MotorizationType.Encoded)
+                if (_thePorts.Ports[PortType.Visual].Parent.Motorization != MotorizationType.Encoded)
                 {
                     // For non-encoded units the button count is the unit's Max, not the number of
                     // non-empty property strings.
-                    iCounter = _thePorts.Ports[PortType.Ocular].Parent.Max;
+                    iCounter = _thePorts.Ports[PortType.Visual].Parent.Max;
                 }
             }
 
@@ -2416,7 +2416,7 @@ namespace JALTETOR.GUI.GalriNia
 
             try
             {
-                if (_theMicroscope.Microscope.StandType == StandType.Dm
+                if (_theMicroscope.Microscope.StandType == StandType.DM
                     || _theMicroscope.Microscope.StandType == StandType.Andromeda
                     || _theMicroscope.Microscope.StandType == StandType.Fluo
                     || _theMicroscope.Microscope.StandType == StandType.Applicare
@@ -2424,9 +2424,9 @@ namespace JALTETOR.GUI.GalriNia
                 {
                     // On DM-type stands without a rear unit, the toolbar item is found by the
                     // ocular position alone. With a rear unit, both positions are matched.
-                    if (_thePorts.Ports.ContainsKey(PortType.Ocular) && !_thePorts.Ports.ContainsKey(PortType.Prisma2))
+                    if (_thePorts.Ports.ContainsKey(PortType.Visual) && !_thePorts.Ports.ContainsKey(PortType.DocRear))
                     {
-                        iPortStates = _thePorts.Ports[PortType.Ocular].Parent.Current;
+                        iPortStates = _thePorts.Ports[PortType.Visual].Parent.Current;
 
                         iPortStatesIndex = TubeToolbar.Items.FindPosition(iPortStates);
 
@@ -2434,7 +2434,7 @@ namespace JALTETOR.GUI.GalriNia
                     }
 
                     // DM
-                    if (_thePorts.Ports.ContainsKey(PortType.Ocular) && _thePorts.Ports.ContainsKey(PortType.Prisma2))
+                    if (_thePorts.Ports.ContainsKey(PortType.Visual) && _thePorts.Ports.ContainsKey(PortType.DocRear))
                     {
                         // SetPortState counts how many units it moved. When exactly two moved, one
                         // refresh is skipped and the counter is cleared, so the selection is not
@@ -2444,8 +2444,8 @@ namespace JALTETOR.GUI.GalriNia
                             _iUnitIndex = 0;
                             return;
                         }
-                        int iPos = _thePorts.Ports[PortType.Ocular].Parent.Current;
-                        int iPos2 = _thePorts.Ports[PortType.Prisma2].Parent.Current;
+                        int iPos = _thePorts.Ports[PortType.Visual].Parent.Current;
+                        int iPos2 = _thePorts.Ports[PortType.DocRear].Parent.Current;
                         iPortStatesIndex = ShowSelectedButton(iPos, iPos2);
                     }
                 }
@@ -2459,11 +2459,11 @@ namespace JALTETOR.GUI.GalriNia
             {
                 if (_theMicroscope.Microscope.StandType == StandType.Dmi)
                 {
-                    if (_thePorts.Ports.ContainsKey(PortType.Left) && (_thePorts.Ports.ContainsKey(PortType.Prisma3)))
+                    if (_thePorts.Ports.ContainsKey(PortType.BottomPort) && (_thePorts.Ports.ContainsKey(PortType.SidePort)))
                     {
-                        int iBottomPortPos = _thePorts.Ports[PortType.Prisma3].Parent.Current;
-                        int iPoBottValue = _thePorts.Ports[PortType.Left].Parent.Current;
-                        List<string> pSSPProp = _thePorts.Ports[PortType.Prisma3].Parent.PortProperties;
+                        int iBottomPortPos = _thePorts.Ports[PortType.SidePort].Parent.Current;
+                        int iPoBottValue = _thePorts.Ports[PortType.BottomPort].Parent.Current;
+                        List<string> pSSPProp = _thePorts.Ports[PortType.SidePort].Parent.PortProperties;
                         // For side-port states R,100 and L,100 only one unit matters, so the
                         // bottom value becomes -1 and the match uses Position alone. Position 1 is
                         // never examined here.
@@ -2477,14 +2477,14 @@ namespace JALTETOR.GUI.GalriNia
                         iPortStatesIndex = ShowSelectedButton(iBottomPortPos, iPoBottValue);
                     }
 
-                    if (!(_thePorts.Ports.ContainsKey(PortType.Left)) && (_thePorts.Ports.ContainsKey(PortType.Prisma3)))
+                    if (!(_thePorts.Ports.ContainsKey(PortType.BottomPort)) && (_thePorts.Ports.ContainsKey(PortType.SidePort)))
                     {
-                        int iBottomPortPos = _thePorts.Ports[PortType.Prisma3].Parent.Current;
+                        int iBottomPortPos = _thePorts.Ports[PortType.SidePort].Parent.Current;
                         iPortStatesIndex = ShowSelectedButton(iBottomPortPos, -1);
                     }
-                    if ((_thePorts.Ports.ContainsKey(PortType.Left)) && !(_thePorts.Ports.ContainsKey(PortType.Prisma3)))
+                    if ((_thePorts.Ports.ContainsKey(PortType.BottomPort)) && !(_thePorts.Ports.ContainsKey(PortType.SidePort)))
                     {
-                        int iBottomPortPos = _thePorts.Ports[PortType.Left].Parent.Current;
+                        int iBottomPortPos = _thePorts.Ports[PortType.BottomPort].Parent.Current;
                         // Without Prisma3 the buttons were built with Position -1, so the lookup
                         // has to use -1 as well.
                         iPortStatesIndex = ShowSelectedButton(-1, iBottomPortPos);
@@ -2535,20 +2535,20 @@ namespace JALTETOR.GUI.GalriNia
                     
                     // On DMI stands the ocular unit is not driven from here; those stands use the
                     // Prisma3 and Left units.
-                    if (_thePorts.Ports.ContainsKey(PortType.Ocular) && _theMicroscope.Microscope.StandType != StandType.Dmi)
+                    if (_thePorts.Ports.ContainsKey(PortType.Visual) && _theMicroscope.Microscope.StandType != StandType.Dmi)
                     {
-                        if (_thePorts.Ports[PortType.Ocular].Parent.Current != iPosition)
+                        if (_thePorts.Ports[PortType.Visual].Parent.Current != iPosition)
                         {
-                            _thePorts.Ports[PortType.Ocular].Parent.Current = iPosition;
+                            _thePorts.Ports[PortType.Visual].Parent.Current = iPosition;
                             _iUnitIndex++;
                         }
                     }
 
-                    if (_thePorts.Ports.ContainsKey(PortType.Prisma3))
+                    if (_thePorts.Ports.ContainsKey(PortType.SidePort))
                     {
                             // Prisma3 is written even when it is already at iPosition, so it
                             // always adds to the counter, unlike the other units.
-                            _thePorts.Ports[PortType.Prisma3].Parent.Current = iPosition;
+                            _thePorts.Ports[PortType.SidePort].Parent.Current = iPosition;
                             _iUnitIndex++;
                     }
                     
@@ -2558,17 +2558,17 @@ namespace JALTETOR.GUI.GalriNia
                 // 0 means no second unit is moved.
                 if (iPort > 0)
                 {
-                    if (_thePorts.Ports.ContainsKey(PortType.Left)
-                    && _thePorts.Ports[PortType.Left].Parent.Current != iPort)
+                    if (_thePorts.Ports.ContainsKey(PortType.BottomPort)
+                    && _thePorts.Ports[PortType.BottomPort].Parent.Current != iPort)
                     {
-                        _thePorts.Ports[PortType.Left].Parent.Current = iPort;
+                        _thePorts.Ports[PortType.BottomPort].Parent.Current = iPort;
                         _iUnitIndex++;
                     }
 
-                    if (_thePorts.Ports.ContainsKey(PortType.Prisma2)
-                    && _thePorts.Ports[PortType.Prisma2].Parent.Current != iPort)
+                    if (_thePorts.Ports.ContainsKey(PortType.DocRear)
+                    && _thePorts.Ports[PortType.DocRear].Parent.Current != iPort)
                     {
-                        _thePorts.Ports[PortType.Prisma2].Parent.Current = iPort;
+                        _thePorts.Ports[PortType.DocRear].Parent.Current = iPort;
                         _iUnitIndex++;
                     }
                 }
@@ -3080,14 +3080,14 @@ namespace JALTETOR.GUI.GalriNia
 
                 // Property and position lists are filled pairwise, so index i of both describes
                 // the same state.
-                if (_theMicroscope != null && _thePorts.Ports.ContainsKey(PortType.Prisma3))
+                if (_theMicroscope != null && _thePorts.Ports.ContainsKey(PortType.SidePort))
                 {
-                    int iMax = _thePorts.Ports[PortType.Prisma3].Parent.PortProperties.Count;
+                    int iMax = _thePorts.Ports[PortType.SidePort].Parent.PortProperties.Count;
 
                     for (int i = 0; i < iMax; i++)
                     {
-                        _sSidePortProperties.Add(_thePorts.Ports[PortType.Prisma3].Parent.PortProperties[i]);
-                        _sSidePortPositions.Add(_thePorts.Ports[PortType.Prisma3].Parent.PortPositions[i]);
+                        _sSidePortProperties.Add(_thePorts.Ports[PortType.SidePort].Parent.PortProperties[i]);
+                        _sSidePortPositions.Add(_thePorts.Ports[PortType.SidePort].Parent.PortPositions[i]);
                     }
                 }
             }
@@ -3111,37 +3111,37 @@ namespace JALTETOR.GUI.GalriNia
 
             try
             {
-                if (_thePorts.Ports.ContainsKey(PortType.Prisma1))
+                if (_thePorts.Ports.ContainsKey(PortType.DocTop))
                 {
                     _sPorts.Add("DOC-TOP");
                     _alTMDisplayTexts.Add(_sTextCamera);
                 }
-                if (_thePorts.Ports.ContainsKey(PortType.Prisma2))
+                if (_thePorts.Ports.ContainsKey(PortType.DocRear))
                 {
                     _sPorts.Add("DOC-REAR");
                     _alTMDisplayTexts.Add(_sTextDokuPort);
                 }
-                if (_thePorts.Ports.ContainsKey(PortType.Ocular))
+                if (_thePorts.Ports.ContainsKey(PortType.Visual))
                 {
                     _sPorts.Add("TubePort");
                     _alTMDisplayTexts.Add(_sTextEyepieces);
                 }
-                if (_thePorts.Ports.ContainsKey(PortType.Left))
+                if (_thePorts.Ports.ContainsKey(PortType.BottomPort))
                 {
                     _sPorts.Add("BottomPort");
                     _alTMDisplayTexts.Add(_sTextBottomPort);
                 }
-                if (_thePorts.Ports.ContainsKey(PortType.LeftSide))
+                if (_thePorts.Ports.ContainsKey(PortType.LeftPort))
                 {
                     _sPorts.Add("LeftPort");
                     _alTMDisplayTexts.Add(_sTextLeftPort);
                 }
-                if (_thePorts.Ports.ContainsKey(PortType.Prisma4))
+                if (_thePorts.Ports.ContainsKey(PortType.RightPort))
                 {
                     _sPorts.Add("RightPort");
                     _alTMDisplayTexts.Add(_sTextRightPort);
                 }
-                if (_thePorts.Ports.ContainsKey(PortType.Cube))
+                if (_thePorts.Ports.ContainsKey(PortType.TopPort))
                 {
                     _sPorts.Add("TopPort");
                     _alTMDisplayTexts.Add(_sTextTopPort);

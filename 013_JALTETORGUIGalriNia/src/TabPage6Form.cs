@@ -1,5 +1,4 @@
 using System;
-using Controls;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -13,19 +12,12 @@ using System.Diagnostics;
 using System.Globalization;
 
 using VelmeTro.WinCE;
-using VelmeTro.WinCE.Interfaces.AlertManager;
 using VelmeTro.WinCE.Interfaces.GUI;
-using VelmeTro.WinCE.Interfaces.Scanning.Processing;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
-using VelmeTro.WinCE.CoreWrapperClasses;
-using VelmeTro.WinCE.CoreWrapperClasses.GUI;
 
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.MicroscopeComponents;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.Objectives;
-using VelmeTro.Embedded.JALTETOR;
 
 using VelmeTro.QVGACompactGUI;
 

@@ -10,7 +10,7 @@ using VelmeTro.WinCE;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.Embedded.Hal;
 using WinCoreWrapper = VelmeTro.WinCE;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.Embedded;
 
 namespace JALTETOR

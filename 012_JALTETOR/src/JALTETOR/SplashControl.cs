@@ -3,7 +3,6 @@ using VGA650CompactGUILibrary;
 using VelmeTro.WinCE.HelperClasses;
 using System.Windows.Forms;
 using System.Threading;
-using VelmeTro.WinCE.ThreadClasses;
 #pragma warning disable 1591
 
 namespace JALTETOR

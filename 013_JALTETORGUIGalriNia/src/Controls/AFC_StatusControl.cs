@@ -8,14 +8,10 @@ namespace JALTETOR.GUI.GalriNia.Controls
     using System.Windows.Forms;
     using VelmeTro;
     using VelmeTro.Embedded;
-    using VelmeTro.Embedded.Comm;
-    using VelmeTro.Embedded.Comm.DevDigiv;
-    using VelmeTro.Embedded.Calibration; 
     using VelmeTro.Embedded.Hal;
-    using VelmeTro.Embedded.HardwareModel;
+    using static VelmeTro.Embedded.HardwareModel;
     using VelmeTro.QVGACompactGUI;
     using VelmeTro.WinCE.HelperClasses;
-    using VelmeTro.WinCE.HelperClasses.UISupport;
     using VelmeTro.WinCE.QVGACompactGUI;
 
     

@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Drawing;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.Embedded.Hal;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.QVGACompactGUI;
@@ -578,7 +578,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			_theMicroscope = Global.theHAL.Microscope;
 			if (_theMicroscope != null)
 			{
-				_theMirrorHouse = (ILMirrorHouse)_theMicroscope.FindUnit(TypeId.ILMirrorHouse);	// MirrorHouse
+				_theMirrorHouse = (ILMirrorHouse)_theMicroscope.FindUnit(TypeId.MICROSCOPE_IL_MIRROR);	// MirrorHouse
 				_theILShutter = _theMicroscope.ILShutter;
 				_theUVShutter = _theMicroscope.UVShutter;
 				_theLampSwitch = _theMicroscope.LampSwitch;
@@ -623,7 +623,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			{
 				// Demo mode always counts as upright, which gives the IL icon set.
 				if (Global.DemoMode) { return false; }
-				return (_theMicroscope != null && _theMicroscope.Microscope.StandType == StandType.Inverted);
+				return (_theMicroscope != null && _theMicroscope.Microscope.StandType == StandType.Dmi);
 			}
 		}
 		private void ShowShutterText()
@@ -647,7 +647,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			// pass must stop before it touches controls.
 			if (InvokeSelf(new ThreadStart(this.UpdateObliqueMode))) { return; }
 			// If the method read fails, None is kept and the oblique button is disabled.
-			Method m = Method.None;
+			Method m = Method.UNDEF;
 			try
 			{
 				if (_theMethods != null)
@@ -693,7 +693,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			// Only the oblique methods enable the oblique button; every other method disables it.
 			switch(m)
 			{
-				case Method.Oblique:				
+				case Method.IL_OBL:				
 				case Method.ObliqueCondensor:	
 				case Method.ObliqueContrast:		
 				case Method.ObliqueFluorescent:	

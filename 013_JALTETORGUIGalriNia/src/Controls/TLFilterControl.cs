@@ -9,7 +9,7 @@ using VelmeTro;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.WinCE.HelperClasses;
 using JALTETOR.GUI.GalriNia;
 using QVGACompactGUI = VelmeTro.QVGACompactGUI;

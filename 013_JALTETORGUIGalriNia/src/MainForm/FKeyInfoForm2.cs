@@ -8,8 +8,9 @@ using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.QVGACompactGUI;
+using JALTETOR.GUI.Janus.MainForm;
 
 namespace JALTETOR.GUI.GalriNia.MainForm
 {

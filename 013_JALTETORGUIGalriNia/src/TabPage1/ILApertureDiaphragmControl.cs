@@ -260,8 +260,8 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 
 				// _theNosepiece is not null-checked here. GetRange checks it first, but the event
 				// handlers also call this method.
-				if ((m == HardwareModel.Method.Fluorescence) &&
-					_theNosepiece.ObjectiveSupportsMethod(objpos,HardwareModel.Method.Fluorescence)
+				if ((m == HardwareModel.Method.Fluo) &&
+					_theNosepiece.ObjectiveSupportsMethod(objpos,HardwareModel.Method.Fluo)
 					&& !Helper.IsUniverse())
 				{
 					// In Fluorescence, with an objective that supports Fluorescence, and on a
@@ -333,7 +333,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 
 			// If reading the method fails, Reflection is used, so the Fluorescence limit is not
 			// applied.
-			HardwareModel.Method m = HardwareModel.Method.Reflection;
+			HardwareModel.Method m = HardwareModel.Method.IL_BF;
 			try
 			{
 				m = _theMethods.Current;

@@ -6,7 +6,7 @@ using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.QVGACompactGUI;
 using System.Drawing;
 using VelmeTro.WinCE.HelperClasses;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.Embedded;
 using System.ComponentModel;
 
@@ -40,7 +40,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 			InitializeComponent();
 			if( LampControl != null)
 			{
-				LampControl.LampType = LampType.LampTransmitted;
+				LampControl.LampType = LampType.ILT_Lamp;
 			}
 			if( ! CurrentStyleAssemblyName.IsNewStyle)
 			{
@@ -76,14 +76,14 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 				if( value == true)
 				{
 					// UV Mode
-					LampControl.LampType = LampType.LampMercuryHBO;
-					ILMirrorHouseControl.ShutterType = ShutterType.EpiFluorescence;
+					LampControl.LampType = LampType.UV_Lamp;
+					ILMirrorHouseControl.ShutterType = ShutterType.IllumEpi;
 				}
 				else
 				{
 					// Standard Mode
-					LampControl.LampType = LampType.LampTransmitted;
-					ILMirrorHouseControl.ShutterType = ShutterType.Transmitted;
+					LampControl.LampType = LampType.ILT_Lamp;
+					ILMirrorHouseControl.ShutterType = ShutterType.IllumTL;
 				}
 			}
 		}

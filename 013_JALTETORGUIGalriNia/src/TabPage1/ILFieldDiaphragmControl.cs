@@ -8,7 +8,7 @@ using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.Embedded;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace JALTETOR.GUI.GalriNia.TabPage1
 {
@@ -226,7 +226,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 			{
 				return;
 			}
-			LFWheelProperty wheelProperty = _theILFieldDiaphragm.Items[ iValue, IndexName.Index];
+			LFWheelProperty wheelProperty = _theILFieldDiaphragm.Items[ iValue, IndexName.Position];
 			switch( wheelProperty.Type)
 			{
 				case FieldShape.PartiallyOpenByLutex:
@@ -328,7 +328,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 			if( _theILFieldDiaphragm.IsDFDiaphragm)
 			{
 				//DF
-				if ( (m != VelmeTro.Embedded.HardwareModel.Method.DARKFIELD) || ! _theNosepiece.ObjectiveSupportsMethod( objpos, VelmeTro.Embedded.HardwareModel.Method.DARKFIELD))
+				if ( (m != VelmeTro.Embedded.HardwareModel.Method.IL_DF) || ! _theNosepiece.ObjectiveSupportsMethod( objpos, VelmeTro.Embedded.HardwareModel.Method.IL_DF))
 				{
 					_max = _theILFieldDiaphragm.Max - 1;
 				}
@@ -341,7 +341,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 		private void ShowFieldControl( VelmeTro.Embedded.HardwareModel.Method m, int objpos)
 		{
 			bool fluo = false;
-			if ( (m == VelmeTro.Embedded.HardwareModel.Method.DARKFIELD) && _theNosepiece.ObjectiveSupportsMethod( objpos, VelmeTro.Embedded.HardwareModel.Method.DARKFIELD))
+			if ( (m == VelmeTro.Embedded.HardwareModel.Method.IL_DF) && _theNosepiece.ObjectiveSupportsMethod( objpos, VelmeTro.Embedded.HardwareModel.Method.IL_DF))
 			{
 				fluo = true;
 			}

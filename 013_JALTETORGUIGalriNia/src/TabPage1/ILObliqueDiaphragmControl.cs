@@ -8,7 +8,7 @@ using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace JALTETOR.GUI.GalriNia.TabPage1
 {

@@ -6,7 +6,7 @@ using System.Globalization;
 
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
 
@@ -205,7 +205,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
                 _theILTurret    = _theMicroscope.ILTurret;
                 _theNosepiece   = _theMicroscope.Nosepiece;
 
-                _theCondenserTurret     = (CondenserTurret)_theMicroscope.FindUnit(TypeId.TLCondenserTurret);
+                _theCondenserTurret     = (CondenserTurret)_theMicroscope.FindUnit(TypeId.IdCondenserTurret);
                 _theTLPolarizer         = (Polarizer)_theMicroscope.FindUnit(TypeId.TLPolarizer);
 
                 _thePorts       = _theMicroscope.MicroscopePorts;
@@ -613,7 +613,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 
             // The tube line is built only for upright stands that have a bottom port. Otherwise
             // _sInfoLine5 keeps whatever value it had.
-            if ( _theMicroscope.Microscope.StandType == StandType.Upright )
+            if ( _theMicroscope.Microscope.StandType == StandType.DM )
             {
                 // Look for the v-normal-Port state
                 if (_thePorts.Ports.ContainsKey(PortType.BottomPort))
@@ -731,7 +731,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
           get
           {
             Method theMethod = this.CurrentMethod;
-            if ( theMethod == Method.FL_Incid )
+            if ( theMethod == Method.CS )
               return true;
             
             return false;
@@ -745,12 +745,12 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
           {
             switch ( this.CurrentMethod )
             {
-              case Method.FL_Epi: 
+              case Method.Fluo: 
               case Method.PC_DeltaFL: 
               case Method.PC_StressFL: 
-              case Method.FL_Incid: 
+              case Method.CS: 
                 return true;
-              case Method.DIC_FL: 
+              case Method.FLUO_DIC: 
               default:            
                 return false;
             }
@@ -768,12 +768,12 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             // method is then treated as not incident light.
             switch ( this.CurrentMethod )
             {
-                case Method.BF:
-                case Method.DF:
+                case Method.IL_BF:
+                case Method.IL_DF:
                 case Method.PC:
-                case Method.Pol:
-                case Method.FL_Epi:
-                case Method.FL_DIC:
+                case Method.IL_POL:
+                case Method.Fluo:
+                case Method.FLUO_DIC:
                     return true;
 
                 default:

@@ -5,7 +5,7 @@ using System.Drawing;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.Embedded;
 using VelmeTro.WinCE.QVGACompactGUI;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.Embedded.Hal;
 using VelmeTro.WinCE.HelperClasses;
 
@@ -122,7 +122,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
                 return;
             }
 
-            Method currentMethod = Method.UNKNOWNMETHOD;
+            Method currentMethod = Method.UNDEF;
             int currentObjective = 0;
             try
             {
@@ -340,7 +340,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             if ( this.InvokeSelf( new ControlChanged( Nosepiece_Changed ), new object[] { theUnit, iValue } ) ) return;
 
             GetRange();
-            Method currentMethod = Method.UNKNOWNMETHOD;
+            Method currentMethod = Method.UNDEF;
             try
             {
                 currentMethod = _theMethods.Current;

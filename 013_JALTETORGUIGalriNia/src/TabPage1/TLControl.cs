@@ -6,7 +6,7 @@ using VelmeTro.QVGACompactGUI;
 using JALTETOR.GUI.GalriNia.Controls;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.Embedded.Hal;
 using VelmeTro.Embedded;
 
@@ -25,7 +25,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             {
                 // The lamp panel is shared, so its type must be chosen here, before BuildGUILayout
                 // runs.
-                this.lampControl1.LampType = LampType.TransmittedLampHalogen;
+                this.lampControl1.LampType = LampType.ILT_Lamp;
             }
             // Old-style layout moves the panels so that they overlap by a few pixels; for example,
             // the aperture panel spans x 1..227 and the field panel starts at 225.

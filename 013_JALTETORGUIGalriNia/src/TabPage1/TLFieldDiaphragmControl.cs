@@ -7,7 +7,7 @@ using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
 namespace JALTETOR.GUI.GalriNia.TabPage1
 {
@@ -111,11 +111,11 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             // events are subscribed.
             if (Global.DemoMode)
             {
-                VelmeTro.WinCE.HelperClasses.ResourceManager.Instance.CultureChanged +=
+                VelmeTro.WinCE.QVGACompactGUI.ResourceManager.Instance.CultureChanged +=
                     new EventHandler(Instance_CultureChanged);
                 return;
             }
-            VelmeTro.WinCE.HelperClasses.ResourceManager.Instance.CultureChanged += new EventHandler(Instance_CultureChanged);
+            VelmeTro.WinCE.QVGACompactGUI.ResourceManager.Instance.CultureChanged += new EventHandler(Instance_CultureChanged);
 
             if (_theMicroscope != null)
             {
@@ -195,7 +195,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 
         private void LoadLocalizedStrings()
         {
-            _slabelFieldText = VelmeTro.WinCE.HelperClasses.ResourceManager.Instance.GetString("TabPage1_UserControl1_labelField");
+            _slabelFieldText = VelmeTro.WinCE.QVGACompactGUI.ResourceManager.Instance.GetString("TabPage1_UserControl1_labelField");
         }
 
         private void SetLocalizedStrings()
@@ -272,7 +272,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 
             // Defaults used if reading the hardware throws: with brightfield and position 0,
             // ShowFieldControl leaves the control enabled.
-            Method method = Method.TransmittedBrightfield;
+            Method method = Method.TL_BF;
             int objpos = 0;
             try
             {
@@ -299,7 +299,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             // The control is disabled only when the method is polarized transmitted brightfield
             // and the objective at objpos supports it; any other method or objective leaves it
             // enabled.
-            bool bIsEnabled = ((m == Method.PolarizedTransmittedBrightfield) && _theNosepiece.ObjectiveSupportsMethod(objpos, Method.PolarizedTransmittedBrightfield));
+            bool bIsEnabled = ((m == Method.TL_POL) && _theNosepiece.ObjectiveSupportsMethod(objpos, Method.TL_POL));
 
             FieldControl.Enabled = !bIsEnabled;
         }
@@ -376,7 +376,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             }
             // Falls back to brightfield when the current method cannot be read, which keeps the
             // control enabled.
-            Method m = Method.TransmittedBrightfield;
+            Method m = Method.TL_BF;
             try
             {
                 m = _theMethods.Current;

@@ -7,7 +7,7 @@ using System.Globalization;
 
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.WinCE.QVGACompactGUI;
@@ -199,11 +199,11 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
 
 				// A status that matches none of these checks, such as not activated, leaves the
 				// result false.
-				if( LEDStatus[0] == LEDAFStatus.ACTIVATED_OUTSIDE_RANGE )
+				if( LEDStatus[0] == LEDAFStatus.OutOfRange )
 					retVal = false;
-				if( LEDStatus[0] == LEDAFStatus.ACTIVATED_INSIDE_RANGE )
+				if( LEDStatus[0] == LEDAFStatus.Active )
 					retVal = true;
-				if( LEDStatus[0] == LEDAFStatus.ZONE_RANGE_NOT_SUPPORTED )
+				if( LEDStatus[0] == LEDAFStatus.ZRangeNotSupported )
 					retVal = true;
 
 			}
@@ -222,7 +222,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
 
 				LEDAFStatus []LEDStatus = new LEDAFStatus[2];
 				LEDStatus = _theLEDAF.LEDAFStatus;
-				if( LEDStatus[0] == LEDAFStatus.ZONE_RANGE_NOT_SUPPORTED )
+				if( LEDStatus[0] == LEDAFStatus.ZRangeNotSupported )
 					retVal = false;
 			}
 			return retVal;
@@ -285,36 +285,36 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
 
 				// Focus Status
 				sb.Append("\n" + _locTextFocusStatus + ":\n" );
-				if( LEDStatus[0] == LEDAFStatus.NOT_ACTIVATED )
+				if( LEDStatus[0] == LEDAFStatus.Inactive )
 					sb.Append("   " + _locTextDeactivated + "\n");
 
-				if( LEDStatus[0] == LEDAFStatus.ACTIVATED_OUTSIDE_RANGE )
+				if( LEDStatus[0] == LEDAFStatus.OutOfRange )
 				{
 					sb.Append("   " + _locTextActivated + "\n");            
 					sb.Append("   " + _locTextOutsideRange+ "\n");
 				}
-				if( LEDStatus[0] == LEDAFStatus.ACTIVATED_INSIDE_RANGE )
+				if( LEDStatus[0] == LEDAFStatus.Active )
 				{
 					sb.Append("   " + _locTextActivated + "\n");
 					sb.Append("   " + _locTextInsideRange + "\n");
 				}
-				if( LEDStatus[0] == LEDAFStatus.ZONE_RANGE_NOT_SUPPORTED )
+				if( LEDStatus[0] == LEDAFStatus.ZRangeNotSupported )
 				{
 					sb.Append("   " + _locTextActivated + "\n");
 					sb.Append("   " + _locTextZoneRangeNotSupported + "\n");
 				}
                 // Position
-				if( LEDStatus[1] == LEDAFStatus.STANDING_NO )
+				if( LEDStatus[1] == LEDAFStatus.NoOffset )
 				{
 					sb.Append("   " + _locTextPositionNotSet + "\n");
 					sb.Append("   " + _locTextNotRunning + "\n");
 				}
-				if( LEDStatus[1] == LEDAFStatus.STANDING_YES )
+				if( LEDStatus[1] == LEDAFStatus.NoFocus )
 				{
 					sb.Append("   " + _locTextPositionSet + "\n");
 					sb.Append("   " + _locTextNotRunning + "\n");
 				}
-				if( LEDStatus[1] == LEDAFStatus.RUNNING )
+				if( LEDStatus[1] == LEDAFStatus.Focus )
 				{
 					sb.Append("   " + _locTextPositionSet + "\n");
 					sb.Append("   " + _locTextRunning + "\n");

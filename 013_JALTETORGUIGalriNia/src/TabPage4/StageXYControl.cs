@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using VelmeTro.Embedded;
 using VelmeTro.Embedded.Hal;
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.WinCE.QVGACompactGUI;
@@ -85,8 +85,8 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         {
             return;
         }
-        _theStage = (Stage)_theMicroscope.FindUnit(TypeId.Stage);
-        _theZDrive = (ZDrive)_theMicroscope.FindUnit(TypeId.ZDrive);
+        _theStage = (Stage)_theMicroscope.FindUnit(TypeId.STAGE);
+        _theZDrive = (ZDrive)_theMicroscope.FindUnit(TypeId.IdZDrive);
     }
 
     public override void UpdateData()

@@ -9,7 +9,6 @@ using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE;
 using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
-using JALTETOR.GUI.GalriNia.MainGUI;
 
 namespace JALTETOR.GUI.GalriNia.TabPage5
 {

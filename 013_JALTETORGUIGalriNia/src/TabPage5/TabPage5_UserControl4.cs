@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using VelmeTro.Embedded;
 using VelmeTro.WinCE.Interfaces.GUI;
 using VelmeTro.WinCE.HelperClasses;
-using VelmeTro.WinCE.CoreClasses.Runmode;
 using VelmeTro.WinCE.QVGACompactGUI;
 #endregion
 

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using JALTETOR;
+using VelmeTro.WinCE.HelperClasses;
+using VelmeTro.WinCE.QVGACompactGUI;
+
+/// <summary>
+/// Starts JALTETOR as its Main does, on a stand file of the MicLink stand-in, and touches its
+/// controls as a finger would (press, release), pumping the window's messages meanwhile.
+/// </summary>
+static class Panel
+{
+    /// <summary>What the stand-in received and sent (MICLINK_LOG).</summary>
+    public static readonly string Log = Path.Combine(Path.GetTempPath(), "miclink-" + Process.GetCurrentProcess().Id + ".log");
+
+    /// <summary>Device input the stand-in plays (MICLINK_INPUT): key presses, hand-wheel turns, stand events.</summary>
+    public static readonly string Input = Path.Combine(Path.GetTempPath(), "miclink-" + Process.GetCurrentProcess().Id + ".input");
+
+    /// <summary>What the CE core stand-in recorded (COREDLL_LOG): backlight, touch calibration, registry flush.</summary>
+    public static readonly string CoreLog = Path.Combine(Path.GetTempPath(), "coredll-" + Process.GetCurrentProcess().Id + ".log");
+
+    public static MobileTouchMainForm Start(string stand)
+    {
+        File.Delete(Log);
+        File.Delete(CoreLog);
+        File.WriteAllText(Input, "");
+        Environment.SetEnvironmentVariable("MICLINK_STAND", stand == null ? null : Path.Combine(Repo.Root, "stubs", "MicLink", "stands", stand + ".stand"));
+        Environment.SetEnvironmentVariable("MICLINK_LOG", Log);
+        Environment.SetEnvironmentVariable("MICLINK_INPUT", Input);
+        Environment.SetEnvironmentVariable("COREDLL_LOG", CoreLog);
+        MobileTouchMainForm form = Program.CreateMainForm();
+        form.Show();
+        Pump(() => !Global.theInitStatus.Splash.Visible);
+        return form;
+    }
+
+    /// <summary>The page controls of the main form, as its connector created them.</summary>
+    public static LASSubControlClass[] Pages(MobileTouchMainForm form)
+    {
+        return (LASSubControlClass[])typeof(MobileTouchMainForm).GetField("_tabpages", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+    }
+
+    /// <summary>The first control of type T below the given one.</summary>
+    public static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+    {
+        foreach (Control child in parent.Controls)
+        {
+            T found = child as T;
+            if (found != null && (match == null || match(found)))
+                return found;
+            found = Find(child, match);
+            if (found != null)
+                return found;
+        }
+        return null;
+    }
+
+    public static void Press(Control control, int x = 10, int y = 10)
+    {
+        Mouse(control, "OnMouseDown", x, y);
+    }
+
+    public static void Release(Control control, int x = 10, int y = 10)
+    {
+        Mouse(control, "OnMouseUp", x, y);
+    }
+
+    public static void Click(Control control, int x = 10, int y = 10)
+    {
+        Press(control, x, y);
+        Release(control, x, y);
+    }
+
+    private static void Mouse(Control control, string method, int x, int y)
+    {
+        typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        Application.DoEvents();
+    }
+
+    /// <summary>Pumps the window's messages until the condition holds; false after the timeout.</summary>
+    public static bool Pump(Func<bool> until, int timeoutMs = 10000)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+        while (!until())
+        {
+            if (DateTime.Now > end)
+                return false;
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+        return true;
+    }
+
+    /// <summary>Lets the stand do something by itself, e.g. "press 3" or "$77021 100".</summary>
+    public static void Device(string line)
+    {
+        File.AppendAllText(Input, line + "\n");
+    }
+
+    /// <summary>Waits until the stand-in's log holds a line that starts with the text.</summary>
+    public static bool Received(string line, int timeoutMs = 10000)
+    {
+        return Pump(() => File.Exists(Log) && File.ReadAllLines(Log).Any(l => l.StartsWith(line)), timeoutMs);
+    }
+
+    /// <summary>Waits until the CE core stand-in's log holds a line that starts with the text.</summary>
+    public static bool CoreReceived(string line, int timeoutMs = 10000)
+    {
+        return Pump(() => File.Exists(CoreLog) && File.ReadAllLines(CoreLog).Any(l => l.StartsWith(line)), timeoutMs);
+    }
+
+    /// <summary>
+    /// Readies a finger for a dialog that the next touch opens and runs modally: once a visible
+    /// form holds a control that matches, the texts of that form's controls are kept and the
+    /// control is clicked. Returns the list that receives those texts.
+    /// </summary>
+    public static List<string> Answer(Func<Control, bool> match)
+    {
+        var texts = new List<string>();
+        var timer = new System.Windows.Forms.Timer { Interval = 100 };
+        timer.Tick += (sender, e) =>
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+            {
+                Control found = Find(form, match);
+                if (found != null)
+                {
+                    timer.Dispose();
+                    texts.AddRange(Texts(form));
+                    Click(found);
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        return texts;
+    }
+
+    private static IEnumerable<string> Texts(Control parent)
+    {
+        foreach (Control child in parent.Controls)
+        {
+            yield return child.Text;
+            foreach (string text in Texts(child))
+                yield return text;
+        }
+    }
+}
