@@ -25,8 +25,18 @@ static class Panel
     /// <summary>What the CE core stand-in recorded (COREDLL_LOG): backlight, touch calibration, registry flush.</summary>
     public static readonly string CoreLog = Path.Combine(Path.GetTempPath(), "coredll-" + Process.GetCurrentProcess().Id + ".log");
 
+    private static MobileTouchMainForm _form;
+    private static string _stand;
+
+    /// <summary>
+    /// The main window on the stand, started once: the tests of a test project share it. To start
+    /// on another stand, close the window and reset the HAL first.
+    /// </summary>
     public static MobileTouchMainForm Start(string stand)
     {
+        if (_form != null && !_form.IsDisposed && stand == _stand)
+            return _form;
+        _stand = stand;
         File.Delete(Log);
         File.Delete(CoreLog);
         File.WriteAllText(Input, "");
@@ -34,10 +44,10 @@ static class Panel
         Environment.SetEnvironmentVariable("MICLINK_LOG", Log);
         Environment.SetEnvironmentVariable("MICLINK_INPUT", Input);
         Environment.SetEnvironmentVariable("COREDLL_LOG", CoreLog);
-        MobileTouchMainForm form = Program.CreateMainForm();
-        form.Show();
+        _form = Program.CreateMainForm();
+        _form.Show();
         Pump(() => !Global.theInitStatus.Splash.Visible);
-        return form;
+        return _form;
     }
 
     /// <summary>The page controls of the main form, as its connector created them.</summary>

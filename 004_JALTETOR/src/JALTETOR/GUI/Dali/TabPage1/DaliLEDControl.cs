@@ -756,7 +756,7 @@ namespace JALTETOR.GUI.Dali.TabPage1
             {
                 return;
             }
-            if (ledNumber> this._theLedSlider.Count)
+            if (GetLEDIndex(ledNumber) < 0)
             {
                 return;
             }
@@ -764,9 +764,9 @@ namespace JALTETOR.GUI.Dali.TabPage1
             {
                 return;
             }
-            // The LED number from the callback is 1-based, so LED 1 drives slider 0. The guard
-            // lets ledNumber 0 through, and that gives index -1.
-            this._theLedSlider[ledNumber - 1].Current = value;
+            // The LED number from the callback is the module number; the slider of that module
+            // shows the value.
+            this._theLedSlider[GetLEDIndex(ledNumber)].Current = value;
         }
 
         private void DisableLEDSlider(bool[] ledNumber)

@@ -19,7 +19,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
         private IMainForm _theMainForm;
 
         //fullscreen overlay form
-        private TabPage2_FullScreenForm _theFullscreenForm;
+        private GalriNia.TabPage6_FullScreenForm _theFullscreenForm;
 
         /// <summary>Localized String</summary>
         private string _sLabelConfimationBoxCaption;
@@ -178,7 +178,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
         public override void BuildGUILayout()
         {
             // fullscreen form for screensaver and ... and ... and ...
-            _theFullscreenForm = new TabPage2_FullScreenForm();
+            _theFullscreenForm = new GalriNia.TabPage6_FullScreenForm();
 
             // init subscribed eventhandlers
             SubscribeEventhandlers();
@@ -552,7 +552,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
             _theFullscreenForm.Hide();
             // A touch always hides the overlay. Only Touchhandler mode switches the backlight back
             // on, and only if it was off, so the HAL call is made once.
-            if( _theFullscreenForm.FullscreenMode == TabPage2_FullScreenForm.eFullscreenMode.Touchhandler )
+            if( _theFullscreenForm.FullscreenMode == GalriNia.TabPage6_FullScreenForm.eFullscreenMode.Touchhandler )
             {
                 if ((!_bDisplayBacklightEnabled))
                 {
@@ -560,7 +560,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
                     EnableBacklight(_bDisplayBacklightEnabled);
                 }
             }
-            else if( _theFullscreenForm.FullscreenMode == TabPage2_FullScreenForm.eFullscreenMode.ScreenSaver ) 
+            else if( _theFullscreenForm.FullscreenMode == GalriNia.TabPage6_FullScreenForm.eFullscreenMode.ScreenSaver ) 
             {
                 _theFullscreenForm.UnloadScreensaver();
             }
@@ -594,7 +594,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
                 Global.theHAL.Display.BacklightOff();
                 EnableBacklight(_bDisplayBacklightEnabled);
                 // show overlay form ...
-                _theFullscreenForm.FullscreenMode = TabPage2_FullScreenForm.eFullscreenMode.Touchhandler;
+                _theFullscreenForm.FullscreenMode = GalriNia.TabPage6_FullScreenForm.eFullscreenMode.Touchhandler;
                 _theFullscreenForm.Show();
             }
         }
@@ -816,7 +816,7 @@ namespace JALTETOR.GUI.Dali.TabPage2
             this.DisplayOffButton.BackColor = CurrentStyleAssemblyName.CurrentColorScheme;
             this.DisplayOffButton.BlackSelectedBackground = false;
             this.DisplayOffButton.Blinking = false;
-            this.DisplayOffButton.ButtonType = ButtonType.CheckButton;
+            this.DisplayOffButton.ButtonType = ButtonType.PushButton;
             this.DisplayOffButton.Checked = false;
             this.DisplayOffButton.ImageIndex = -1;
             this.DisplayOffButton.ImageIndexDisabled = -1;

@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using JALTETOR.GUI.Dali.TabPage2;
+using VelmeTro.QVGACompactGUI;
+using VelmeTro.WinCE.HelperClasses;
+using VelmeTro.WinCE.QVGACompactGUI;
+using Xunit;
+
+/// <summary>The settings page on the LED_4000 stand.</summary>
+[Collection("Dali")]
+public class SettingsPageTests
+{
+    private readonly LASSubControlClass _page;
+
+    public SettingsPageTests(DaliPanel panel)
+    {
+        panel.On("led4000");
+        _page = panel.Show(1);
+    }
+
+    private T Control<T>(string name) where T : Control
+    {
+        return Panel.Find<T>(_page, c => c.Name == name);
+    }
+
+    [Fact]
+    public void LanguageFlagSwitchesTheCultureAndTheTexts()
+    {
+        var flags = Control<BRAVOZAHorizontalToolbar>("LanguageToolbar");
+        var language = Control<Label>("labelLanguage");
+
+        Panel.Click(flags, 115, 30);
+
+        Assert.Equal("de", ResourceManager.Instance.Culture.Name);
+        Assert.Equal("German", language.Text);
+        Assert.Equal("de", Global.theUserManager.CurrentUser.FavoriteLanguage);
+
+        Panel.Click(flags, 40, 30);
+
+        Assert.Equal("en", ResourceManager.Instance.Culture.Name);
+        Assert.Equal("English", language.Text);
+    }
+
+    [Fact]
+    public void DisplayOffDarkensTheScreenUntilItIsTouched()
+    {
+        var off = Control<BRAVOZAMediumButton>("DisplayOffButton");
+
+        Panel.Click(off);
+
+        Assert.True(Panel.Received("# backlight off"));
+        Assert.True(Panel.CoreReceived("ExtEscape backlight off"));
+        JALTETOR.GUI.GalriNia.TabPage6_FullScreenForm dark = Application.OpenForms.OfType<JALTETOR.GUI.GalriNia.TabPage6_FullScreenForm>().Single();
+        Assert.True(dark.Visible);
+
+        Panel.Press(dark);
+
+        Assert.True(Panel.CoreReceived("ExtEscape backlight on"));
+        Assert.False(dark.Visible);
+        Assert.False(off.Checked);
+    }
+
+    [Fact]
+    public void BrightnessIsSetSavedAndReadAtTheStart()
+    {
+        var brightness = Control<BRAVOZACounterLargeButton>("BrightnessUpDown");
+        Assert.Equal(DaliPanel.SavedBrightness, brightness.DataValue);
+
+        Panel.Click(brightness, brightness.Width - 10, brightness.Height / 2);
+
+        Assert.Equal(DaliPanel.SavedBrightness + 1, brightness.DataValue);
+        Assert.Equal(DaliPanel.SavedBrightness + 1, Global.theHAL.Display.Brightness);
+        Assert.Contains("<DisplayBrightnes>" + (DaliPanel.SavedBrightness + 1) + "</DisplayBrightnes>",
+            File.ReadAllText(Global.sPath_Root + @"\AppSettings.xml"));
+    }
+
+    [Fact]
+    public void CalibrateRunsTheTouchCalibrationOfTheCore()
+    {
+        var calibrate = Control<BRAVOZAMiniButton>("CalibrateButton");
+        Panel.Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
+
+        Panel.Click(calibrate);
+
+        Assert.True(Panel.CoreReceived("TouchCalibrate"));
+        Assert.True(Panel.CoreReceived("RegFlushKey 0x80000002"));
+        Assert.False(calibrate.Checked);
+    }
+
+    [Fact]
+    public void VersionBoxListsTheVersionsAndStartsTheServiceMode()
+    {
+        // The device's program that makes the service-mode program start at the next boot: the
+        // SetAutostart program (011) under the name the page starts, on a registry of its own.
+        string program = @"\FFSDisk\SetAutostartSTP6000ServiceMode.exe";
+        string registry = Path.Combine(Path.GetTempPath(), "dali-registry-" + Guid.NewGuid());
+        Directory.CreateDirectory(Path.Combine(registry, "LocalMachine", "init"));
+        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppDomain.CurrentDomain.BaseDirectory);
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SetAutostart.exe"), program, true);
+        try
+        {
+            var box = Panel.Answer(c => c.Text == "S");
+            Panel.Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
+
+            Panel.Click(Control<BRAVOZAMiniButton>("VersionButton"));
+
+            Assert.Contains("STP:  " + Global.sVersion + "\nFirmware:  V02.10", box);
+            string values = Path.Combine(registry, "LocalMachine", "init", "values.xml");
+            Assert.True(Panel.Pump(() => File.Exists(values) && File.ReadAllText(values).Contains("Depend120")));
+        }
+        finally
+        {
+            File.Delete(program);
+            Directory.Delete(registry, true);
+        }
+    }
+}
