@@ -32,8 +32,15 @@ namespace JALTETOR
 			// one unless the first is up.
 			while (!Global.theInitStatus.Splash.Visible)
 				System.Threading.Thread.Sleep(50);
-			Global.theHAL.Load(ResourceManager.Instance.GetString("InitMessage1"), ResourceManager.Instance.GetString("InitMessage2"),
-				ResourceManager.Instance.GetString("InitMessage3"), ResourceManager.Instance.GetString("InitMessageLock"));
+			// A stand that answers but could not be initialized: the HAL reported a service code
+			// and its error text on the splash; the form shows it again when it opens.
+			if (!Global.theHAL.Load(ResourceManager.Instance.GetString("InitMessage1"), ResourceManager.Instance.GetString("InitMessage2"),
+				ResourceManager.Instance.GetString("InitMessage3"), ResourceManager.Instance.GetString("InitMessageLock"))
+				&& Global.theInitStatus.ServiceCode != null)
+			{
+				Global.theInitStatus.InitError = true;
+				Global.theInitStatus.InitErrorMessage.Append(Global.theInitStatus.ServiceCode + ": " + Global.theInitStatus.Message.TrimStart('#'));
+			}
 			Global.theDBManager.LoadFKeyDatabase();
 
 			return new MobileTouchMainForm(theCore);
