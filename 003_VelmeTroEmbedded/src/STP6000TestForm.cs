@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
-using VelmeTro.HardwareLayer;
 using VelmeTro.WinCE;
 using System.Threading;
 using VelmeTro.WinCE.HelperClasses;

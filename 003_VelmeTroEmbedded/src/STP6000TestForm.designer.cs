@@ -1,4 +1,3 @@
-using VelmeTro.HardwareLayer;
 using DeviceApplication1;
 namespace VelmeTro.Embedded
 {

@@ -216,11 +216,13 @@ namespace VelmeTro.Embedded
         private void buttonSaveLogfiles_Click(object sender, EventArgs e)
         {
             buttonSaveLogfiles.Checked = false;
+            _successfulJALTETORLogSave = false;
+            _successfulHWMLogSave = false;
             
                 try
                 {
                     // If the stick is not mounted as \Hard Disk or the log does not exist, nothing
-                    // is copied and the flag keeps its current value.
+                    // is copied and the flag stays false.
                     if ((Directory.Exists(@"\Hard Disk")) && (File.Exists(@"\FFSDISK\leicatpc\JALTETOR.log")))
                     {
                         // The delete also runs inside the lock, so the trace listener cannot write

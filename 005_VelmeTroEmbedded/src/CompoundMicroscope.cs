@@ -396,8 +396,9 @@ namespace VelmeTro.Embedded
     }
 
     /// <summary>
-    /// An FSC stand on master node 20: two stands side by side, each with its focus drive, stage
-    /// and lamp (31..35 left, 41..45 right).
+    /// An FSC stand on master node 20: two stands side by side, each with its focus drive, stage,
+    /// nosepiece and lamp (31..35 left, 41..45 right), the simultaneous movement of both (30), the
+    /// split diaphragm (21), the magnification changer (79), the ports (80) and the function keys.
     /// </summary>
     internal class InternalJanusMicroscope : InternalBasicMicroscope, MicroscopeJanus
     {
@@ -417,6 +418,16 @@ namespace VelmeTro.Embedded
             ProbeUnit(IsListed(42) || IsListed(43), delegate { return new InternalStage(connection, standType, 41, 42, 43); });
             ProbeUnit(IsListed(35), delegate { return new InternalLamp(connection, 35, null, LampType.ILT_Lamp); });
             ProbeUnit(IsListed(45), delegate { return new InternalLamp(connection, 45, null, LampType.ILT_Lamp); });
+            ProbeUnit(IsListed(31), delegate { return new InternalZDrive(connection, standType, 31); });
+            ProbeUnit(IsListed(41), delegate { return new InternalZDrive(connection, standType, 41); });
+            ProbeUnit(IsListed(34), delegate { return new InternalNosepieceJanus(connection, 34); });
+            ProbeUnit(IsListed(44), delegate { return new InternalNosepieceJanus(connection, 44); });
+            ProbeUnit(IsListed(21), delegate { return new InternalJanusDiaphragm(connection, 21); });
+            ProbeUnit(IsListed(30), delegate { return new InternalSimultanfunction(connection, 30); });
+            ProbeUnit(IsListed(79), delegate { return new InternalMagchanger(connection, 79); });
+            InternalTubePorts tubePorts = (InternalTubePorts)ProbeUnit(IsListed(80), delegate { return new InternalTubePorts(connection, 80); });
+            ProbeUnit(tubePorts != null, delegate { return new InternalMicroscopePorts(connection, null, null, tubePorts); });
+            ProbeUnit(connection.NumButtons() > 0, delegate { return new InternalFunctionKeys(connection); });
 
             if (IsListed(31))
                 ConfigureHandWheels(31);

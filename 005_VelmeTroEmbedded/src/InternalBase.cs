@@ -132,12 +132,15 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
-        /// A module that names itself is motorized; a unit without a name is manual.
+        /// A module that names itself is motorized, one whose module type ends in "_CODED" is
+        /// moved by hand and reports its position (encoded); a unit without a name is manual.
         /// </summary>
         internal static MotorizationType detectMotorization(string name)
         {
             if (name == null || name.Length == 0)
                 return MotorizationType.Manual;
+            if (name.EndsWith("_CODED"))
+                return MotorizationType.Encoded;
             return MotorizationType.Motorized;
         }
     }

@@ -4,11 +4,10 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 
-using com.alrinor.asi.winembedded.miclink;
 
 namespace VelmeTro.Embedded
 {
-    public class Connection : iConnenction
+    public class ConnectionServiceMode : iConnenction, iTransportPeer
     {
         private EventReceiver _eventReceiver;
         private MicLink.Callback _callback = null;
@@ -48,7 +47,7 @@ namespace VelmeTro.Embedded
 
         public void SendAsync(string cmdline)
         {
-            if (!IsConnected())
+            if (IsConnected())
                 MicLink.SendMicLink(_handle, cmdline);
         }
 
@@ -243,8 +242,11 @@ namespace VelmeTro.Embedded
         {
             get { return _eventReceiver; }
         }
-    } // Connection
+    } // ConnectionServiceMode
 
+    // EventDispatcher and EventReceiver build from the framework's copies (005 EventDispatcher.cs and
+    // EventReceiver.cs); these copies stay out of the build.
+#if false
     internal class EventDispatcher : IDisposable
     {
         internal delegate void Delegate(int cmdcode, string parms);
@@ -489,4 +491,5 @@ namespace VelmeTro.Embedded
         }
 
     }
+#endif
 }

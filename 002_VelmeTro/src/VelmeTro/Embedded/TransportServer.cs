@@ -5,6 +5,13 @@ using System.Threading;
 
 namespace VelmeTro.Embedded
   {
+    /// <summary>The peer a TransportServer sends its replies through: the Connection of the hardware
+    /// model or the service mode's ConnectionServiceMode.</summary>
+  interface iTransportPeer
+    {
+    void SendAsync(string cmdline);
+    }
+
     /// <summary>
     /// This class recieves requests,
     /// puts them into a queue and works them off.
@@ -23,14 +30,14 @@ namespace VelmeTro.Embedded
     ManualResetEvent signalShutdown;
     WaitHandle[] signals;
 
-    Connection connection;
+    iTransportPeer connection;
 
     /// <summary>Constructor of the class. It uses some ressources that are released by calling <code>Dispose</code>.
     /// note: The constructor does not instanciate the peer. It uses reference to the peer.
     /// The peer must be instanciated before calling the constructor and it must be released after
     /// calling Dispose of this class.
      ///</summary>
-    internal TransportServer(Connection connection)
+    internal TransportServer(iTransportPeer connection)
       {
       eventQueue = new Queue<string>();
 
