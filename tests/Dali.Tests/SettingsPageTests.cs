@@ -99,6 +99,7 @@ public class SettingsPageTests
         Directory.CreateDirectory(Path.Combine(registry, "LocalMachine", "init"));
         Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
         Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppDomain.CurrentDomain.BaseDirectory);
+        DeviceFolders.Create();
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SetAutostart.exe"), program, true);
         try
         {

@@ -17,3 +17,15 @@ static class Repo
         }
     }
 }
+
+/// <summary>The device's folders: \FFSDISK, which the code also writes \FFSDisk (one folder on the device's file system).</summary>
+static class DeviceFolders
+{
+    public static void Create()
+    {
+        using (var shell = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", "-c \"mkdir -p /FFSDISK; [ -e /FFSDisk ] || ln -s FFSDISK /FFSDisk\"") { UseShellExecute = false }))
+        {
+            shell.WaitForExit();
+        }
+    }
+}
