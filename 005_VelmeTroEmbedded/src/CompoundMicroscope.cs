@@ -192,6 +192,18 @@ namespace VelmeTro.Embedded
         /// a change on it; a command no code names, chosen here.
         /// </summary>
         private const int TirfModeEvent = 70045;
+        /// <summary>
+        /// The stand's settings are a text that "70039 &lt;seg&gt; 64" reads 64 characters at a
+        /// time from character seg on (Connection.GetMicroscopeInfoData) and "70038 &lt;seg&gt; 64
+        /// &lt;text&gt;" writes; "70040 &lt;slot&gt;" copies between the stand's settings (the
+        /// slot numbers as the settings page passes them, 2 saves to flash) and "70041 &lt;active&gt;
+        /// &lt;changed&gt;" switches the configuration mode (1 / 0). Commands no code names,
+        /// chosen here.
+        /// </summary>
+        private const int SetSettingsCommand = 38;
+        private const int CopySettingsCommand = 40;
+        private const int ConfigurationModeCommand = 41;
+        private const int SettingsSegmentLength = 64;
 
         private CompoundMethods _methods;
 
@@ -234,15 +246,16 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
-        /// The units of the modules in the stand's list: stage 72/73 on focus drive 71, lamp 77
-        /// (with the TL/IL lamp switch), LED module 49, autofocus 48, and the ports of prism 80,
-        /// bottom port 60 and side port 59.
+        /// The units of the modules in the stand's list: stage 72/73 on focus drive 71, the focus
+        /// drive, lamp 77 (with the TL/IL lamp switch), LED module 49, autofocus 48, the ports of
+        /// prism 80, bottom port 60 and side port 59, and the function keys of the panel.
         /// </summary>
         private void ProbeUnits()
         {
             InternalLampSwitchEventProvider lampSwitchEvents = new InternalLampSwitchEventProvider(connection);
 
             ProbeUnit(IsListed(72) || IsListed(73), delegate { return new InternalStage(connection, standType, 71, 72, 73); });
+            ProbeUnit(IsListed(71), delegate { return new InternalZDrive(connection, standType, 71); });
             ProbeUnit(IsListed(77), delegate { return new InternalLamp(connection, 77, lampSwitchEvents, LampType.ILT_Lamp); });
             ProbeUnit(IsListed(49), delegate { return new InternalDaliLED(connection, 49); });
             ProbeUnit(IsListed(48), delegate { return new InternalLEDAutofocus(connection, 48); });
@@ -253,8 +266,50 @@ namespace VelmeTro.Embedded
             ProbeUnit(tubePorts != null || bottomPort != null || sidePort != null,
                 delegate { return new InternalMicroscopePorts(connection, bottomPort, sidePort, tubePorts); });
 
+            ProbeLightPathUnits(lampSwitchEvents);
+            ProbeUnit(connection.NumButtons() > 0, delegate { return new InternalFunctionKeys(connection); });
+
             if (IsListed(71))
                 ConfigureHandWheels(71);
+        }
+
+        /// <summary>
+        /// The units of the light path: on the lamp 77 the TL/IL axis and the shutters it has
+        /// (1 TL, 2 IL, 3 UV), the TL filters 61 and 62, the diaphragms (TL field 83, TL aperture
+        /// 84, IL field 94, IL aperture 95), the IL mirror house 55, the condenser turret 82, the
+        /// TL polarizer 98, the T-house 45, the TL mirror 56, the TL infrared filter 97, the
+        /// nosepiece 76, the DIC turret 85, on the fluorescence module 78 the IL turret, the FIM,
+        /// the ExM and the optic grid, the IFW 54, and the memory positions of the master.
+        /// </summary>
+        private void ProbeLightPathUnits(InternalLampSwitchEventProvider lampSwitchEvents)
+        {
+            int shutters = IsListed(77) ? InternalShutter.Count(connection) : 0;
+            ProbeUnit(IsListed(77), delegate { return new InternalTLILAxisSwitcher(connection, lampSwitchEvents); });
+            ProbeUnit(shutters >= 1, delegate { return new InternalShutter(connection, 1, TypeId.IdTLShutter); });
+            ProbeUnit(shutters >= 2, delegate { return new InternalShutter(connection, 2, TypeId.IdILShutter); });
+            ProbeUnit(shutters >= 3, delegate { return new InternalShutter(connection, 3, TypeId.IdUV3Shutter); });
+
+            ProbeUnit(IsListed(61), delegate { return new InternalTLFilter(connection, 61, TypeId.TLFilter1); });
+            ProbeUnit(IsListed(62), delegate { return new InternalTLFilter(connection, 62, TypeId.TLFilter2); });
+            ProbeUnit(IsListed(83), delegate { return new InternalTLFieldDiaphragm(connection, 83); });
+            ProbeUnit(IsListed(84), delegate { return new InternalTLApertureDiaphragm(connection, 84); });
+            ProbeUnit(IsListed(94), delegate { return new InternalILFieldDiaphragm(connection, 94); });
+            ProbeUnit(IsListed(95), delegate { return new InternalILApertureDiaphragm(connection, 95); });
+            ProbeUnit(IsListed(55), delegate { return new InternalILMirrorHouse(connection, 55); });
+            ProbeUnit(IsListed(82), delegate { return new InternalCondenserTurret(connection, 82); });
+            ProbeUnit(IsListed(98), delegate { return new InternalPolarizer(connection, 98); });
+            ProbeUnit(IsListed(45), delegate { return new InternalTHouse(connection, 45); });
+            ProbeUnit(IsListed(56), delegate { return new InternalTLMirror(connection, 56); });
+            ProbeUnit(IsListed(97), delegate { return new InternalTLCCICFilter(connection, 97); });
+
+            Nosepiece nosepiece = (Nosepiece)ProbeUnit(IsListed(76), delegate { return new InternalNosepiece(connection, 76, _methods); });
+            ProbeUnit(IsListed(85), delegate { return new InternalDICTurret(connection, 85); });
+            ILTurret ilTurret = (ILTurret)ProbeUnit(IsListed(78), delegate { return new InternalILTurret(connection, 78, _methods); });
+            ProbeUnit(IsListed(78), delegate { return new InternalFIM(connection, 78); });
+            ProbeUnit(IsListed(54), delegate { return new InternalIFW(connection, 54); });
+            ProbeUnit(IsListed(78), delegate { return new InternalEXM(connection, 78); });
+            ProbeUnit(IsListed(78), delegate { return new InternalOpticGrid(connection, 78); });
+            ProbeUnit(true, delegate { return new InternalMemoryFunction(connection, id, _methods, nosepiece, ilTurret); });
         }
 
         /// <summary>
@@ -329,47 +384,80 @@ namespace VelmeTro.Embedded
 
         public DICShearingPairList GetDICShearingPairs(int objpos)
         {
-            throw new NotImplementedException();
+            return DICShearing[objpos];
         }
 
         public DICShearingPairList GetDICShearingPairsIL(int objpos)
         {
-            throw new NotImplementedException();
+            return DICShearingIL[objpos];
         }
 
+        /// <summary>
+        /// The TL shearing pairs of the nosepiece's objectives (their parameter 20).
+        /// </summary>
         public DICShearingTable DICShearing
         {
-            get { throw new NotImplementedException(); }
+            get { return new InternalDICShearingTable((Nosepiece)childUnits.Find(TypeId.NOSEPIECE), false); }
         }
 
+        /// <summary>
+        /// The IL shearing pairs of the nosepiece's objectives (their parameter 21).
+        /// </summary>
         public DICShearingTable DICShearingIL
         {
-            get { throw new NotImplementedException(); }
+            get { return new InternalDICShearingTable((Nosepiece)childUnits.Find(TypeId.NOSEPIECE), true); }
         }
 
+        /// <summary>
+        /// Whether the stand is a Pioneer one, as its master tells ("70020").
+        /// </summary>
         public bool IsPioneerM
         {
-            get { throw new NotImplementedException(); }
+            get { return NativeMicroscope.Pioneer; }
         }
 
+        /// <summary>
+        /// Brings the pair with the given index of the current objective's TL or IL shearing
+        /// pairs into the light path: the DIC turret to its prism and, for TL, the condenser
+        /// turret to its condenser position.
+        /// </summary>
         public void SetDICShearing(int value, string axis)
         {
-            throw new NotImplementedException();
+            Nosepiece nosepiece = (Nosepiece)childUnits.Find(TypeId.NOSEPIECE);
+            DICTurret dicTurret = (DICTurret)childUnits.Find(TypeId.DIC_TURRET);
+            if (nosepiece == null || dicTurret == null)
+                return;
+            bool il = axis == "IL";
+            DICShearingPairList pairs = (il ? DICShearingIL : DICShearing)[nosepiece.Current];
+            int i = 0;
+            foreach (DICShearingPair pair in pairs)
+            {
+                if (i++ != value)
+                    continue;
+                dicTurret.Current = pair.DicPos;
+                CondenserTurret condenser = (CondenserTurret)childUnits.Find(TypeId.IdCondenserTurret);
+                if (!il && condenser != null && pair.KonPos > 0)
+                    condenser.Current = pair.KonPos;
+            }
         }
 
         public string GetCustomerSettings()
         {
-            throw new NotImplementedException();
+            return connection.GetMicroscopeInfoData();
         }
 
         public void SetCustomerSettings(string settings)
         {
-            throw new NotImplementedException();
+            for (int seg = 0; seg < settings.Length; seg += SettingsSegmentLength)
+            {
+                string part = settings.Substring(seg, Math.Min(SettingsSegmentLength, settings.Length - seg));
+                connection.SendReceive(BuildMicroscopeCommand(id, SetSettingsCommand) + " " + seg + " " + SettingsSegmentLength + " " + part);
+            }
         }
 
         public void CopySettings(int v)
         {
-            throw new NotImplementedException();
+            connection.SendReceive(BuildMicroscopeCommand(id, CopySettingsCommand) + " " + v);
         }
 
         public void ClearSettings(int c)
@@ -379,7 +467,7 @@ namespace VelmeTro.Embedded
 
         public void SetConfigurationMode(bool configurationActive, bool configurationChanged)
         {
-            throw new NotImplementedException();
+            connection.SendReceive(BuildMicroscopeCommand(id, ConfigurationModeCommand) + " " + (configurationActive ? 1 : 0) + " " + (configurationChanged ? 1 : 0));
         }
 
         public void SetPultID()

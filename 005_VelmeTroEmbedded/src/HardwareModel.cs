@@ -179,6 +179,7 @@ namespace VelmeTro.Embedded
             BothKinds,
             PlanApoZDrive,
             PlanApoZDrive_OneLines,
+            Motorized_CAM_only,
         }
 
         public enum PortType
@@ -192,6 +193,7 @@ namespace VelmeTro.Embedded
             BottomPort,
             TopPort,
             SidePort,
+            FITPORT,
         }
 
         /// <summary>

@@ -7,9 +7,10 @@ namespace VelmeTro.Embedded
 {
     /// <summary>
     /// A module that switches the light path between ports. Its positions count from 1:
-    /// "&lt;id&gt;032 pos" answers the position and the letter of its port (V visual, T top, B bottom,
-    /// L left, R right), "&lt;id&gt;025 pos" the position and its magnification; the module goes to a
-    /// position with "&lt;id&gt;022 pos" and reports it on "&lt;id&gt;023".
+    /// "&lt;id&gt;032 pos" answers the position and where it sends the light (the letter of its port:
+    /// V visual, T top, B bottom, L left, R right; on a side port switch how it splits the light,
+    /// see InternalSidePort), "&lt;id&gt;025 pos" the position and its magnification; the module goes
+    /// to a position with "&lt;id&gt;022 pos" and reports it on "&lt;id&gt;023".
     /// </summary>
     internal abstract class InternalBasicMicroscopePort : InternalUnit, BasicMicroscopePort
     {
@@ -54,7 +55,7 @@ namespace VelmeTro.Embedded
                 }
                 if (letter == null)
                     break;
-                portLetters.Add(letter.ToUpper());
+                portLetters.Add(letter);
             }
         }
 
@@ -115,7 +116,7 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
-        /// The port letter each position answers on "&lt;id&gt;032 pos".
+        /// What each position answers on "&lt;id&gt;032 pos".
         /// </summary>
         public List<string> PortProperties
         {
@@ -181,7 +182,10 @@ namespace VelmeTro.Embedded
     }
 
     /// <summary>
-    /// The side ports; a position that is not a left or right port has type UNDEF.
+    /// The side port switch of an inverted stand: each position answers how it splits the light,
+    /// "port,percent" for each port it sends light to, separated by ";" ("L,50;P,50": half to the
+    /// left port, half up to the eyepieces and the bottom port). existPortType holds the side ports
+    /// that some position sends light to, the left one first.
     /// </summary>
     internal class InternalSidePort : InternalBasicMicroscopePort
     {
@@ -190,22 +194,19 @@ namespace VelmeTro.Embedded
         internal InternalSidePort(Connection connection, int hardwareId)
             : base(connection, hardwareId)
         {
-            existPortType = new PortType[portLetters.Count];
-            for (int i = 0; i < portLetters.Count; i++)
+            List<PortType> types = new List<PortType>();
+            foreach (string port in new string[] { "L", "R" })
             {
-                switch (portLetters[i])
+                foreach (string properties in portLetters)
                 {
-                    case "L":
-                        existPortType[i] = PortType.LeftPort;
+                    if (Array.Exists(properties.Split(';'), delegate(string split) { return split.Split(',')[0] == port; }))
+                    {
+                        types.Add(port == "L" ? PortType.LeftPort : PortType.RightPort);
                         break;
-                    case "R":
-                        existPortType[i] = PortType.RightPort;
-                        break;
-                    default:
-                        existPortType[i] = PortType.UNDEF;
-                        break;
+                    }
                 }
             }
+            existPortType = types.ToArray();
         }
     }
 }

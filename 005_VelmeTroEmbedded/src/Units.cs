@@ -249,9 +249,10 @@ namespace VelmeTro.Embedded
     #region Stage values
 
     /// <summary>
-    /// A stage position in motor steps; the factors convert steps to millimetres.
+    /// A stage position in motor steps; the factors convert steps to millimetres. A value: an
+    /// empty one (default) is the position 0, 0.
     /// </summary>
-    public class StagePoint
+    public struct StagePoint
     {
         private int _x;
         private int _y;

@@ -12,9 +12,8 @@ using VelmeTro.WinCE.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.QVGACompactGUI;
 
-using VelmeTro.Embedded.HardwareModel;
+using static VelmeTro.Embedded.HardwareModel;
 
-using VelmeTro.Embedded.HardwareModel.ControlProperties;
 
 
 namespace SellaTor
@@ -580,9 +579,9 @@ namespace SellaTor
             _thePortMagChg.Control.Current = iControlValue;
         }
       }
-      catch (CommunicationException e)
+      catch (CommunicationException ex)
       {
-        Global.Log.WriteLine(e, "catch CommunicationException");
+        Global.Log.WriteLine(ex, "catch CommunicationException");
       }
     }
 

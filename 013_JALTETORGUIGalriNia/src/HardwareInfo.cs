@@ -78,7 +78,7 @@ namespace JALTETOR.GUI.GalriNia
 
 			Console.WriteLine("Interfaces implementing 'PropertyValue'");
 			foreach (Type t in typeof(PropertyValue).Assembly.GetTypes()) {
-				if (t != typeof(BasicControl) &&
+				if (t != typeof(PropertyValue) &&
 					t.IsPublic &&
 					t.IsInterface &&
 					typeof(PropertyValue).IsAssignableFrom(t)) {

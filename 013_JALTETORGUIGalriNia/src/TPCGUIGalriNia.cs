@@ -9,8 +9,9 @@ namespace JALTETOR.GUI.GalriNia {
 	/// Serializable class that allows to save the user settings
 	/// (manual camera focus, manual lamp illumination) upon quit
 	/// and restore them upon reboot
+	/// (public: the XmlSerializer takes public types only)
 	/// </summary>
-	internal class UserSettings
+	public class UserSettings
 	{
 		/// <summary>
 		/// The structure which is actually serilized

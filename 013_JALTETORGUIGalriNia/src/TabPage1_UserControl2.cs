@@ -255,7 +255,7 @@ namespace JALTETOR.GUI.GalriNia
             if (_theMemoryFunction == null)
                 return;
 
-            if (iPosition < 1 && iPosition > _theMemoryFunction.Max)
+            if (iPosition < 1 || iPosition > _theMemoryFunction.Max)
                 return;
 
             // get the mem. pos. data
@@ -279,7 +279,7 @@ namespace JALTETOR.GUI.GalriNia
             if (_theMemoryFunction == null)
                 return;
 
-            if (iPos < 1 && iPos > _theMemoryFunction.Max)
+            if (iPos < 1 || iPos > _theMemoryFunction.Max)
                 return;
 
             string sLine1 = "";
@@ -556,7 +556,7 @@ namespace JALTETOR.GUI.GalriNia
             if (_theNosepiece == null)
                 return;
 
-            if (iPosition <= 0 && iPosition > _theMemoryFunction.Max)
+            if (iPosition <= 0 || iPosition > _theMemoryFunction.Max)
                 return;
 
             // The mode check runs only on a motorized nosepiece; otherwise the position is

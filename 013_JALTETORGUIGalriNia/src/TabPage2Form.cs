@@ -435,7 +435,7 @@ namespace JALTETOR.GUI.GalriNia
                             this.Controls.Add(aButton);
                             this._allButtons.Add(aButton);
                             this.SetValidMarker(aButton, curObjective);
-                            this._allButtons[i].BringToFront();
+                            aButton.BringToFront();
                         }
                     }
                 }

@@ -2070,7 +2070,7 @@ namespace JALTETOR.GUI.GalriNia
                 {
                     // The read happens before any toolbar change, so a communication error leaves
                     // the toolbars hidden.
-                    iMagChngPos = _activeMagChanger.Current - 1;
+                    iMagChngPos = _activeMagChanger.Current;
                 }
                 catch (CommunicationException ce)
                 {

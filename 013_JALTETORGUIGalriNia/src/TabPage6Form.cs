@@ -89,8 +89,10 @@ namespace JALTETOR.GUI.GalriNia
                 {
                     return "\\Hard Disk\\JALTETORUserSettings.xml";
                 }
-                // Only Name is null-checked above; Microscope.Microscope is dereferenced here
-                // without a check.
+                if (Global.theHAL.Microscope.Microscope == null)
+                {
+                    return "\\Hard Disk\\JALTETORUserSettings.xml";
+                }
                 string serial = Global.theHAL.Microscope.Microscope.SerialNumber;
                 string name = Global.theHAL.Microscope.Name;
                 return String.Format("{0}-{1} (SN {2}).xml", "\\Hard Disk\\JALTETORUserSettings", name, serial);
@@ -633,7 +635,8 @@ namespace JALTETOR.GUI.GalriNia
 
         private void Exit_Click(object sender, EventArgs e)
         {
-
+            // The host closes the application on this page's ExitMainApplication.
+            OnExitMainApplication(this, e);
         }
 		
         private void DisplayOff_Click(object sender, EventArgs e)

@@ -44,6 +44,9 @@ static class Panel
         Environment.SetEnvironmentVariable("MICLINK_LOG", Log);
         Environment.SetEnvironmentVariable("MICLINK_INPUT", Input);
         Environment.SetEnvironmentVariable("COREDLL_LOG", CoreLog);
+        // The F-key database that a device holds in its data folder, installed as the README's start does.
+        Directory.CreateDirectory(Global.sPath_Root);
+        File.Copy(Path.Combine(Repo.Root, "012_JALTETOR", "fkeys-light.xml"), Global.sPath_Root + Global.sFile_FKeyDB, true);
         _form = Program.CreateMainForm();
         _form.Show();
         Pump(() => !Global.theInitStatus.Splash.Visible);

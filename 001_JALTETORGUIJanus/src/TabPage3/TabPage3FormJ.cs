@@ -96,7 +96,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
                 controlZRight = new TabPage3_ZControlJ(_theMainForm);
                 _subControls.Add(controlZRight);//add right Z-drive
                 controlZRight.BuildGUILayout();
-                controlZLeft.Visible = false;
+                controlZRight.Visible = false;
                 Controls.Add(controlZRight);
                 _theMicroscope.IsRightFSCSide = false;
             }
@@ -106,7 +106,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
                 controlZRight = new TabPage3_ZControlJ(_theMainForm);
                 _subControls.Add(controlZRight);
                 controlZRight.BuildGUILayout();
-                controlZLeft.Visible = false;
+                controlZRight.Visible = false;
                 Controls.Add(controlZRight);
                 controlStepMode.Visible = true;
             }

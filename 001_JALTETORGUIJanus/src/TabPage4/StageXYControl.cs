@@ -553,10 +553,8 @@ namespace JALTETOR.GUI.Janus.TabPage4
                     // The stored point is converted to pixels first and only then mirrored, so the
                     // flip is applied in panel coordinates.
                     Point p = MapOrientation(ConvertPoint(_StoredPoints[i]));
-                    // Unset slots hold a default point, which maps to (0,0) or near it and is not
-                    // drawn. A stored point that maps exactly onto the top-left corner is hidden
-                    // the same way.
-                    if (p.X > 0 || p.Y > 0)
+                    // Only the slots that hold a stored position are drawn.
+                    if (_IsPointStored[i])
                     {
                         string number = (i + 1).ToString();
                         g.DrawEllipse(P.StoredPosPen, p.X - 6, p.Y - 6, 12, 12);

@@ -478,26 +478,26 @@ namespace JALTETOR.GUI.Janus.TabPage5
         
         /// <summary>
         /// idx is passed on as the position argument of the setters, while the objective is picked
-        /// by _objectiveListIndex from the turret's own list. Convert.ToInt32 rounds to the nearest
+        /// by _objectiveListIndex from the sorted list. Convert.ToInt32 rounds to the nearest
         /// integer, with halves going to even, and throws OverflowException outside the int range.
         /// </summary>
         private void SetParzentrizitaet(double parzentrizitaetXnm, double parzentrizitaetYnm, int idx )
         {
             if (_parzentrizitaetSide == SyncModus.Left)
             {
-                if (_theNosepieceLeft == null || _objectiveListIndex > _theNosepieceLeft.ObjecrivesJanus.Count || _objectiveListIndex < 1)
+                if (_theNosepieceLeft == null || _objectiveListIndex > _objectiveList.Count || _objectiveListIndex < 1)
                     return;
 
-                _theNosepieceLeft.ObjecrivesJanus[_objectiveListIndex-1].SetParzentrizitaetX(idx, Convert.ToInt32(parzentrizitaetXnm));
-                _theNosepieceLeft.ObjecrivesJanus[_objectiveListIndex-1].SetParzentrizitaetY(idx, Convert.ToInt32(parzentrizitaetYnm));
+                _objectiveList[_objectiveListIndex-1].SetParzentrizitaetX(idx, Convert.ToInt32(parzentrizitaetXnm));
+                _objectiveList[_objectiveListIndex-1].SetParzentrizitaetY(idx, Convert.ToInt32(parzentrizitaetYnm));
             }
             if (_parzentrizitaetSide == SyncModus.Right)
             {
-                if (_theNosepieceRight == null || _objectiveListIndex > _theNosepieceRight.ObjecrivesJanus.Count || _objectiveListIndex < 1)
+                if (_theNosepieceRight == null || _objectiveListIndex > _objectiveList.Count || _objectiveListIndex < 1)
                     return;
 
-                _theNosepieceRight.ObjecrivesJanus[_objectiveListIndex-1].SetParzentrizitaetX(idx, Convert.ToInt32(parzentrizitaetXnm));
-                _theNosepieceRight.ObjecrivesJanus[_objectiveListIndex-1].SetParzentrizitaetY(idx, Convert.ToInt32(parzentrizitaetYnm));
+                _objectiveList[_objectiveListIndex-1].SetParzentrizitaetX(idx, Convert.ToInt32(parzentrizitaetXnm));
+                _objectiveList[_objectiveListIndex-1].SetParzentrizitaetY(idx, Convert.ToInt32(parzentrizitaetYnm));
             }
 
         }

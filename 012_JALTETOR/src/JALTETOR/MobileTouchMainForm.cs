@@ -478,7 +478,9 @@ namespace JALTETOR
             {
                 System.Windows.Forms.Control msgbox = _RFIDReconfigMessageBox.Parent;
                 _RFIDReconfigMessageBox.CloseDialog();
-                msgbox.Dispose();
+                // Closing the box's form ends its ShowDialog above, which then disposes the box; a
+                // form disposed while it runs modal leaves that ShowDialog waiting for good.
+                ((Form)msgbox).Close();
             }
         }
 

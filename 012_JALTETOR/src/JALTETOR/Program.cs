@@ -17,7 +17,8 @@ namespace JALTETOR
 
 		/// <summary>
 		/// Creates the CE core, the settings, the splash and the hardware model, loads the F-key
-		/// database and builds the main form, which picks the GUI that fits the stand.
+		/// database and the subpanel plug-ins and builds the main form, which picks the GUI that
+		/// fits the stand.
 		/// </summary>
 		public static MobileTouchMainForm CreateMainForm()
 		{
@@ -42,6 +43,8 @@ namespace JALTETOR
 				Global.theInitStatus.InitErrorMessage.Append(Global.theInitStatus.ServiceCode + ": " + Global.theInitStatus.Message.TrimStart('#'));
 			}
 			Global.theDBManager.LoadFKeyDatabase();
+			// The subpanel plug-ins are initialised with the HAL's microscope.
+			Global.thePlugins.FindPlugins(Global.sPath_Root + Global.sPath_Plugins);
 
 			return new MobileTouchMainForm(theCore);
 		}

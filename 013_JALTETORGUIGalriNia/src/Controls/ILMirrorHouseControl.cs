@@ -513,8 +513,8 @@ namespace JALTETOR.GUI.GalriNia.Controls
 				bool flg = false;
 				flg = _showShutterOnly == false;
 				flg = flg && (_theMirrorHouse != null || _theILShutter != null);
-				CaptionLabel.Visible = (_showShutterOnly == true) && (_theILShutter != null);
-				CaptionLabel.Visible = flg || CaptionLabel.Visible;
+				// Visible reads false while a parent is hidden, so the rule is not read back from it.
+				CaptionLabel.Visible = flg || ((_showShutterOnly == true) && (_theILShutter != null));
 				MirrorHouseControl.Top = 34;
 				ShutterCheckbox.Top = 34;
 				ShutterOptionButton.Top = 42;
@@ -853,11 +853,9 @@ namespace JALTETOR.GUI.GalriNia.Controls
 					// BuildGUILayout_Caption uses the same rule.
 					bool b1 = _showShutterOnly == false;
 					bool b2 = _theMirrorHouse != null || _theILShutter != null;
-					CaptionLabel.Visible = true;
-					CaptionLabel.Visible = b1 && b2;
 					bool b3 = _showShutterOnly == true;
 					bool b4 = _theILShutter != null;
-					CaptionLabel.Visible = b3 && b4 || CaptionLabel.Visible;
+					CaptionLabel.Visible = b3 && b4 || b1 && b2;
 				}
 				else
 				{
@@ -908,6 +906,8 @@ namespace JALTETOR.GUI.GalriNia.Controls
 		{
 			if (Activated == false) { return; }
 			if (InvokeSelf(new ControlChanged(LampSwitch_Changed), u, pos)) { return; }
+			// Another lamp may come with another mirror, shutter and oblique state.
+			UpdateData();
 		}
 
 		private void TLMirrorHouse_Changed(Unit u, int pos)

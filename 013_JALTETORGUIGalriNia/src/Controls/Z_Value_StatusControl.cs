@@ -91,7 +91,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
                 {
                     // Lookup can fail with a communication error; then _mconv stays null and
                     // values are never displayed.
-                    _mconv = _theZDrive.Converters.Find(VelmeTro.Embedded.HardwareModel.Metrics.mm);
+                    _mconv = _theZDrive.Converters.Find(VelmeTro.Embedded.HardwareModel.Metrics.Microns);
                 }
             }
             catch (CommunicationException c)
@@ -190,7 +190,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 
                 int iRelPosition = this.CalcRelativePosition(iAbsPosition);
 
-                // Without a mm converter the label keeps its previous text, so a missing converter
+                // Without a micron converter the label keeps its previous text, so a missing converter
                 // leaves the value stale rather than showing raw drive steps.
                 if (_mconv != null)
                 {   // um

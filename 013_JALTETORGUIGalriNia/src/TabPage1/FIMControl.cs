@@ -335,6 +335,9 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 
 		private void FIMControl_OnDataStepModeChanged(VelmeTro.WinCE.QVGACompactGUI.eDataStepMode enumMode)
 		{
+			// The user images are the coarse (0) and the fine (1) step icons.
+			FIMControl1.DataStepMode = enumMode;
+			FIMControl1.UserImageIndex = enumMode == VelmeTro.WinCE.QVGACompactGUI.eDataStepMode.Coarse ? 0 : 1;
 		}
 
 		private void FIMControl_DataValueIncreased(object sender, System.EventArgs e)

@@ -426,7 +426,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         private void UpdateThresholds()
         {
             if (_theMicroscope == null) return;
-            if (_theMicroscope.ZDrive == null) return;
+            if (_theZDrive == null) return;
 
             try
             {
@@ -766,7 +766,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         {
             try
             {
-                if ((_theMicroscope != null) && (_theMicroscope.ZDrive != null))
+                if ((_theMicroscope != null) && (_theZDrive != null))
                 {
                     if ((_theZDrive.Motorization == MotorizationType.PlanApoZDrive) ||
                         (_theZDrive.Motorization == MotorizationType.PlanApoZDrive_OneLines))
@@ -1062,6 +1062,16 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
         /// <param name="iValue"></param>
         private void Nosepiece_Changed(Unit theUnit, Int32 iValue)
         {
+            // aus anderem Thread mit Hauptthread kommunizieren
+            if (InvokeSelf(new ControlChanged(Nosepiece_Changed),
+                new Object[] { theUnit, iValue })) return;
+
+            // Like LMD_InspModeChanged, this runs while the page is hidden: the focus hand wheel's
+            // speeds follow the step size of the objective now in the light path.
+            if (_theMicroscope == null) return;
+            if (_theMicroscope.Microscope == null) return;
+
+            _theMicroscope.Microscope.SetDecoder(71);
         }
 
         /// <summary>

@@ -1034,9 +1034,9 @@ namespace VelmeTro.Embedded.Hal
 		{
 			get
 			{
-				// Throws InvalidCastException unless the root is a Microscope, and returns null
-				// after ResetInstance.
-				return (Microscope)_theRootUnit;
+				// Null unless the root is a Microscope (an FSC or LED-4000 root is not), and after
+				// ResetInstance.
+				return _theRootUnit as Microscope;
 			}
 		}
 		/// <summary>

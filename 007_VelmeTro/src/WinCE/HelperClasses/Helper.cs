@@ -282,11 +282,11 @@ namespace VelmeTro.WinCE.HelperClasses
 			if (z == null)
 				return false;
 
-			// Only left or right motorization counts as a supported Z drive.
+			// Only the two PlanApo kinds count as a supported Z drive.
 			switch (z.Motorization)
 			{
-				case Embedded.HardwareModel.MotorizationType.Left:
-				case Embedded.HardwareModel.MotorizationType.Right:
+				case Embedded.HardwareModel.MotorizationType.PlanApoZDrive:
+				case Embedded.HardwareModel.MotorizationType.PlanApoZDrive_OneLines:
 					return true;
 				default:
 					return false;

@@ -158,6 +158,25 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 
     #region GUI thread handling
     /// <summary>
+    /// Whether the caller is on another thread than the one the control belongs to. A control
+    /// whose window is not made yet (one that has not been shown) belongs to the thread of the
+    /// nearest parent that has a window, as on the device, where a control has its window from
+    /// the start.
+    /// </summary>
+    private bool OwnerInvokeRequired
+    {
+      get
+      {
+        Control owner = this;
+        while (!owner.IsHandleCreated && owner.Parent != null)
+        {
+          owner = owner.Parent;
+        }
+        return owner.InvokeRequired;
+      }
+    }
+
+    /// <summary>
     /// If new GUI thread is created the GUI commands effecting 
     /// update the control visual appearance must be called in 
     /// the origin thread. Otherwise the GUI drawing is not 
@@ -168,7 +187,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
     {
       // On the owning thread nothing is queued and false is returned, so the caller does the work
       // itself. Otherwise the work is queued and true tells the caller to stop.
-      if (!InvokeRequired)
+      if (!OwnerInvokeRequired)
       {
         return false;
       }
@@ -195,7 +214,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
     /// </summary>
     protected bool InvokeSelf(Delegate method, params object[] args)
     {
-      if (!InvokeRequired)
+      if (!OwnerInvokeRequired)
       {
         return false;
       }

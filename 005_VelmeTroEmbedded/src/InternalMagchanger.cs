@@ -1,0 +1,164 @@
+using System;
+using System.Globalization;
+using static VelmeTro.Embedded.HardwareModel;
+
+namespace VelmeTro.Embedded
+{
+    /// <summary>
+    /// A magnification as the stand writes it ("1.25"); a position without a lens ("-") counts 0.
+    /// </summary>
+    internal class InternalMagnification : Magnification
+    {
+        private string _text;
+
+        internal InternalMagnification(string text)
+        {
+            _text = text == null ? "" : text;
+        }
+
+        public override string ToString()
+        {
+            return _text;
+        }
+
+        public double ToDouble()
+        {
+            double value;
+            if (double.TryParse(_text, NumberStyles.Float, new CultureInfo("en-US"), out value))
+                return value;
+            return 0;
+        }
+    }
+
+    internal class InternalMagchangerItem : MagchangerItem
+    {
+        private InternalMagnification _magnification;
+
+        internal InternalMagchangerItem(string magnification)
+        {
+            _magnification = new InternalMagnification(magnification);
+        }
+
+        public string Name
+        {
+            get { return _magnification.ToString(); }
+        }
+
+        public Magnification Magnification
+        {
+            get { return _magnification; }
+        }
+    }
+
+    /// <summary>
+    /// The magnification changer (79): its positions run from "&lt;id&gt;028" to "&lt;id&gt;027"
+    /// (from 0 on the zoom of an FSC stand, from 1 on a compound stand), "&lt;id&gt;025 pos"
+    /// answers the position and its magnification; "&lt;id&gt;022 pos" moves, "&lt;id&gt;023" reads
+    /// the position and is its event. "&lt;id&gt;036" tells how the magnification compares with the
+    /// calibrated one (0 above, 1 equal, 2 below) and is its event.
+    /// </summary>
+    internal class InternalMagchanger : InternalUnit, Magchanger
+    {
+        private const int GET_MODUL_TYPE = 1;
+        private const int SET_EVENTS = 3;
+        private const int POS_ABS = 22;
+        private const int GET_POS = 23;
+        private const int GET_MAGNIFICATION = 25;
+        private const int GET_MAX_POS = 27;
+        private const int GET_MIN_POS = 28;
+        private const int GET_MAG_CALIBRATION = 36;
+
+        private int hardwareId;
+        private int _min;
+        private int _max;
+        private InternalFixList<MagchangerItem> _items = new InternalFixList<MagchangerItem>();
+        private ControlChanged _positionChanged;
+        private ControlChanged _magCalibrationChanged;
+
+        internal InternalMagchanger(Connection connection, int hardwareId)
+            : base(connection)
+        {
+            this.hardwareId = hardwareId;
+            InternalType.Exposed = TypeId.IdMagChanger;
+            name = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MODUL_TYPE));
+            motorization = detectMotorization(name);
+            control = this;
+
+            _min = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MIN_POS));
+            _max = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MAX_POS));
+            for (int pos = _min; pos <= _max; pos++)
+                _items.Items.Add(new InternalMagchangerItem(connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MAGNIFICATION) + " " + pos, 1)));
+
+            connection.SendReceive(BuildMicroscopeCommand(hardwareId, SET_EVENTS) + " 1");
+            connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, GET_POS)), EventReceived);
+            connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, GET_MAG_CALIBRATION)), EventReceived);
+        }
+
+        private void EventReceived(int cmd, string parm)
+        {
+            InternalUnit.LogEvent(cmd, parm, this, "Magchanger", cmd.ToString());
+            string[] token = Tools.Split(parm, " ");
+            if (token.Length == 0)
+                return;
+            int value = int.Parse(token[0]);
+            if (cmd % 1000 == GET_POS)
+            {
+                if (_positionChanged != null)
+                    _positionChanged(this, value);
+            }
+            else if (_magCalibrationChanged != null)
+            {
+                _magCalibrationChanged(this, value);
+            }
+        }
+
+        public int Min
+        {
+            get { return _min; }
+        }
+
+        public int Max
+        {
+            get { return _max; }
+        }
+
+        public int Current
+        {
+            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_POS)); }
+            set { connection.SendReceive(BuildMicroscopeCommand(hardwareId, POS_ABS) + " " + value); }
+        }
+
+        public IdBasedList<MetricsConverter, Metrics> Converters
+        {
+            get { return null; }
+        }
+
+        public FixList<Property> ControlProperties
+        {
+            get { return null; }
+        }
+
+        public void Subscribe(ControlChanged handler)
+        {
+            _positionChanged += handler;
+        }
+
+        public void SubscribeMagCalibration(ControlChanged handler)
+        {
+            _magCalibrationChanged += handler;
+        }
+
+        /// <summary>
+        /// The magnifications by position, from Min on.
+        /// </summary>
+        public FixList<MagchangerItem> Items
+        {
+            get { return _items; }
+        }
+
+        public int GetJanusMagCalibration()
+        {
+            return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MAG_CALIBRATION));
+        }
+    }
+}

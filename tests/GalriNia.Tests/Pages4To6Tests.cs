@@ -1,0 +1,573 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using JALTETOR.GUI.GalriNia;
+using JALTETOR.GUI.GalriNia.Controls;
+using JALTETOR.GUI.GalriNia.MainForm;
+using JALTETOR.GUI.GalriNia.TabPage4;
+using JALTETOR.GUI.GalriNia.TabPage5;
+using VelmeTro.QVGACompactGUI;
+using VelmeTro.WinCE.HelperClasses;
+using VelmeTro.WinCE.QVGACompactGUI;
+using Xunit;
+
+/// <summary>
+/// Pages 4 to 6 of the GalriNia GUI on the compound stand (focus drive 71 with its limits, stage
+/// 72/73, LED autofocus 48, the LMD axes 91/92, twelve function keys) and the function keys on the
+/// stand. Each test brings the stand to what it needs.
+/// </summary>
+[Collection("GalriNia")]
+public class Pages4To6Tests
+{
+    private readonly GalriNiaPanel _panel;
+
+    public Pages4To6Tests(GalriNiaPanel panel)
+    {
+        _panel = panel;
+    }
+
+    private static int Count(string line)
+    {
+        return File.Exists(Panel.Log) ? File.ReadAllLines(Panel.Log).Count(l => l.StartsWith(line)) : 0;
+    }
+
+    private static int CoreCount(string line)
+    {
+        return File.Exists(Panel.CoreLog) ? File.ReadAllLines(Panel.CoreLog).Count(l => l.StartsWith(line)) : 0;
+    }
+
+    /// <summary>True when the stand-in receives the line (once more than before) after the touch.</summary>
+    private static bool Sends(Action touch, string line, int timeoutMs = 10000)
+    {
+        int before = Count(line);
+        touch();
+        return Panel.Pump(() => Count(line) > before, timeoutMs);
+    }
+
+    /// <summary>The stand changes by itself ("set 71022 100"); waits until it has reported it.</summary>
+    private static void Stand(string command, string reported)
+    {
+        int before = Count("$ " + reported);
+        Panel.Device("set " + command);
+        Assert.True(Panel.Pump(() => Count("$ " + reported) > before));
+        Panel.Pump(() => false, 300);
+    }
+
+    /// <summary>The stand sends an event ("$48039 2 1") and the program has had it.</summary>
+    private static void Event(string evt)
+    {
+        int before = Count("# evt: " + evt);
+        Panel.Device(evt);
+        Assert.True(Panel.Pump(() => Count("# evt: " + evt) > before));
+        Panel.Pump(() => false, 300);
+    }
+
+    private static T Find<T>(Control parent, string name) where T : Control
+    {
+        T found = Panel.Find<T>(parent, c => c.Name == name);
+        Assert.NotNull(found);
+        return found;
+    }
+
+    /// <summary>Page 4 with the panel of the given toolbar button (0 focus, 1 stage, 2 autofocus).</summary>
+    private LASSubControlClass Page4(int panel)
+    {
+        LASSubControlClass page = _panel.Show(3);
+        GalriNiaPanel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "StageToolbar"), panel);
+        Type type = new[] { typeof(TabPage4_SubControl1), typeof(StageXYControl), typeof(LED_AF) }[panel];
+        LASSubControlClass shown = (LASSubControlClass)Panel.Find<Control>(page, c => c.GetType() == type);
+        Assert.True(Panel.Pump(() => shown.Visible && shown.Activated));
+        return shown;
+    }
+
+    #region page 4: focus drive
+
+    [Fact]
+    public void FocusLimitIsSetToTheCurrentPositionAndCleared()
+    {
+        LASSubControlClass z = Page4(0);
+        Stand("71022 15000000", "71023 15000000");
+        var limits = Find<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar");
+        var set = Find<BRAVOZASmallButton>(z, "LimitsSetButton");
+        var position = Find<Label>(z, "label4");
+
+        GalriNiaPanel.Touch(limits, 0);
+        Assert.True(set.Enabled);
+        Assert.True(Sends(() => Panel.Click(set), "> 71027 15000000"));
+        Assert.True(Panel.Pump(() => position.Text == "0 µm"), position.Text);
+        Assert.False(set.Enabled);
+
+        GalriNiaPanel.Touch(limits, 0);
+        Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(z, "LimitsClearButton")), "> 71027 -1"));
+        Assert.True(Panel.Pump(() => position.Text == "15.000 mm"), position.Text);
+        Assert.False(Find<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonUp").Enabled);
+
+        Stand("71027 23000000", "71029 23000000");
+    }
+
+    [Fact]
+    public void LowerLimitAboveTheFocusLimitIsRefused()
+    {
+        LASSubControlClass z = Page4(0);
+        Stand("71027 20000000", "71029 20000000");
+        Stand("71022 21000000", "71023 21000000");
+        var box = Panel.Answer(c => c.Text == "OK");
+
+        GalriNiaPanel.Touch(Find<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar"), 1);
+        Panel.Click(Find<BRAVOZASmallButton>(z, "LimitsSetButton"));
+
+        Assert.Contains("The lower limit could not be set.", box);
+        Assert.Equal(0, Count("> 71026 21000000"));
+        Stand("71027 23000000", "71029 23000000");
+    }
+
+    [Fact]
+    public void UpAndDownMoveToTheLimitsWhileHeld()
+    {
+        LASSubControlClass z = Page4(0);
+        Stand("71026 2000000", "71028 2000000");
+        Stand("71027 23000000", "71029 23000000");
+        var up = Find<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonUp");
+        var down = Find<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonDown");
+        Assert.True(up.Enabled && down.Enabled);
+
+        Assert.True(Sends(() => Panel.Press(up), "> 71022 23000000"));
+        Assert.True(Sends(() => Panel.Release(up), "> 71021"));
+        Assert.True(Panel.Pump(() => Find<Label>(z, "label4").Text == "0 µm"));
+
+        Assert.True(Sends(() => Panel.Press(down), "> 71022 2000000"));
+        Assert.True(Sends(() => Panel.Release(down), "> 71021"));
+        Assert.True(Panel.Pump(() => Find<Label>(z, "label4").Text == "-21.000 mm"));
+    }
+
+    [Fact]
+    public void CoarseAndFineSetTheFocusHandWheelAndFollowTheStand()
+    {
+        LASSubControlClass z = Page4(0);
+        var coarse = Find<BRAVOZASmallButton>(z, "SpeedCoarseButton");
+        var fine = Find<BRAVOZASmallButton>(z, "SpeedFineButton");
+
+        Assert.True(Sends(() => Panel.Click(coarse), "> 71050 1"));
+        Assert.True(coarse.Checked && !fine.Checked);
+
+        Stand("71050 0", "71051 0");
+        Assert.True(Panel.Pump(() => fine.Checked && !coarse.Checked));
+    }
+
+    [Fact]
+    public void DipDipsTheObjective()
+    {
+        // The page shows Dip on EP stands only; on this stand the button is there but hidden.
+        LASSubControlClass z = Page4(0);
+
+        Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(z, "bravozaSmallButtonDIP")), "> 76045"));
+    }
+
+    [Fact]
+    public void LmdInspectionModePutsTheHandWheelsOnTheLmdAxesAndBack()
+    {
+        Page4(0);
+        int configured = Count("# decoder 0: move");
+
+        Event("$71047 1");
+        Assert.True(Panel.Pump(() => Count("# decoder 0: move") > configured));
+        Assert.True(Sends(() => Panel.Device("turn 0 1"), "> 91025 100"));
+
+        Event("$71047 0");
+        Assert.True(Sends(() => Panel.Device("turn 0 1"), "> 72025 "));
+    }
+
+    [Fact]
+    public void AnObjectiveChangeSetsTheFocusHandWheelForTheObjective()
+    {
+        Page4(0);
+
+        // objective 4 has the Z step index 1 (speed 750 x 8), objective 2 the index 3 (4200 x 8)
+        Stand("76022 4", "76023 4");
+        Assert.True(Sends(() => Panel.Device("turn 2 1"), "> 71025 6000 50"));
+        Stand("76022 2", "76023 2");
+        Assert.True(Sends(() => Panel.Device("turn 2 1"), "> 71025 33600 50"));
+    }
+
+    [Fact]
+    public void ZTileOfPageOneShowsTheHeightOverTheFocusLimitInMicrons()
+    {
+        Stand("71027 23000000", "71029 23000000");
+        LASSubControlClass page = _panel.Show(0);
+        Label value = Find<Label>(Panel.Find<Z_Value_StatusControl>(page), "labelValue");
+
+        Stand("71022 23250000", "71023 23250000");
+
+        Assert.True(Panel.Pump(() => value.Text == "250 µm"), value.Text);
+    }
+
+    #endregion
+
+    #region page 4: stage
+
+    [Fact]
+    public void TapOnTheStageMapLeavesTheStageWhereItIs()
+    {
+        LASSubControlClass stage = Page4(1);
+        int moves = Count("> 72022");
+
+        Panel.Press(Find<Control>(stage, "StagePanel"), 50, 50);
+
+        Assert.False(Panel.Pump(() => Count("> 72022") > moves, 1000));
+    }
+
+    [Fact]
+    public void StageCoarseAndFineSetTheStepModeTheStageConfirms()
+    {
+        LASSubControlClass stage = Page4(1);
+        var coarse = Find<BRAVOZASmallButton>(stage, "SpeedCoarseButton");
+        var fine = Find<BRAVOZASmallButton>(stage, "SpeedFineButton");
+
+        Assert.True(Sends(() => Panel.Click(coarse), "> 72050 1"));
+        Assert.True(Panel.Pump(() => coarse.Checked && !fine.Checked));
+
+        Assert.True(Sends(() => Panel.Click(fine), "> 72050 0"));
+        Assert.True(Panel.Pump(() => fine.Checked && !coarse.Checked));
+    }
+
+    [Fact]
+    public void StoredPositionsAreGoneToTheLastAfterLoweringTheFocusAndDeleted()
+    {
+        LASSubControlClass stage = Page4(1);
+        Stand("71026 2000000", "71028 2000000");
+        var slot = Find<BRAVOZACounterLargeButton>(stage, "StoredPositionControl");
+        var store = Find<Control>(stage, "StorePositionButton");
+        var go = Find<Control>(stage, "GotoPositionButton");
+        Assert.Equal(1, slot.DataValue);
+
+        Stand("72022 100000", "72023 100000");
+        Stand("73022 200000", "73023 200000");
+        Panel.Click(store);
+        while (slot.DataValue < 6)
+            GalriNiaPanel.Count(slot, true);
+        Assert.Equal("L", slot.DisplayOverlayText);
+        Stand("72022 300000", "72023 300000");
+        Panel.Click(store);
+
+        Stand("72022 900000", "72023 900000");
+        Stand("71022 12000000", "71023 12000000");
+        Assert.True(Sends(() => Panel.Click(go), "> 72022 300000"));
+        string[] log = File.ReadAllLines(Panel.Log);
+        Assert.True(Array.LastIndexOf(log, "> 71022 2000000") < Array.LastIndexOf(log, "> 72022 300000"));
+        Assert.True(Array.LastIndexOf(log, "> 71022 2000000") > Array.LastIndexOf(log, "> 71022 12000000"));
+
+        while (slot.DataValue > 1)
+            GalriNiaPanel.Count(slot, false);
+        Assert.True(Sends(() => Panel.Click(go), "> 73022 200000"));
+
+        Panel.Click(Find<Control>(stage, "DeletePositionsButton"));
+        int moves = Count("> 72022");
+        Panel.Click(go);
+        Assert.False(Panel.Pump(() => Count("> 72022") > moves, 1000));
+    }
+
+    #endregion
+
+    #region page 4: LED autofocus
+
+    [Fact]
+    public void AutofocusOnOffAndHoldFollowTheStand()
+    {
+        Stand("76022 2", "76023 2");
+        LASSubControlClass af = Page4(2);
+        var onOff = Find<BRAVOZASmallButton>(af, "ButtonActivate");
+        var hold = Find<BRAVOZASmallButton>(af, "ButtonHold");
+        Event("$48039 2 1");
+        if (onOff.Checked)
+            Assert.True(Sends(() => Panel.Click(onOff), "> 48031 2"));
+        Assert.True(Panel.Pump(() => !onOff.Checked && !hold.Enabled));
+
+        Assert.True(Sends(() => Panel.Click(onOff), "> 48031 2"));
+        Assert.True(Panel.Pump(() => onOff.Checked && hold.Enabled));
+
+        Assert.True(Sends(() => Panel.Click(hold), "> 48042 0"));
+        Stand("48020 1", "48021 1");
+        Assert.True(Panel.Pump(() => hold.Checked));
+        Assert.True(Sends(() => Panel.Click(hold), "> 48020 0"));
+        Assert.True(Panel.Pump(() => !hold.Checked));
+
+        Assert.True(Sends(() => Panel.Click(onOff), "> 48031 2"));
+        Assert.True(Panel.Pump(() => !onOff.Checked && !hold.Enabled));
+    }
+
+    [Fact]
+    public void AutofocusShowsStatusOffsetAndZoneFromTheStand()
+    {
+        Stand("76022 3", "76023 3");
+        LASSubControlClass af = Page4(2);
+        BRAVOZALabel info = Find<BRAVOZALabel>(af, "LabelInfo");
+        var zone = Find<LMSCLEDAFZoneDisplay>(af, "ZoneDisplay");
+        var offset = Find<LMSFocusDisplay>(af, "OffsetDisplay");
+
+        Event("$48039 2 2");
+        Assert.True(Panel.Pump(() => info.Text.Contains("Activated\n   Inside range\n   Set\n   Running")), info.Text);
+        Assert.StartsWith("Objective: 20x/0.5\r\nAutofocus possible: Yes", info.Text);
+        Assert.Equal(2, zone.MaxZone);
+        Assert.Equal(200, offset.ZMin);
+        Assert.Equal(8000, offset.ZMax);
+
+        Event("$48023 24000");
+        Assert.True(Panel.Pump(() => zone.Visible && zone.CurrentZone == 2));
+
+        Event("$48039 1 0");
+        Assert.True(Panel.Pump(() => info.Text.Contains("Activated\n   Outside range\n   Not set\n   Not running") && !zone.Visible), info.Text);
+        Event("$48039 0 0");
+        Event("$48023 15000");
+        Stand("76022 2", "76023 2");
+    }
+
+    #endregion
+
+    #region page 5: function keys
+
+    /// <summary>
+    /// Readies a finger for the set-F-key dialog the next touch opens: it goes to the top of the
+    /// list, takes the first row and touches the button of the given text. Returns the description
+    /// the dialog showed for the row.
+    /// </summary>
+    private static System.Collections.Generic.List<string> Choose(string button)
+    {
+        var texts = new System.Collections.Generic.List<string>();
+        var timer = new Timer { Interval = 100 };
+        timer.Tick += (sender, e) =>
+        {
+            TabPage5_SetFKeyDialog dialog = Application.OpenForms.OfType<TabPage5_SetFKeyDialog>().FirstOrDefault(f => f.Visible);
+            if (dialog == null)
+                return;
+            timer.Dispose();
+            Panel.Click(Find<Control>(dialog, "bravozaMiniButtonUp"));
+            int top = (int)typeof(BRAVOZAListbox).GetField("_iHeaderLineOffset", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Panel.Click(Find<Control>(dialog, "bravozaListbox1"), 10, top + 10);
+            texts.Add(Find<BRAVOZALabel>(dialog, "labelDescription").Text);
+            Panel.Click(Panel.Find<BRAVOZASmallButton>(dialog, c => c.Text == button));
+        };
+        timer.Start();
+        return texts;
+    }
+
+    [Fact]
+    public void FunctionKeyPageShowsTheKeysAndSetsOneFromTheDatabase()
+    {
+        LASSubControlClass page = _panel.Show(4);
+        var keys = GalriNiaPanel.Control<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbarFKeys");
+        var function = GalriNiaPanel.Control<BRAVOZALabel>(page, "labelFKFunctionValue");
+        var description = GalriNiaPanel.Control<BRAVOZALabel>(page, "labelFKDescValue");
+
+        GalriNiaPanel.Touch(keys, 3);
+        Assert.Equal("TL", function.Text);
+        Assert.Equal("Switch to transmitted light", description.Text);
+
+        Panel.Click(GalriNiaPanel.Control<BRAVOZAMiniButton>(page, "bravozaMiniButtonToggle"));
+        Assert.Equal("Side keys", GalriNiaPanel.Control<Control>(page, "labelFKType").Text);
+        GalriNiaPanel.Touch(keys, 3);
+        Assert.Equal("", function.Text);
+
+        var shown = Choose("Set");
+        Assert.True(Sends(() => Panel.Click(GalriNiaPanel.Control<Control>(page, "bravozaMiniButtonSet")), "# button configuration flushed"));
+        Assert.Equal(new[] { "Autofocus hold on" }, shown);
+        Assert.Equal("AFC", function.Text);
+        Assert.Equal("Autofocus hold on", description.Text);
+        var key = Global.theHAL.Microscope.FKeys.Keys[10].Config;
+        Assert.Equal(new[] { "AFC", "48020 1", "", "9" }, new[] { key.Name, key.PressedCommand, key.ReleasedCommand, key.ExternalKey });
+        Assert.True(Sends(() => Panel.Device("press 10"), "> 48020 1"));
+
+        Choose("Clear");
+        Assert.True(Sends(() => Panel.Click(GalriNiaPanel.Control<Control>(page, "bravozaMiniButtonSet")), "# button configuration flushed"));
+        Assert.Equal(new[] { "", "" }, new[] { key.Name, key.PressedCommand });
+        Stand("48020 0", "48021 0");
+    }
+
+    [Fact]
+    public void FKeyDatabaseOffersTheFunctionsOfTheUnitsOfTheStand()
+    {
+        string[][] rows = Global.theDBManager.ArrayFKeys;
+
+        Assert.Equal(12, rows.Length);
+        Assert.Equal("AFC", rows[0][1]);
+        Assert.Contains(rows, r => r[1] == "Lower Z" && r[5] == "71035");
+    }
+
+    #endregion
+
+    #region function keys on the stand
+
+    [Fact]
+    public void AKeyOnTheStandRunsItsCommandAndTheInfoKeyShowsTheKeys()
+    {
+        _panel.Show(0);
+        FKeyInfoForm2 info = Panel.Find<FKeyInfoForm2>(_panel.Form);
+
+        Assert.True(Sends(() => Panel.Device("press 1"), "> 77029 10"));
+        Panel.Device("press 2");
+
+        BRAVOZALabel keys = Find<BRAVOZALabel>(info, "labelInfo");
+        Assert.False(info.Visible);
+        Panel.Device("press 0");
+        Assert.True(Panel.Pump(() => info.Visible && keys.Text.StartsWith(" 1  -  Lamp +\n 2  -  Lamp -\n 3  -  TL\n")), keys.Text);
+
+        Panel.Click(Find<Control>(info, "bravozaMiniButton1"));
+        Assert.False(info.Visible);
+    }
+
+    #endregion
+
+    #region page 6: settings
+
+    [Fact]
+    public void LanguageFlagSwitchesTheCultureAndTheTexts()
+    {
+        LASSubControlClass page = _panel.Show(5);
+        var flags = GalriNiaPanel.Control<BRAVOZAHorizontalToolbar>(page, "LanguageToolbar");
+        var language = GalriNiaPanel.Control<Label>(page, "labelLanguage");
+
+        GalriNiaPanel.Touch(flags, 1);
+        Assert.Equal("de", ResourceManager.Instance.Culture.Name);
+        Assert.Equal("German", language.Text);
+        Assert.Equal("de", Global.theUserManager.CurrentUser.FavoriteLanguage);
+
+        GalriNiaPanel.Touch(flags, 0);
+        Assert.Equal("en", ResourceManager.Instance.Culture.Name);
+        Assert.Equal("English", language.Text);
+    }
+
+    [Fact]
+    public void SettingsAreSavedToXmlAndRestored()
+    {
+        string disk = @"\Hard Disk";
+        bool diskExisted = Directory.Exists(disk);
+        Directory.CreateDirectory(disk);
+        try
+        {
+            LASSubControlClass page = _panel.Show(5);
+            var save = GalriNiaPanel.Control<BRAVOZAMediumButton>(page, "SaveButton");
+            Assert.True(Panel.Pump(() => save.Enabled));
+
+            Assert.True(Sends(() => Panel.Click(save), "> 70040 6"));
+            string file = Directory.GetFiles(disk, "JALTETORUserSettings-SIM-DMI-COMPOUND (SN 30004711).xml").Single();
+            Assert.Contains("<CustomerSettings>[SIM-DMI-COMPOUND simulated stand@!]</CustomerSettings>", File.ReadAllText(file));
+            Assert.True(Count("> 70040 5") > 0 && Count("> 70040 1") > 0);
+
+            var restore = GalriNiaPanel.Control<BRAVOZAMediumButton>(page, "RestoreButton");
+            Assert.True(Panel.Pump(() => restore.Enabled));
+            Assert.True(Sends(() => Panel.Click(restore), "> 70041 0 1", 15000));
+            Assert.True(Count("> 70038 0 64 [SIM-DMI-COMPOUND simulated stand@!]") >= 2 && Count("> 70040 2") > 0);
+            File.Delete(file);
+        }
+        finally
+        {
+            if (!diskExisted)
+                Directory.Delete(disk, true);
+        }
+    }
+
+    [Fact]
+    public void DisplayOffDarkensTheScreenUntilItIsTouched()
+    {
+        LASSubControlClass page = _panel.Show(5);
+        var off = GalriNiaPanel.Control<BRAVOZAMediumButton>(page, "DisplayOffButton");
+
+        int on = CoreCount("ExtEscape backlight on");
+
+        Assert.True(Sends(() => Panel.Click(off), "# backlight off"));
+        Assert.True(Panel.CoreReceived("ExtEscape backlight off"));
+        TabPage6_FullScreenForm dark = Application.OpenForms.OfType<TabPage6_FullScreenForm>().Single(f => f.Visible);
+
+        Panel.Press(dark);
+
+        Assert.True(Panel.Pump(() => CoreCount("ExtEscape backlight on") > on));
+        Assert.False(dark.Visible);
+    }
+
+    [Fact]
+    public void BrightnessIsSetAndSaved()
+    {
+        LASSubControlClass page = _panel.Show(5);
+        var brightness = GalriNiaPanel.Control<BRAVOZACounterLargeButton>(page, "BrightnessUpDown");
+        if (brightness.DataValue == brightness.DataMax)
+            GalriNiaPanel.Count(brightness, false);
+        int before = brightness.DataValue;
+
+        GalriNiaPanel.Count(brightness, true);
+
+        Assert.Equal(before + 1, brightness.DataValue);
+        Assert.Equal(before + 1, Global.theHAL.Display.Brightness);
+        Assert.Contains("<DisplayBrightnes>" + (before + 1) + "</DisplayBrightnes>", File.ReadAllText(Global.sPath_Root + @"\AppSettings.xml"));
+    }
+
+    [Fact]
+    public void CalibrateRunsTheTouchCalibrationOfTheCore()
+    {
+        LASSubControlClass page = _panel.Show(5);
+        var calibrate = GalriNiaPanel.Control<BRAVOZAMiniButton>(page, "CalibrateButton");
+        Panel.Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
+
+        Panel.Click(calibrate);
+
+        Assert.True(Panel.CoreReceived("TouchCalibrate"));
+        Assert.False(calibrate.Checked);
+    }
+
+    [Fact]
+    public void VersionBoxListsTheVersionsAndStartsTheServiceMode()
+    {
+        // The device's program that makes the service-mode program start at the next boot: the
+        // SetAutostart program (011) under the name the page starts, on a registry of its own.
+        string program = @"\FFSDisk\SetAutostartSTP6000ServiceMode.exe";
+        string registry = Path.Combine(Path.GetTempPath(), "galrinia-registry-" + Guid.NewGuid());
+        Directory.CreateDirectory(Path.Combine(registry, "LocalMachine", "init"));
+        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppDomain.CurrentDomain.BaseDirectory);
+        DeviceFolders.Create();
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SetAutostart.exe"), program, true);
+        try
+        {
+            LASSubControlClass page = _panel.Show(5);
+            var box = Panel.Answer(c => c.Text == "S");
+            Panel.Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
+
+            Panel.Click(GalriNiaPanel.Control<BRAVOZAMiniButton>(page, "VersionButton"));
+
+            Assert.Contains("Touch Panel:  " + Global.sVersion + "\nSIM-DMI-COMPOUND Master:  V03.21\nCondenser:  V01.08\nCTR:  V01.40", box);
+            string values = Path.Combine(registry, "LocalMachine", "init", "values.xml");
+            Assert.True(Panel.Pump(() => File.Exists(values) && File.ReadAllText(values).Contains("Depend120")));
+        }
+        finally
+        {
+            File.Delete(program);
+            Directory.Delete(registry, true);
+        }
+    }
+
+    [Fact]
+    public void ExitReachesTheHostWhichClosesTheWindow()
+    {
+        // The designer hides the page's X button and nothing shows it; the test touches it as it is.
+        LASSubControlClass page = _panel.Show(5);
+        Color color = _panel.Form.BackColor;
+        bool closing = false;
+        FormClosingEventHandler keepOpen = (sender, e) => { closing = true; e.Cancel = true; };
+        _panel.Form.FormClosing += keepOpen;
+        try
+        {
+            Panel.Click(Find<BRAVOZAMiniButton>(page, "bravozaMiniButton1"));
+
+            Assert.True(closing);
+            Assert.Equal(Color.Black, _panel.Form.BackColor);
+        }
+        finally
+        {
+            _panel.Form.FormClosing -= keepOpen;
+            _panel.Form.BackColor = color;
+        }
+    }
+
+    #endregion
+}
