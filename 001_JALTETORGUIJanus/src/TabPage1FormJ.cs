@@ -968,7 +968,7 @@ namespace JALTETOR.GUI.Janus
         private void BuildDiaphragmSpeedControl()
         {
             // Control ausblenden, wenn nicht vorhanden         
-            this.labelSplitLinePosControl.Visible = false;
+            this.labelDiaphragmSpeed.Visible = false;
             this.CounterDiaphragmSpeed.Visible = false;
             this.CounterDiaphragmSpeed.Enabled = false;
             if (_theDiaphragm != null || Global.DemoMode)
@@ -982,7 +982,7 @@ namespace JALTETOR.GUI.Janus
                 // change, and presses would send speed 0.
                 this.SetDiaphragmSpeed(CounterDiaphragmSpeed.DataValue);
                 // Controls wieder sichtbar machen
-                this.labelSplitLinePosControl.Visible = true;
+                this.labelDiaphragmSpeed.Visible = true;
                 this.CounterDiaphragmSpeed.Visible = true;
                 this.CounterDiaphragmSpeed.Enabled = true;
             }

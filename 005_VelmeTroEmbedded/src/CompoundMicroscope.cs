@@ -247,8 +247,9 @@ namespace VelmeTro.Embedded
 
         /// <summary>
         /// The units of the modules in the stand's list: stage 72/73 on focus drive 71, the focus
-        /// drive, lamp 77 (with the TL/IL lamp switch), LED module 49, autofocus 48, the ports of
-        /// prism 80, bottom port 60 and side port 59, and the function keys of the panel.
+        /// drive, the magnification changer 79, lamp 77 (with the TL/IL lamp switch), LED module
+        /// 49, autofocus 48, the ports of prism 80, bottom port 60 and side port 59, and the
+        /// function keys of the panel.
         /// </summary>
         private void ProbeUnits()
         {
@@ -256,6 +257,7 @@ namespace VelmeTro.Embedded
 
             ProbeUnit(IsListed(72) || IsListed(73), delegate { return new InternalStage(connection, standType, 71, 72, 73); });
             ProbeUnit(IsListed(71), delegate { return new InternalZDrive(connection, standType, 71); });
+            ProbeUnit(IsListed(79), delegate { return new InternalMagchanger(connection, 79); });
             ProbeUnit(IsListed(77), delegate { return new InternalLamp(connection, 77, lampSwitchEvents, LampType.ILT_Lamp); });
             ProbeUnit(IsListed(49), delegate { return new InternalDaliLED(connection, 49); });
             ProbeUnit(IsListed(48), delegate { return new InternalLEDAutofocus(connection, 48); });

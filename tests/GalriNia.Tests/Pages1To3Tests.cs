@@ -88,21 +88,24 @@ public class Pages1To3Tests
         Stand("78022 1", "78023 1");
         Stand("76022 2", "76023 2");
         Stand("98022 1", "98023 1");
+        Stand("79022 1", "79023 1");
         _panel.Show(1);
         _panel.Show(0);
         BRAVOZALabel info = Find<BRAVOZALabel>(Find<InfoControl>(page), "labelInfo");
-        Assert.Equal("Contrast method: TL-BF\nFilter cube: A\nObjective: 10x / 0.3 Dry\r\nCondenser: BF / Polarizer\r\n", info.Text);
+        Assert.Equal("Contrast method: TL-BF\nFilter cube: A\nObjective: 10x / 0.3 Dry\r\nMag. changer: 1.0x\r\nCondenser: BF / Polarizer\r\n", info.Text);
         Assert.NotNull(Find<AFC_StatusControl>(page));
 
         Stand("70029 10", "70028 10");
         Stand("78022 3", "78023 3");
         Stand("76022 5", "76023 5");
+        Stand("79022 3", "79023 3");
         Panel.Device("$70045 1");
-        Assert.True(Panel.Pump(() => info.Text == "Contrast method: Fluo - TIRF\nFilter cube: DFT\nObjective: 63x / 1.4 Imm\r\nInfinity port: Rear\r\n"), info.Text);
+        Assert.True(Panel.Pump(() => info.Text == "Contrast method: Fluo - TIRF\nFilter cube: DFT\nObjective: 63x / 1.4 Imm\r\nMag. changer: 1.6x\r\nInfinity port: Rear\r\n"), info.Text);
 
         Stand("45022 1", "45023 1");
         Assert.True(Panel.Pump(() => info.Text.EndsWith("Infinity port: Side\r\n")), info.Text);
         Stand("45022 0", "45023 0");
+        Stand("79022 1", "79023 1");
         Stand("98022 0", "98023 0");
         Stand("76022 2", "76023 2");
         Stand("78022 1", "78023 1");
@@ -419,6 +422,27 @@ public class Pages1To3Tests
 
         Stand("60022 1", "60023 1");
         Stand("59022 1", "59023 1");
+    }
+
+    [Fact]
+    public void MagChangerButtonsChangeTheLensAndTheTotalMagnification()
+    {
+        LASSubControlClass page = _panel.Show(2);
+        Stand("76022 2", "76023 2");
+        Stand("79022 2", "79023 2");
+        _panel.Show(0);
+        _panel.Show(2);
+        BRAVOZAHorizontalToolbar lenses = Find<BRAVOZAHorizontalToolbar>(page, "MagChangerToolbar");
+        Assert.Equal(new[] { "1.0", "1.25", "1.6" }, Enumerable.Range(0, lenses.NoOfButtons).Select(i => lenses.Items[i].Text).ToArray());
+        Assert.Equal(1, lenses.SelectedButtonIndex);
+        Assert.Equal("12.50x", Find<Label>(page, "labelTMPortDisplayMag").Text);
+
+        Assert.True(Sends(() => GalriNiaPanel.Touch(lenses, 2), "> 79022 3"));
+        Assert.True(Panel.Pump(() => lenses.SelectedButtonIndex == 2 && Find<Label>(page, "labelTMPortDisplayMag").Text == "16.00x"));
+        // Without a port magnification changer the label does not switch changers.
+        Panel.Click(Find<BRAVOZALabel>(page, "lblMagChanger"));
+        Assert.Equal("Mag. changer", Find<BRAVOZALabel>(page, "lblMagChanger").Text);
+        Stand("79022 1", "79023 1");
     }
 
     [Fact]

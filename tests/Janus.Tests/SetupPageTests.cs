@@ -122,7 +122,9 @@ public class SetupPageTests
     [Fact]
     public void SettingsPageOffersSavingWithAStickAndListsTheVersions()
     {
-        Directory.CreateDirectory(@"\Hard Disk");
+        string disk = @"\Hard Disk";
+        bool diskExisted = Directory.Exists(disk);
+        Directory.CreateDirectory(disk);
         try
         {
             LASSubControlClass page = _panel.Show(5);
@@ -136,7 +138,8 @@ public class SetupPageTests
         }
         finally
         {
-            Directory.Delete(@"\Hard Disk");
+            if (!diskExisted)
+                Directory.Delete(disk);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using JALTETOR.GUI.Janus.TabPage4;

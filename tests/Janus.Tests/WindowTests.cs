@@ -4,6 +4,7 @@ using JALTETOR.GUI.Janus.TabPage3;
 using VelmeTro.WinCE.QVGACompactGUI;
 using Xunit;
 
+/// <summary>The main window on the FSC stand.</summary>
 [Collection("Janus")]
 public class WindowTests
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using JALTETOR.GUI.Janus.TabPage3;
-using VelmeTro.Embedded;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
 using Xunit;

@@ -106,7 +106,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
                 controlZRight = new TabPage3_ZControlJ(_theMainForm);
                 _subControls.Add(controlZRight);
                 controlZRight.BuildGUILayout();
-                controlZRight.Visible = false;
+                controlZLeft.Visible = false;
                 Controls.Add(controlZRight);
                 controlStepMode.Visible = true;
             }

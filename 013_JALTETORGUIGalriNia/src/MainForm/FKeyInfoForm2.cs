@@ -106,9 +106,6 @@ namespace JALTETOR.GUI.GalriNia.MainForm
 
         public override void BuildGUILayout()
         {
-            // The function-key events arrive on the hardware model's thread; InvokeSelf hands them
-            // to the UI thread only once the hidden overlay has its window, so it gets it here.
-            CreateHandle();
 
             SubscribeEventhandlers();
 
