@@ -48,6 +48,29 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
+        /// The modules of the stand that have not finished their initialization: the master's init
+        /// status "&lt;id&gt;080" answers their ids, or 0 when all are ready.
+        /// </summary>
+        internal string[] NotInitializedModules
+        {
+            get
+            {
+                List<string> modules = new List<string>();
+                try
+                {
+                    foreach (int module in connection.SendReceiveIntArray(BuildMicroscopeCommand(id, 80), 30000))
+                        if (module > 0)
+                            modules.Add(Connection.GetNameFromID(module));
+                }
+                catch (CommunicationException e)
+                {
+                    e.Ignore();
+                }
+                return modules.ToArray();
+            }
+        }
+
+        /// <summary>
         /// Firmware from "&lt;id&gt;002", the serial number from "&lt;id&gt;024 2" ("&lt;id&gt;013 2" on
         /// Pioneer stands), the name of the panel's port from "&lt;id&gt;058".
         /// </summary>

@@ -423,6 +423,14 @@ namespace VelmeTro.Embedded
                         {
                             OnInitializeProgress(InitStatus.CanBusIsBusyOrSimulMode);
                         }
+                        // Modules that did not finish their initialization are reported once; the
+                        // stand is kept with the units that did.
+                        InternalBasicMicroscope stand = _rootUnit as InternalBasicMicroscope;
+                        string[] notInitialized = stand != null ? stand.NotInitializedModules : new string[0];
+                        if (notInitialized.Length > 0)
+                        {
+                            throw new InitializationTimeoutException(notInitialized);
+                        }
                     }
                     return _rootUnit;
                 }

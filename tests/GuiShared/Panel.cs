@@ -29,8 +29,9 @@ static class Panel
     private static string _stand;
 
     /// <summary>
-    /// The main window on the stand, started once: the tests of a test project share it. To start
-    /// on another stand, close the window and reset the HAL first.
+    /// The main window on the stand (a name in stubs/MicLink/stands, or a file's full path), started
+    /// once: the tests of a test project share it. To start on another stand, close the window and
+    /// reset the HAL first.
     /// </summary>
     public static MobileTouchMainForm Start(string stand)
     {
@@ -40,7 +41,7 @@ static class Panel
         File.Delete(Log);
         File.Delete(CoreLog);
         File.WriteAllText(Input, "");
-        Environment.SetEnvironmentVariable("MICLINK_STAND", stand == null ? null : Path.Combine(Repo.Root, "stubs", "MicLink", "stands", stand + ".stand"));
+        Environment.SetEnvironmentVariable("MICLINK_STAND", stand == null || Path.IsPathRooted(stand) ? stand : Path.Combine(Repo.Root, "stubs", "MicLink", "stands", stand + ".stand"));
         Environment.SetEnvironmentVariable("MICLINK_LOG", Log);
         Environment.SetEnvironmentVariable("MICLINK_INPUT", Input);
         Environment.SetEnvironmentVariable("COREDLL_LOG", CoreLog);
