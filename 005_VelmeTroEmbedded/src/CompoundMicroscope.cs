@@ -270,9 +270,9 @@ namespace VelmeTro.Embedded
 
         /// <summary>
         /// The units of the modules in the stand's list: stage 72/73 on focus drive 71, the focus
-        /// drive, the magnification changer 79, lamp 77 (with the TL/IL lamp switch), LED module
-        /// 49, autofocus 48, the ports of prism 80, bottom port 60 and side port 59, and the
-        /// function keys of the panel.
+        /// drive, the magnification changer 79, the port magnification changer 52, lamp 77 (with
+        /// the TL/IL lamp switch), LED module 49, autofocus 48, the ports of prism 80, bottom port
+        /// 60 and side port 59, and the function keys of the panel.
         /// </summary>
         private void ProbeUnits()
         {
@@ -280,7 +280,8 @@ namespace VelmeTro.Embedded
 
             ProbeUnit(IsListed(72) || IsListed(73), delegate { return new InternalStage(connection, standType, 71, 72, 73); });
             ProbeUnit(IsListed(71), delegate { return new InternalZDrive(connection, standType, 71); });
-            ProbeUnit(IsListed(79), delegate { return new InternalMagchanger(connection, 79); });
+            ProbeUnit(IsListed(79), delegate { return new InternalMagchanger(connection, 79, TypeId.IdMagChanger); });
+            ProbeUnit(IsListed(52), delegate { return new InternalMagchanger(connection, 52, TypeId.IdBasicPortMagchanger); });
             ProbeUnit(IsListed(77), delegate { return new InternalLamp(connection, 77, lampSwitchEvents, LampType.ILT_Lamp); });
             ProbeUnit(IsListed(49), delegate { return new InternalDaliLED(connection, 49); });
             ProbeUnit(IsListed(48), delegate { return new InternalLEDAutofocus(connection, 48); });
@@ -537,7 +538,7 @@ namespace VelmeTro.Embedded
             ProbeUnit(IsListed(44), delegate { return new InternalNosepieceJanus(connection, 44); });
             ProbeUnit(IsListed(21), delegate { return new InternalJanusDiaphragm(connection, 21); });
             ProbeUnit(IsListed(30), delegate { return new InternalSimultanfunction(connection, 30); });
-            ProbeUnit(IsListed(79), delegate { return new InternalMagchanger(connection, 79); });
+            ProbeUnit(IsListed(79), delegate { return new InternalMagchanger(connection, 79, TypeId.IdMagChanger); });
             InternalTubePorts tubePorts = (InternalTubePorts)ProbeUnit(IsListed(80), delegate { return new InternalTubePorts(connection, 80); });
             ProbeUnit(tubePorts != null, delegate { return new InternalMicroscopePorts(connection, null, null, tubePorts); });
             ProbeUnit(connection.NumButtons() > 0, delegate { return new InternalFunctionKeys(connection); });

@@ -51,13 +51,14 @@ namespace VelmeTro.Embedded
     }
 
     /// <summary>
-    /// The magnification changer (79): its positions run from "&lt;id&gt;028" to "&lt;id&gt;027"
+    /// A magnification changer: the tube's (79) or the camera port's (52, the port magnification
+    /// changer), exposed as the type given. Its positions run from "&lt;id&gt;028" to "&lt;id&gt;027"
     /// (from 0 on the zoom of an FSC stand, from 1 on a compound stand), "&lt;id&gt;025 pos"
     /// answers the position and its magnification; "&lt;id&gt;022 pos" moves, "&lt;id&gt;023" reads
     /// the position and is its event. "&lt;id&gt;036" tells how the magnification compares with the
     /// calibrated one (0 above, 1 equal, 2 below) and is its event.
     /// </summary>
-    internal class InternalMagchanger : InternalUnit, Magchanger
+    internal class InternalMagchanger : InternalUnit, PortMagchanger
     {
         private const int GET_MODUL_TYPE = 1;
         private const int SET_EVENTS = 3;
@@ -75,11 +76,11 @@ namespace VelmeTro.Embedded
         private ControlChanged _positionChanged;
         private ControlChanged _magCalibrationChanged;
 
-        internal InternalMagchanger(Connection connection, int hardwareId)
+        internal InternalMagchanger(Connection connection, int hardwareId, TypeId type)
             : base(connection)
         {
             this.hardwareId = hardwareId;
-            InternalType.Exposed = TypeId.IdMagChanger;
+            InternalType.Exposed = type;
             name = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MODUL_TYPE));
             motorization = detectMotorization(name);
             control = this;

@@ -42,20 +42,6 @@ public sealed class GalriNiaPanel : IDisposable
         return found;
     }
 
-    /// <summary>Touches button index (0 is the leftmost) of a toolbar.</summary>
-    public static void Touch(Control bar, int index)
-    {
-        Rectangle[] rects = (Rectangle[])bar.GetType().GetField("_toolbarButtonsRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
-        Rectangle r = rects[index];
-        Panel.Click(bar, r.Left + r.Width / 2, r.Top + r.Height / 2);
-    }
-
-    /// <summary>Touches the right (more) or left (less) end of a counter.</summary>
-    public static void Count(BRAVOZACounterLargeButton counter, bool more)
-    {
-        Panel.Click(counter, more ? counter.Width - 10 : 10, counter.Height / 2);
-    }
-
     /// <summary>
     /// Closes the panel and lets the stand go, so the stand-in's input thread ends with the link.
     /// </summary>

@@ -127,11 +127,11 @@ public class Pages1To3Tests
 
         BRAVOZACounterLargeButton field = Find<BRAVOZACounterLargeButton>(Find<TLFieldDiaphragmControl>(tl));
         int fieldValue = field.DataValue;
-        Assert.True(Sends(() => GalriNiaPanel.Count(field, true), "> 83022 " + (fieldValue + 1)));
+        Assert.True(Sends(() => Panel.Count(field, true), "> 83022 " + (fieldValue + 1)));
         Assert.True(Panel.Pump(() => field.DataValue == fieldValue + 1));
         BRAVOZACounterLargeButton aperture = Find<BRAVOZACounterLargeButton>(Find<TLApertureDiaphragmControl>(tl));
         int apertureValue = aperture.DataValue;
-        Assert.True(Sends(() => GalriNiaPanel.Count(aperture, false), "> 84022 " + (apertureValue - 1)));
+        Assert.True(Sends(() => Panel.Count(aperture, false), "> 84022 " + (apertureValue - 1)));
         Assert.True(Panel.Pump(() => aperture.DataValue == apertureValue - 1));
 
         Panel.Click(Find<BRAVOZAMiniButton>(filters, "Filter1Checkbox"));
@@ -152,29 +152,29 @@ public class Pages1To3Tests
 
         BRAVOZACounterLargeButton fim = Find<BRAVOZACounterLargeButton>(Find<FIMControl>(il));
         int fimValue = fim.DataValue;
-        Assert.True(Sends(() => GalriNiaPanel.Count(fim, true), "> 78050 " + (fimValue + 1)));
+        Assert.True(Sends(() => Panel.Count(fim, true), "> 78050 " + (fimValue + 1)));
         Assert.True(Panel.Pump(() => fim.DataValue == fimValue + 1 && fim.DisplayOverlayText == "30%"), fim.DisplayOverlayText);
 
         // In fluorescence, with an objective made for it, the aperture stops at 9 of 10, and the
         // last position of the field wheel is the dark-field stop.
         BRAVOZACounterLargeButton aperture = Find<BRAVOZACounterLargeButton>(Find<JALTETOR.GUI.GalriNia.TabPage1.ILApertureDiaphragmControl>(il));
         Assert.Equal(9, aperture.DataValue);
-        Assert.False(Sends(() => GalriNiaPanel.Count(aperture, true), "> 95022 10", 1500));
-        Assert.True(Sends(() => GalriNiaPanel.Count(aperture, false), "> 95022 8"));
+        Assert.False(Sends(() => Panel.Count(aperture, true), "> 95022 10", 1500));
+        Assert.True(Sends(() => Panel.Count(aperture, false), "> 95022 8"));
         BRAVOZACounterLargeButton field = Find<BRAVOZACounterLargeButton>(Find<ILFieldDiaphragmControl>(il));
         Assert.Equal("5", field.DisplayOverlayText);
-        Assert.False(Sends(() => GalriNiaPanel.Count(field, true), "> 94022 6", 1500));
-        Assert.True(Sends(() => GalriNiaPanel.Count(field, false), "> 94022 4"));
+        Assert.False(Sends(() => Panel.Count(field, true), "> 94022 6", 1500));
+        Assert.True(Sends(() => Panel.Count(field, false), "> 94022 4"));
 
         LASSubControlClass mirror = Find<LASSubControlClass>(il, "ILMirrorHouseControl");
         BRAVOZAHorizontalToolbar mirrors = Find<BRAVOZAHorizontalToolbar>(mirror, "MirrorHouseControl");
-        Assert.True(Sends(() => GalriNiaPanel.Touch(mirrors, 1), "> 55022 2"));
+        Assert.True(Sends(() => Panel.Touch(mirrors, 1), "> 55022 2"));
         Assert.True(Panel.Pump(() => mirrors.SelectedButtonIndex == 1));
         Assert.True(Sends(() => Panel.Click(Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox")), "> 77032 2 2"));
         Assert.True(Panel.Pump(() => Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox").Checked));
 
         Panel.Click(Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox"));
-        GalriNiaPanel.Touch(mirrors, 0);
+        Panel.Touch(mirrors, 0);
         Assert.True(Panel.Pump(() => mirrors.SelectedButtonIndex == 0 && !Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox").Checked));
         Stand("77025 0", "77026 0");
         Stand("70029 0", "70028 0");
@@ -187,7 +187,7 @@ public class Pages1To3Tests
         Stand("70029 3", "70028 3");
         Stand("76022 4", "76023 4");
         Stand("78022 2", "78023 2");
-        GalriNiaPanel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 1);
+        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 1);
         TabPage1_UserControl2 memory = Find<TabPage1_UserControl2>(page);
 
         BRAVOZA2TextLinesButton three = Find<BRAVOZA2TextLinesButton>(memory, "MemoryFunctionButton3");
@@ -202,7 +202,7 @@ public class Pages1To3Tests
         Assert.Equal("Contrast method: Fluo\nFilter cube: I3\nObjective: 20x/0.5", Find<BRAVOZALabel>(memory, "labelInfo").Text);
         Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(memory, "GotoPositionButton")), "> 70062 1"));
 
-        GalriNiaPanel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 0);
+        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 0);
         Stand("76022 2", "76023 2");
         Stand("78022 1", "78023 1");
         Stand("70029 0", "70028 0");
@@ -297,7 +297,7 @@ public class Pages1To3Tests
         Assert.True(Sends(() => Panel.Click(MethodButton(page, Method.TL_DIC)), "> 70029 3"));
         DicFineAdjustmentControl dic = Find<DicFineAdjustmentControl>(page);
         BRAVOZACounterLargeButton bias = Find<BRAVOZACounterLargeButton>(dic, "DicFineAdjustmentUpDown");
-        Assert.True(Sends(() => GalriNiaPanel.Count(bias, true), "> 85050 "));
+        Assert.True(Sends(() => Panel.Count(bias, true), "> 85050 "));
         Assert.True(Panel.Pump(() => bias.DataValue > 0));
 
         // Objective 3 has two TL pairs: prism A with condenser K2, prism B with K3.
@@ -305,13 +305,13 @@ public class Pages1To3Tests
         Assert.Equal(2, prisms.NoOfButtons);
         Assert.Equal(0, prisms.SelectedButtonIndex);
         int prism = Count("> 85022 3");
-        Assert.True(Sends(() => GalriNiaPanel.Touch(prisms, 1), "> 82022 7"));
+        Assert.True(Sends(() => Panel.Touch(prisms, 1), "> 82022 7"));
         Assert.Equal(prism + 1, Count("> 85022 3"));
         Assert.True(Panel.Pump(() => prisms.SelectedButtonIndex == 1));
 
         // In IL DIC the IL pairs count.
         Assert.True(Sends(() => Panel.Click(MethodButton(page, Method.IL_DIC)), "> 70029 8"));
-        Assert.True(Sends(() => GalriNiaPanel.Touch(prisms, 1), "> 85022 4"));
+        Assert.True(Sends(() => Panel.Touch(prisms, 1), "> 85022 4"));
 
         Stand("70029 0", "70028 0");
         Stand("85050 0", "85051 0");
@@ -332,15 +332,15 @@ public class Pages1To3Tests
         BRAVOZAHorizontalToolbar modes = Find<BRAVOZAHorizontalToolbar>(panel, "ModeToolbar");
         Assert.Equal(new[] { "FIM", "IFW", "ExM" }, Enumerable.Range(0, modes.NoOfButtons).Select(i => modes.Items[i].Text).ToArray());
 
-        Assert.True(Sends(() => GalriNiaPanel.Touch(modes, 1), "> 78056 1"));
+        Assert.True(Sends(() => Panel.Touch(modes, 1), "> 78056 1"));
         BRAVOZAHorizontalToolbar colours = null;
         Assert.True(Panel.Pump(() => (colours = Panel.Find<BRAVOZAHorizontalToolbar>(panel, c => c.Name == "IFWToolbar" && c.Visible)) != null));
-        Assert.True(Sends(() => GalriNiaPanel.Touch(colours, 1), "> 54022 "));
+        Assert.True(Sends(() => Panel.Touch(colours, 1), "> 54022 "));
 
-        Assert.True(Sends(() => GalriNiaPanel.Touch(modes, 2), "> 78056 2"));
+        Assert.True(Sends(() => Panel.Touch(modes, 2), "> 78056 2"));
         BRAVOZACounterLargeButton counter = null;
         Assert.True(Panel.Pump(() => (counter = Panel.Find<BRAVOZACounterLargeButton>(panel, c => c.Name == "CounterButton" && c.Visible)) != null));
-        Assert.True(Sends(() => GalriNiaPanel.Count(counter, true), "> 78060 5"));
+        Assert.True(Sends(() => Panel.Count(counter, true), "> 78060 5"));
 
         // With the grid slider in, the optic grid (SID) takes the counter.
         Stand("78076 1", "78075 1");
@@ -349,13 +349,13 @@ public class Pages1To3Tests
         // one brings SID, the last mode, into view.
         int places = ((System.Drawing.Rectangle[])typeof(BRAVOZAHorizontalToolbar).GetField("_toolbarButtonsRects", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(modes)).Length;
         for (int shown = places - 2; shown < 4; shown++)
-            GalriNiaPanel.Touch(modes, places - 1);
-        Assert.True(Sends(() => GalriNiaPanel.Touch(modes, places - 2), "> 78056 2"));
-        Assert.True(Sends(() => GalriNiaPanel.Count(counter, true), "> 78070 "));
+            Panel.Touch(modes, places - 1);
+        Assert.True(Sends(() => Panel.Touch(modes, places - 2), "> 78056 2"));
+        Assert.True(Sends(() => Panel.Count(counter, true), "> 78070 "));
 
         for (int shown = places - 2; shown < 4; shown++)
-            GalriNiaPanel.Touch(modes, 0);
-        Assert.True(Sends(() => GalriNiaPanel.Touch(modes, 1), "> 78056 0"));
+            Panel.Touch(modes, 0);
+        Assert.True(Sends(() => Panel.Touch(modes, 1), "> 78056 0"));
         Stand("78076 0", "78075 0");
         Stand("78022 1", "78023 1");
         Stand("70029 0", "70028 0");
@@ -399,12 +399,12 @@ public class Pages1To3Tests
         Assert.Equal(6, tube.NoOfButtons);
         Assert.True(Panel.Pump(() => port.Text == "Tube: Eyepieces 100% / Top port 100%"), port.Text);
 
-        Assert.True(Sends(() => GalriNiaPanel.Touch(tube, 2), "> 59022 2"));
+        Assert.True(Sends(() => Panel.Touch(tube, 2), "> 59022 2"));
         Assert.True(Panel.Pump(() => port.Text == "Tube: Left port 100%" && tube.SelectedButtonIndex == 2), port.Text);
 
         // The light of the eyepiece position goes down to the bottom port.
         int side = Count("> 59022 1");
-        Assert.True(Sends(() => GalriNiaPanel.Touch(tube, 1), "> 60022 2"));
+        Assert.True(Sends(() => Panel.Touch(tube, 1), "> 60022 2"));
         Assert.Equal(side + 1, Count("> 59022 1"));
         Assert.True(Panel.Pump(() => port.Text == "Tube: Bottom port 100%" && tube.SelectedButtonIndex == 1), port.Text);
 
@@ -437,11 +437,22 @@ public class Pages1To3Tests
         Assert.Equal(1, lenses.SelectedButtonIndex);
         Assert.Equal("12.50x", Find<Label>(page, "labelTMPortDisplayMag").Text);
 
-        Assert.True(Sends(() => GalriNiaPanel.Touch(lenses, 2), "> 79022 3"));
+        Assert.True(Sends(() => Panel.Touch(lenses, 2), "> 79022 3"));
         Assert.True(Panel.Pump(() => lenses.SelectedButtonIndex == 2 && Find<Label>(page, "labelTMPortDisplayMag").Text == "16.00x"));
-        // Without a port magnification changer the label does not switch changers.
-        Panel.Click(Find<BRAVOZALabel>(page, "lblMagChanger"));
-        Assert.Equal("Mag. changer", Find<BRAVOZALabel>(page, "lblMagChanger").Text);
+        // A tap on the label (its Click) switches the toolbar to the port magnification changer
+        // (52) and back.
+        BRAVOZALabel label = Find<BRAVOZALabel>(page, "lblMagChanger");
+        Action tap = () => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(label, new object[] { EventArgs.Empty });
+        tap();
+        Assert.Equal("Port mag. changer", label.Text);
+        Assert.Equal(new[] { "0.35", "1", "4" }, Enumerable.Range(0, lenses.NoOfButtons).Select(i => lenses.Items[i].Text).ToArray());
+        Assert.Equal(1, lenses.SelectedButtonIndex);
+        Assert.True(Sends(() => Panel.Touch(lenses, 2), "> 52022 3"));
+        Assert.True(Panel.Pump(() => lenses.SelectedButtonIndex == 2));
+        tap();
+        Assert.Equal("Mag. changer", label.Text);
+        Assert.Equal(2, lenses.SelectedButtonIndex);
+        Stand("52022 2", "52023 2");
         Stand("79022 1", "79023 1");
     }
 

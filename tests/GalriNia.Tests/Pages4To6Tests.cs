@@ -76,7 +76,7 @@ public class Pages4To6Tests
     private LASSubControlClass Page4(int panel)
     {
         LASSubControlClass page = _panel.Show(3);
-        GalriNiaPanel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "StageToolbar"), panel);
+        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "StageToolbar"), panel);
         Type type = new[] { typeof(TabPage4_SubControl1), typeof(StageXYControl), typeof(LED_AF) }[panel];
         LASSubControlClass shown = (LASSubControlClass)Panel.Find<Control>(page, c => c.GetType() == type);
         Assert.True(Panel.Pump(() => shown.Visible && shown.Activated));
@@ -94,13 +94,13 @@ public class Pages4To6Tests
         var set = Find<BRAVOZASmallButton>(z, "LimitsSetButton");
         var position = Find<Label>(z, "label4");
 
-        GalriNiaPanel.Touch(limits, 0);
+        Panel.Touch(limits, 0);
         Assert.True(set.Enabled);
         Assert.True(Sends(() => Panel.Click(set), "> 71027 15000000"));
         Assert.True(Panel.Pump(() => position.Text == "0 µm"), position.Text);
         Assert.False(set.Enabled);
 
-        GalriNiaPanel.Touch(limits, 0);
+        Panel.Touch(limits, 0);
         Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(z, "LimitsClearButton")), "> 71027 -1"));
         Assert.True(Panel.Pump(() => position.Text == "15.000 mm"), position.Text);
         Assert.False(Find<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonUp").Enabled);
@@ -116,7 +116,7 @@ public class Pages4To6Tests
         Stand("71022 21000000", "71023 21000000");
         var box = Panel.Answer(c => c.Text == "OK");
 
-        GalriNiaPanel.Touch(Find<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar"), 1);
+        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar"), 1);
         Panel.Click(Find<BRAVOZASmallButton>(z, "LimitsSetButton"));
 
         Assert.Contains("The lower limit could not be set.", box);
@@ -247,7 +247,7 @@ public class Pages4To6Tests
         Stand("73022 200000", "73023 200000");
         Panel.Click(store);
         while (slot.DataValue < 6)
-            GalriNiaPanel.Count(slot, true);
+            Panel.Count(slot, true);
         Assert.Equal("L", slot.DisplayOverlayText);
         Stand("72022 300000", "72023 300000");
         Panel.Click(store);
@@ -260,7 +260,7 @@ public class Pages4To6Tests
         Assert.True(Array.LastIndexOf(log, "> 71022 2000000") > Array.LastIndexOf(log, "> 71022 12000000"));
 
         while (slot.DataValue > 1)
-            GalriNiaPanel.Count(slot, false);
+            Panel.Count(slot, false);
         Assert.True(Sends(() => Panel.Click(go), "> 73022 200000"));
 
         Panel.Click(Find<Control>(stage, "DeletePositionsButton"));
@@ -361,13 +361,13 @@ public class Pages4To6Tests
         var function = GalriNiaPanel.Control<BRAVOZALabel>(page, "labelFKFunctionValue");
         var description = GalriNiaPanel.Control<BRAVOZALabel>(page, "labelFKDescValue");
 
-        GalriNiaPanel.Touch(keys, 3);
+        Panel.Touch(keys, 3);
         Assert.Equal("TL", function.Text);
         Assert.Equal("Switch to transmitted light", description.Text);
 
         Panel.Click(GalriNiaPanel.Control<BRAVOZAMiniButton>(page, "bravozaMiniButtonToggle"));
         Assert.Equal("Side keys", GalriNiaPanel.Control<Control>(page, "labelFKType").Text);
-        GalriNiaPanel.Touch(keys, 3);
+        Panel.Touch(keys, 3);
         Assert.Equal("", function.Text);
 
         var shown = Choose("Set");
@@ -428,12 +428,12 @@ public class Pages4To6Tests
         var flags = GalriNiaPanel.Control<BRAVOZAHorizontalToolbar>(page, "LanguageToolbar");
         var language = GalriNiaPanel.Control<Label>(page, "labelLanguage");
 
-        GalriNiaPanel.Touch(flags, 1);
+        Panel.Touch(flags, 1);
         Assert.Equal("de", ResourceManager.Instance.Culture.Name);
         Assert.Equal("German", language.Text);
         Assert.Equal("de", Global.theUserManager.CurrentUser.FavoriteLanguage);
 
-        GalriNiaPanel.Touch(flags, 0);
+        Panel.Touch(flags, 0);
         Assert.Equal("en", ResourceManager.Instance.Culture.Name);
         Assert.Equal("English", language.Text);
     }
@@ -492,10 +492,10 @@ public class Pages4To6Tests
         LASSubControlClass page = _panel.Show(5);
         var brightness = GalriNiaPanel.Control<BRAVOZACounterLargeButton>(page, "BrightnessUpDown");
         if (brightness.DataValue == brightness.DataMax)
-            GalriNiaPanel.Count(brightness, false);
+            Panel.Count(brightness, false);
         int before = brightness.DataValue;
 
-        GalriNiaPanel.Count(brightness, true);
+        Panel.Count(brightness, true);
 
         Assert.Equal(before + 1, brightness.DataValue);
         Assert.Equal(before + 1, Global.theHAL.Display.Brightness);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -89,6 +90,30 @@ static class Panel
     {
         Press(control, x, y);
         Release(control, x, y);
+    }
+
+    /// <summary>
+    /// The middle of a button of a toolbar or slide bar (index 0 is the leftmost), where a finger
+    /// touches it.
+    /// </summary>
+    public static Point Button(Control bar, int index)
+    {
+        Rectangle[] rects = (Rectangle[])bar.GetType().GetField("_toolbarButtonsRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+        Rectangle r = rects[index];
+        return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+    }
+
+    /// <summary>Touches button index of a toolbar.</summary>
+    public static void Touch(Control bar, int index)
+    {
+        Point p = Button(bar, index);
+        Click(bar, p.X, p.Y);
+    }
+
+    /// <summary>Touches the right (more) or left (less) end of a counter.</summary>
+    public static void Count(BRAVOZACounterLargeButton counter, bool more)
+    {
+        Click(counter, more ? counter.Width - 10 : 10, counter.Height / 2);
     }
 
     private static void Mouse(Control control, string method, int x, int y)

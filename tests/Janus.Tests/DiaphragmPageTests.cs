@@ -28,7 +28,7 @@ public class DiaphragmPageTests
     {
         var toolbar = Control<BRAVOZAHorizontalToolbar>("DiaphragmToolbar");
 
-        JanusPanel.Touch(toolbar, 1);
+        Panel.Touch(toolbar, 1);
 
         Assert.True(_panel.Received("> 21030 3"));
         Assert.True(Panel.Pump(() => Control<Label>("labelDiaphragm").Text == "Diaphragm: split"));
@@ -36,7 +36,7 @@ public class DiaphragmPageTests
         Panel.Device("set 21030 1");
 
         Assert.True(Panel.Pump(() => toolbar.SelectedButtonIndex == 2 && Control<Label>("labelDiaphragm").Text == "Diaphragm: left in"));
-        JanusPanel.Touch(toolbar, 0);
+        Panel.Touch(toolbar, 0);
         Assert.True(_panel.Received("> 21030 4"));
     }
 
@@ -52,17 +52,17 @@ public class DiaphragmPageTests
         JanusPanel.Release(slider, 0);
         Assert.True(_panel.Received("> 21021"));
 
-        JanusPanel.Count(speed, true);
+        Panel.Count(speed, true);
         JanusPanel.Press(slider, 2);
         Assert.True(_panel.Received("> 21025 1 -3800000"));
 
-        JanusPanel.Count(speed, false);
-        JanusPanel.Count(speed, false);
+        Panel.Count(speed, false);
+        Panel.Count(speed, false);
         JanusPanel.Press(gap, 1);
         Assert.True(_panel.Received("> 21025 2 -2000000"));
         JanusPanel.Press(gap, 0);
         Assert.True(_panel.Received("> 21025 2 2000000"));
-        JanusPanel.Count(speed, true);
+        Panel.Count(speed, true);
     }
 
     [Fact]

@@ -65,39 +65,16 @@ public sealed class JanusPanel : IDisposable
         return found;
     }
 
-    /// <summary>
-    /// The middle of a button of a toolbar or slide bar (index 0 is the leftmost), where a finger
-    /// touches it.
-    /// </summary>
-    public static Point Button(Control bar, int index)
-    {
-        Rectangle[] rects = (Rectangle[])bar.GetType().GetField("_toolbarButtonsRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
-        Rectangle r = rects[index];
-        return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
-    }
-
     public static void Press(Control bar, int index)
     {
-        Point p = Button(bar, index);
+        Point p = Panel.Button(bar, index);
         Panel.Press(bar, p.X, p.Y);
     }
 
     public static void Release(Control bar, int index)
     {
-        Point p = Button(bar, index);
+        Point p = Panel.Button(bar, index);
         Panel.Release(bar, p.X, p.Y);
-    }
-
-    public static void Touch(Control bar, int index)
-    {
-        Press(bar, index);
-        Release(bar, index);
-    }
-
-    /// <summary>Touches the right (more) or left (less) end of a counter.</summary>
-    public static void Count(BRAVOZACounterLargeButton counter, bool more)
-    {
-        Panel.Click(counter, more ? counter.Width - 10 : 10, counter.Height / 2);
     }
 
     /// <summary>

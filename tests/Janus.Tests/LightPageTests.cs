@@ -30,8 +30,8 @@ public class LightPageTests
         var left = Control<BRAVOZACounterLargeButton>("LightControlLeft");
         var right = Control<BRAVOZACounterLargeButton>("LightControlRight");
 
-        JanusPanel.Count(left, true);
-        JanusPanel.Count(right, false);
+        Panel.Count(left, true);
+        Panel.Count(right, false);
 
         Assert.True(_panel.Received("> 35020 105"));
         Assert.True(_panel.Received("> 45020 95"));
@@ -48,11 +48,11 @@ public class LightPageTests
         Assert.Equal(0, zoom.SelectedButtonIndex);
         Assert.Equal("1.5", zoom.Items[1].Text);
 
-        JanusPanel.Touch(zoom, 1);
+        Panel.Touch(zoom, 1);
 
         Assert.True(_panel.Received("> 79022 1"));
         Assert.True(Panel.Pump(() => Control<Label>("labelTMPortDisplayMag").Text == "7.50x"));
-        JanusPanel.Touch(zoom, 0);
+        Panel.Touch(zoom, 0);
         Assert.True(Panel.Pump(() => Control<Label>("labelTMPortDisplayMag").Text == "5.00x"));
     }
 

@@ -30,7 +30,7 @@ public class SetupPageTests
     private T SubPage<T>(int index) where T : LASSubControlClass
     {
         LASSubControlClass page = _panel.Show(4);
-        JanusPanel.Touch(JanusPanel.Control<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), index);
+        Panel.Touch(JanusPanel.Control<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), index);
         T sub = Panel.Find<T>(page);
         Assert.True(Panel.Pump(() => sub.Visible && sub.Activated));
         return sub;

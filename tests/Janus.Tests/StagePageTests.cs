@@ -23,7 +23,7 @@ public class StagePageTests
         _page = panel.Show(3);
         var toolbar = JanusPanel.Control<BRAVOZAHorizontalToolbar>(_page, "SyncModeToolbar");
         if (toolbar.SelectedButtonIndex != 0)
-            JanusPanel.Touch(toolbar, 0);
+            Panel.Touch(toolbar, 0);
         Assert.True(Panel.Pump(() => (_stage = Panel.Find<StageXYControl>(_page, s => s.Visible)) != null && toolbar.SelectedButtonIndex == 0));
         Panel.Click(Control<BRAVOZAMiniButton>("ResetLimitsButton"));
         Slot(1);
@@ -39,7 +39,7 @@ public class StagePageTests
     {
         var counter = Control<BRAVOZACounterLargeButton>("StoredPositionControl");
         while (counter.DataValue != slot)
-            JanusPanel.Count(counter, counter.DataValue < slot);
+            Panel.Count(counter, counter.DataValue < slot);
     }
 
     /// <summary>Moves the stage as its hand wheels would, and waits until the page shows it.</summary>

@@ -28,7 +28,7 @@ public class ZPageTests
     {
         var toolbar = JanusPanel.Control<BRAVOZAHorizontalToolbar>(_page, "SyncModeToolbar");
         if (toolbar.SelectedButtonIndex != index)
-            JanusPanel.Touch(toolbar, index);
+            Panel.Touch(toolbar, index);
         Assert.True(Panel.Pump(() => Z() != null && toolbar.SelectedButtonIndex == index));
     }
 
@@ -69,12 +69,12 @@ public class ZPageTests
         var counter = JanusPanel.Control<BRAVOZACounterLargeButton>(_page, "StepSizeCounterButton");
         Assert.Equal("S 3", counter.DisplayOverlayText);
 
-        JanusPanel.Count(counter, true);
+        Panel.Count(counter, true);
 
         Assert.True(_panel.Received("> 44031 1 3 4"));
         Assert.True(_panel.Received("> 34031 1 3 4"));
         Assert.True(Panel.Pump(() => counter.DisplayOverlayText == "S 4" && Control<Label>("labelStepsize").Text == "Step size S4"));
-        JanusPanel.Count(counter, false);
+        Panel.Count(counter, false);
         Assert.True(Panel.Pump(() => counter.DisplayOverlayText == "S 3"));
     }
 
@@ -123,13 +123,13 @@ public class ZPageTests
         var limits = Control<BRAVOZAHorizontalToolbar>("LimitsToolbar");
         var up = Control<BRAVOZAMiniButton>("bravozaLargeIconButtonUp");
 
-        JanusPanel.Touch(limits, 0);
+        Panel.Touch(limits, 0);
         Panel.Release(Control<BRAVOZASmallButton>("LimitsClearButton"));
 
         Assert.True(_panel.Received("> 31027 -1"));
         Assert.True(Panel.Pump(() => !up.Enabled && Control<Label>("label4").Text == "12.50 mm"));
 
-        JanusPanel.Touch(limits, 0);
+        Panel.Touch(limits, 0);
         Panel.Release(Control<BRAVOZASmallButton>("LimitsSetButton"));
 
         Assert.True(_panel.Received("> 31027 12500000"));
@@ -144,7 +144,7 @@ public class ZPageTests
         Assert.True(_panel.Received("$ 31028 20000000"));
         var box = Panel.Answer(c => c.Text == "OK" && c.Parent is BRAVOZAMessageBox);
 
-        JanusPanel.Touch(Control<BRAVOZAHorizontalToolbar>("LimitsToolbar"), 0);
+        Panel.Touch(Control<BRAVOZAHorizontalToolbar>("LimitsToolbar"), 0);
         Panel.Release(Control<BRAVOZASmallButton>("LimitsSetButton"));
 
         Assert.Contains("The focus limit must lie above the lower limit.", box);

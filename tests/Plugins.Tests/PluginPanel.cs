@@ -44,7 +44,8 @@ public sealed class PluginPanel : IDisposable
 
     /// <summary>
     /// Starts the program again on another stand file, as a new start of the device would: the
-    /// host and the panel are closed and the hardware model let go.
+    /// host and the panel are closed, the hardware model let go, and the closed pages no longer
+    /// hear a change of the culture.
     /// </summary>
     public void On(string stand)
     {
@@ -55,6 +56,7 @@ public sealed class PluginPanel : IDisposable
         Form.Dispose();
         Environment.SetEnvironmentVariable("MICLINK_STAND", Path.Combine(Repo.Root, "stubs", "MicLink", "stands", stand + ".stand"));
         Global.theHAL.Reset();
+        typeof(ResourceManager).GetField("CultureChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ResourceManager.Instance, null);
         Stand = stand;
         Form = Panel.Start(stand);
     }

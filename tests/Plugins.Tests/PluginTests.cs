@@ -94,6 +94,22 @@ public class PluginTests
     }
 
     [Fact]
+    public void SellaTorPanelSwitchesThePortMagnificationAndFollowsTheStand()
+    {
+        LASSubControlClass panel = _panel.Open("SellaTor");
+        BRAVOZAHorizontalToolbar lenses = Panel.Find<BRAVOZAHorizontalToolbar>(panel, t => t.Name == "bravozaHorizontalToolbar1");
+        Assert.Equal(new[] { "0.35", "1", "4" }, Enumerable.Range(0, lenses.NoOfButtons).Select(i => lenses.Items[i].Text).ToArray());
+        Assert.Equal(1, lenses.SelectedButtonIndex);
+
+        Panel.Touch(lenses, 2);
+
+        Assert.True(Panel.Received("> 52022 3"));
+        Panel.Device("set 52022 1");
+        Assert.True(Panel.Pump(() => lenses.SelectedButtonIndex == 0));
+        Panel.Device("set 52022 2");
+    }
+
+    [Fact]
     public void SellaTorPanelFollowsTheStandWhileItShows()
     {
         LASSubControlClass panel = _panel.Open("SellaTor");
