@@ -251,59 +251,37 @@ namespace VelmeTro.Embedded
     /// event. The step size is the fine focus step of the objective in use (its parameter 3); a
     /// change of it and a turn to another objective are reported as a new step size.
     /// </summary>
-    internal class InternalNosepieceJanus : InternalUnit, NosepieceJanus
+    internal class InternalNosepieceJanus : InternalPositionUnit, NosepieceJanus
     {
         private const int RightNosepieceHardwareId = 44;
-        private const int GET_MODUL_TYPE = 1;
         private const int SET_EVENTS = 3;
-        private const int POS_ABS = 22;
-        private const int GET_POS = 23;
-        private const int GET_MAX_POS = 27;
-        private const int GET_MIN_POS = 28;
 
-        private int hardwareId;
-        private int _min;
-        private int _max;
         private InternalFixList<ObjectiveJanus> _objectives = new InternalFixList<ObjectiveJanus>();
-        private ControlChanged _positionChanged;
         private ControlChanged _stepSizeChanged;
 
         internal InternalNosepieceJanus(Connection connection, int hardwareId)
-            : base(connection)
+            : base(connection, hardwareId, hardwareId == RightNosepieceHardwareId ? TypeId.IdRightNosepiece2 : TypeId.IdLeftNosepiece2)
         {
-            this.hardwareId = hardwareId;
-            InternalType.Exposed = hardwareId == RightNosepieceHardwareId ? TypeId.IdRightNosepiece2 : TypeId.IdLeftNosepiece2;
-            name = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MODUL_TYPE));
-            motorization = detectMotorization(name);
-            control = this;
-
-            _min = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MIN_POS));
-            _max = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MAX_POS));
-            for (int pos = _min; pos <= _max; pos++)
+            for (int pos = Min; pos <= Max; pos++)
                 _objectives.Items.Add(new InternalObjectiveJanus(connection, hardwareId, pos));
 
             connection.SendReceive(BuildMicroscopeCommand(hardwareId, SET_EVENTS) + " 1");
-            connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, GET_POS)), EventReceived);
             connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, InternalObjectiveJanus.GET_PARAMETER)), EventReceived);
         }
 
-        private void EventReceived(int cmd, string parm)
+        protected override void EventReceived(int cmd, string parm)
         {
-            InternalUnit.LogEvent(cmd, parm, this, "NosepieceJanus", cmd.ToString());
             string[] token = Tools.Split(parm, " ");
             if (cmd % 1000 == GET_POS)
             {
-                if (token.Length == 0)
-                    return;
-                int pos = int.Parse(token[0]);
-                if (_positionChanged != null)
-                    _positionChanged(this, pos);
-                if (_stepSizeChanged != null)
-                    _stepSizeChanged(this, ReadStepSize(pos));
+                base.EventReceived(cmd, parm);
+                if (token.Length > 0 && _stepSizeChanged != null)
+                    _stepSizeChanged(this, ReadStepSize(int.Parse(token[0])));
             }
             else if (token.Length >= 3 && int.Parse(token[1]) == InternalObjectiveJanus.StepSizeParameter && _stepSizeChanged != null
                 && int.Parse(token[0]) == Current)
             {
+                InternalUnit.LogEvent(cmd, parm, this, "NosepieceJanus", cmd.ToString());
                 _stepSizeChanged(this, int.Parse(token[2]));
             }
         }
@@ -312,32 +290,6 @@ namespace VelmeTro.Embedded
         {
             string value = InternalObjectiveJanus.ReadParameter(connection, hardwareId, pos, InternalObjectiveJanus.StepSizeParameter);
             return Tools.IsNumber(value) ? int.Parse(value) : -1;
-        }
-
-        public int Min
-        {
-            get { return _min; }
-        }
-
-        public int Max
-        {
-            get { return _max; }
-        }
-
-        public int Current
-        {
-            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_POS)); }
-            set { connection.SendReceive(BuildMicroscopeCommand(hardwareId, POS_ABS) + " " + value); }
-        }
-
-        public IdBasedList<MetricsConverter, Metrics> Converters
-        {
-            get { return null; }
-        }
-
-        public FixList<Property> ControlProperties
-        {
-            get { return null; }
         }
 
         /// <summary>
@@ -352,11 +304,6 @@ namespace VelmeTro.Embedded
         {
             get { return ReadStepSize(Current); }
             set { InternalObjectiveJanus.WriteParameter(connection, hardwareId, Current, InternalObjectiveJanus.StepSizeParameter, value); }
-        }
-
-        public void Subscribe(ControlChanged handler)
-        {
-            _positionChanged += handler;
         }
 
         public void SubscribeStepSize(ControlChanged handler)

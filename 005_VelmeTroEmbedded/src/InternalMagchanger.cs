@@ -58,90 +58,36 @@ namespace VelmeTro.Embedded
     /// the position and is its event. "&lt;id&gt;036" tells how the magnification compares with the
     /// calibrated one (0 above, 1 equal, 2 below) and is its event.
     /// </summary>
-    internal class InternalMagchanger : InternalUnit, PortMagchanger
+    internal class InternalMagchanger : InternalPositionUnit, PortMagchanger
     {
-        private const int GET_MODUL_TYPE = 1;
         private const int SET_EVENTS = 3;
-        private const int POS_ABS = 22;
-        private const int GET_POS = 23;
         private const int GET_MAGNIFICATION = 25;
-        private const int GET_MAX_POS = 27;
-        private const int GET_MIN_POS = 28;
         private const int GET_MAG_CALIBRATION = 36;
 
-        private int hardwareId;
-        private int _min;
-        private int _max;
         private InternalFixList<MagchangerItem> _items = new InternalFixList<MagchangerItem>();
-        private ControlChanged _positionChanged;
         private ControlChanged _magCalibrationChanged;
 
         internal InternalMagchanger(Connection connection, int hardwareId, TypeId type)
-            : base(connection)
+            : base(connection, hardwareId, type)
         {
-            this.hardwareId = hardwareId;
-            InternalType.Exposed = type;
-            name = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MODUL_TYPE));
-            motorization = detectMotorization(name);
-            control = this;
-
-            _min = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MIN_POS));
-            _max = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MAX_POS));
-            for (int pos = _min; pos <= _max; pos++)
+            for (int pos = Min; pos <= Max; pos++)
                 _items.Items.Add(new InternalMagchangerItem(connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MAGNIFICATION) + " " + pos, 1)));
 
             connection.SendReceive(BuildMicroscopeCommand(hardwareId, SET_EVENTS) + " 1");
-            connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, GET_POS)), EventReceived);
             connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, GET_MAG_CALIBRATION)), EventReceived);
         }
 
-        private void EventReceived(int cmd, string parm)
+        protected override void EventReceived(int cmd, string parm)
         {
+            if (cmd % 1000 != GET_MAG_CALIBRATION)
+            {
+                base.EventReceived(cmd, parm);
+                return;
+            }
             InternalUnit.LogEvent(cmd, parm, this, "Magchanger", cmd.ToString());
             string[] token = Tools.Split(parm, " ");
-            if (token.Length == 0)
-                return;
-            int value = int.Parse(token[0]);
-            if (cmd % 1000 == GET_POS)
-            {
-                if (_positionChanged != null)
-                    _positionChanged(this, value);
-            }
-            else if (_magCalibrationChanged != null)
-            {
-                _magCalibrationChanged(this, value);
-            }
-        }
-
-        public int Min
-        {
-            get { return _min; }
-        }
-
-        public int Max
-        {
-            get { return _max; }
-        }
-
-        public int Current
-        {
-            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_POS)); }
-            set { connection.SendReceive(BuildMicroscopeCommand(hardwareId, POS_ABS) + " " + value); }
-        }
-
-        public IdBasedList<MetricsConverter, Metrics> Converters
-        {
-            get { return null; }
-        }
-
-        public FixList<Property> ControlProperties
-        {
-            get { return null; }
-        }
-
-        public void Subscribe(ControlChanged handler)
-        {
-            _positionChanged += handler;
+            if (token.Length > 0 && _magCalibrationChanged != null)
+                _magCalibrationChanged(this, int.Parse(token[0]));
         }
 
         public void SubscribeMagCalibration(ControlChanged handler)
