@@ -92,30 +92,8 @@ public class SettingsPageTests
     [Fact]
     public void VersionBoxListsTheVersionsAndStartsTheServiceMode()
     {
-        // The device's program that makes the service-mode program start at the next boot: the
-        // SetAutostart program (011) under the name the page starts, on a registry of its own.
-        string program = @"\FFSDisk\SetAutostartSTP6000ServiceMode.exe";
-        string registry = Path.Combine(Path.GetTempPath(), "dali-registry-" + Guid.NewGuid());
-        Directory.CreateDirectory(Path.Combine(registry, "LocalMachine", "init"));
-        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
-        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppDomain.CurrentDomain.BaseDirectory);
-        DeviceFolders.Create();
-        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SetAutostart.exe"), program, true);
-        try
-        {
-            var box = Panel.Answer(c => c.Text == "S");
-            Panel.Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
+        var box = Panel.TouchVersionButton(_page);
 
-            Panel.Click(Control<BRAVOZAMiniButton>("VersionButton"));
-
-            Assert.Contains("STP:  " + Global.sVersion + "\nFirmware:  V02.10", box);
-            string values = Path.Combine(registry, "LocalMachine", "init", "values.xml");
-            Assert.True(Panel.Pump(() => File.Exists(values) && File.ReadAllText(values).Contains("Depend120")));
-        }
-        finally
-        {
-            File.Delete(program);
-            Directory.Delete(registry, true);
-        }
+        Assert.Contains("STP:  " + Global.sVersion + "\nFirmware:  V02.10", box);
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -32,6 +34,29 @@ public sealed class GalriNiaPanel : IDisposable
         LASSubControlClass shown = Panel.Pages(Form)[page];
         Assert.True(Panel.Pump(() => shown.Visible && shown.Activated));
         return shown;
+    }
+
+    /// <summary>How often the stand-in's log holds a line that starts so.</summary>
+    public static int Count(string line)
+    {
+        return File.Exists(Panel.Log) ? File.ReadAllLines(Panel.Log).Count(l => l.StartsWith(line)) : 0;
+    }
+
+    /// <summary>True when the stand-in receives the line (once more than before) after the touch.</summary>
+    public static bool Sends(Action touch, string line, int timeoutMs = 10000)
+    {
+        int before = Count(line);
+        touch();
+        return Panel.Pump(() => Count(line) > before, timeoutMs);
+    }
+
+    /// <summary>The stand changes by itself ("set 71022 100"); waits until it has reported it.</summary>
+    public static void Stand(string command, string reported)
+    {
+        int before = Count("$ " + reported);
+        Panel.Device("set " + command);
+        Assert.True(Panel.Pump(() => Count("$ " + reported) > before));
+        Panel.Pump(() => false, 300);
     }
 
     /// <summary>The visible control of the given name below a control.</summary>

@@ -8,6 +8,7 @@ using JALTETOR.GUI.GalriNia.TabPage1;
 using static VelmeTro.Embedded.HardwareModel;
 using VelmeTro.WinCE.QVGACompactGUI;
 using Xunit;
+using static GalriNiaPanel;
 
 /// <summary>
 /// Pages 1 to 3 of the GalriNia GUI on the compound stand (an inverted stand: TL/IL lamp with two
@@ -23,28 +24,6 @@ public class Pages1To3Tests
     public Pages1To3Tests(GalriNiaPanel panel)
     {
         _panel = panel;
-    }
-
-    private static int Count(string line)
-    {
-        return File.Exists(Panel.Log) ? File.ReadAllLines(Panel.Log).Count(l => l.StartsWith(line)) : 0;
-    }
-
-    /// <summary>True when the stand-in receives the line (once more than before) after the touch.</summary>
-    private static bool Sends(Action touch, string line, int timeoutMs = 10000)
-    {
-        int before = Count(line);
-        touch();
-        return Panel.Pump(() => Count(line) > before, timeoutMs);
-    }
-
-    /// <summary>The stand changes by itself ("set 70029 10"); waits until it has reported it.</summary>
-    private static void Stand(string command, string reported)
-    {
-        int before = Count("$ " + reported);
-        Panel.Device("set " + command);
-        Assert.True(Panel.Pump(() => Count("$ " + reported) > before));
-        Panel.Pump(() => false, 300);
     }
 
     private static T Find<T>(Control parent, string name = null) where T : Control

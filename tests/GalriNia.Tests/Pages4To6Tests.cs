@@ -13,6 +13,7 @@ using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
 using Xunit;
+using static GalriNiaPanel;
 
 /// <summary>
 /// Pages 4 to 6 of the GalriNia GUI on the compound stand (focus drive 71 with its limits, stage
@@ -29,31 +30,9 @@ public class Pages4To6Tests
         _panel = panel;
     }
 
-    private static int Count(string line)
-    {
-        return File.Exists(Panel.Log) ? File.ReadAllLines(Panel.Log).Count(l => l.StartsWith(line)) : 0;
-    }
-
     private static int CoreCount(string line)
     {
         return File.Exists(Panel.CoreLog) ? File.ReadAllLines(Panel.CoreLog).Count(l => l.StartsWith(line)) : 0;
-    }
-
-    /// <summary>True when the stand-in receives the line (once more than before) after the touch.</summary>
-    private static bool Sends(Action touch, string line, int timeoutMs = 10000)
-    {
-        int before = Count(line);
-        touch();
-        return Panel.Pump(() => Count(line) > before, timeoutMs);
-    }
-
-    /// <summary>The stand changes by itself ("set 71022 100"); waits until it has reported it.</summary>
-    private static void Stand(string command, string reported)
-    {
-        int before = Count("$ " + reported);
-        Panel.Device("set " + command);
-        Assert.True(Panel.Pump(() => Count("$ " + reported) > before));
-        Panel.Pump(() => false, 300);
     }
 
     /// <summary>The stand sends an event ("$48039 2 1") and the program has had it.</summary>
@@ -518,32 +497,9 @@ public class Pages4To6Tests
     [Fact]
     public void VersionBoxListsTheVersionsAndStartsTheServiceMode()
     {
-        // The device's program that makes the service-mode program start at the next boot: the
-        // SetAutostart program (011) under the name the page starts, on a registry of its own.
-        string program = @"\FFSDisk\SetAutostartSTP6000ServiceMode.exe";
-        string registry = Path.Combine(Path.GetTempPath(), "galrinia-registry-" + Guid.NewGuid());
-        Directory.CreateDirectory(Path.Combine(registry, "LocalMachine", "init"));
-        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
-        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppDomain.CurrentDomain.BaseDirectory);
-        DeviceFolders.Create();
-        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SetAutostart.exe"), program, true);
-        try
-        {
-            LASSubControlClass page = _panel.Show(5);
-            var box = Panel.Answer(c => c.Text == "S");
-            Panel.Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
+        var box = Panel.TouchVersionButton(_panel.Show(5));
 
-            Panel.Click(GalriNiaPanel.Control<BRAVOZAMiniButton>(page, "VersionButton"));
-
-            Assert.Contains("Touch Panel:  " + Global.sVersion + "\nSIM-DMI-COMPOUND Master:  V03.21\nCondenser:  V01.08\nCTR:  V01.40", box);
-            string values = Path.Combine(registry, "LocalMachine", "init", "values.xml");
-            Assert.True(Panel.Pump(() => File.Exists(values) && File.ReadAllText(values).Contains("Depend120")));
-        }
-        finally
-        {
-            File.Delete(program);
-            Directory.Delete(registry, true);
-        }
+        Assert.Contains("Touch Panel:  " + Global.sVersion + "\nSIM-DMI-COMPOUND Master:  V03.21\nCondenser:  V01.08\nCTR:  V01.40", box);
     }
 
     [Fact]

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using JALTETOR;
+using VelmeTro.QVGACompactGUI;
 using VelmeTro.WinCE.HelperClasses;
 using VelmeTro.WinCE.QVGACompactGUI;
 
@@ -153,6 +154,39 @@ static class Panel
     public static bool CoreReceived(string line, int timeoutMs = 10000)
     {
         return Pump(() => File.Exists(CoreLog) && File.ReadAllLines(CoreLog).Any(l => l.StartsWith(line)), timeoutMs);
+    }
+
+    /// <summary>
+    /// Touches the version button of a settings page, with the device's program that makes the
+    /// service-mode program start at the next boot (the SetAutostart program, 011) under the name
+    /// the page starts, on a registry of its own; answers the version box and its confirmation.
+    /// Gives the version box's text once SetAutostart has written the key.
+    /// </summary>
+    public static List<string> TouchVersionButton(Control page)
+    {
+        string program = @"\FFSDisk\SetAutostartSTP6000ServiceMode.exe";
+        string registry = Path.Combine(Path.GetTempPath(), "panel-registry-" + Guid.NewGuid());
+        Directory.CreateDirectory(Path.Combine(registry, "LocalMachine", "init"));
+        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
+        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppDomain.CurrentDomain.BaseDirectory);
+        DeviceFolders.Create();
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SetAutostart.exe"), program, true);
+        try
+        {
+            var box = Answer(c => c.Text == "S");
+            Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
+
+            Click(Find<BRAVOZAMiniButton>(page, c => c.Name == "VersionButton" && c.Visible));
+
+            string values = Path.Combine(registry, "LocalMachine", "init", "values.xml");
+            Xunit.Assert.True(Pump(() => File.Exists(values) && File.ReadAllText(values).Contains("Depend120")));
+            return box;
+        }
+        finally
+        {
+            File.Delete(program);
+            Directory.Delete(registry, true);
+        }
     }
 
     /// <summary>
