@@ -24,12 +24,6 @@ namespace VelmeTro.Embedded
         private int _lowerThreshold = -1;
         private InternalIdBasedList<MetricsConverter, Metrics> _converters = new InternalIdBasedList<MetricsConverter, Metrics>();
 
-        private ControlChanged _positionChanged;
-        private ControlChanged _focusThresholdChanged;
-        private ControlChanged _lowerThresholdChanged;
-        private ControlChanged _stepModeChanged;
-        private ControlChanged _lowerThresholdReached;
-        private ControlChanged _lmdInspModeChanged;
 
         internal InternalZDrive(Connection connection, StandType st, int hardwareId)
             : base(connection)
@@ -95,27 +89,27 @@ namespace VelmeTro.Embedded
             switch ((NativeZDrive.CC)(71000 + cmd % 1000))
             {
                 case NativeZDrive.CC.GET_POS_Z:
-                    if (_positionChanged != null)
-                        _positionChanged(this, value);
-                    if (value == _lowerThreshold && _lowerThresholdReached != null)
-                        _lowerThresholdReached(this, 1);
+                    if (PositionChanged != null)
+                        PositionChanged(this, value);
+                    if (value == _lowerThreshold && LowerThresholdReached != null)
+                        LowerThresholdReached(this, 1);
                     break;
                 case NativeZDrive.CC.GET_LOW_LIMIT:
                     _lowerThreshold = value;
-                    if (_lowerThresholdChanged != null)
-                        _lowerThresholdChanged(this, value);
+                    if (LowerThresholdChanged != null)
+                        LowerThresholdChanged(this, value);
                     break;
                 case NativeZDrive.CC.GET_FOCUS:
-                    if (_focusThresholdChanged != null)
-                        _focusThresholdChanged(this, value);
+                    if (FocusThresholdChanged != null)
+                        FocusThresholdChanged(this, value);
                     break;
                 case NativeZDrive.CC.GET_Z_STEP_MODE:
-                    if (_stepModeChanged != null)
-                        _stepModeChanged(this, value);
+                    if (StepModeChanged != null)
+                        StepModeChanged(this, value);
                     break;
                 case NativeZDrive.CC.GET_LMD_INSP_MODE:
-                    if (_lmdInspModeChanged != null)
-                        _lmdInspModeChanged(this, value);
+                    if (LMDInspModeChanged != null)
+                        LMDInspModeChanged(this, value);
                     break;
             }
         }
@@ -195,32 +189,32 @@ namespace VelmeTro.Embedded
 
         public void Subscribe(ControlChanged handler)
         {
-            _positionChanged += handler;
+            PositionChanged += handler;
         }
 
         public void SubscribeFocusThreshold(ControlChanged handler)
         {
-            _focusThresholdChanged += handler;
+            FocusThresholdChanged += handler;
         }
 
         public void SubscribeLowerThreshold(ControlChanged handler)
         {
-            _lowerThresholdChanged += handler;
+            LowerThresholdChanged += handler;
         }
 
         public void SubscribeStepMode(ControlChanged handler)
         {
-            _stepModeChanged += handler;
+            StepModeChanged += handler;
         }
 
         public void SubscribeLowerThresholdReached(ControlChanged handler)
         {
-            _lowerThresholdReached += handler;
+            LowerThresholdReached += handler;
         }
 
         public void SubscribeLMDInspModeChanged(ControlChanged handler)
         {
-            _lmdInspModeChanged += handler;
+            LMDInspModeChanged += handler;
         }
 
         /// <summary>
@@ -251,41 +245,17 @@ namespace VelmeTro.Embedded
             return connection.SendReceiveInt(Command(NativeZDrive.CC.GET_LMD_INSP_MODE)) == 1;
         }
 
-        public event ControlChanged PositionChanged
-        {
-            add { _positionChanged += value; }
-            remove { _positionChanged -= value; }
-        }
+        public event ControlChanged PositionChanged;
 
-        public event ControlChanged FocusThresholdChanged
-        {
-            add { _focusThresholdChanged += value; }
-            remove { _focusThresholdChanged -= value; }
-        }
+        public event ControlChanged FocusThresholdChanged;
 
-        public event ControlChanged LowerThresholdChanged
-        {
-            add { _lowerThresholdChanged += value; }
-            remove { _lowerThresholdChanged -= value; }
-        }
+        public event ControlChanged LowerThresholdChanged;
 
-        public event ControlChanged StepModeChanged
-        {
-            add { _stepModeChanged += value; }
-            remove { _stepModeChanged -= value; }
-        }
+        public event ControlChanged StepModeChanged;
 
-        public event ControlChanged LowerThresholdReached
-        {
-            add { _lowerThresholdReached += value; }
-            remove { _lowerThresholdReached -= value; }
-        }
+        public event ControlChanged LowerThresholdReached;
 
-        public event ControlChanged LMDInspModeChanged
-        {
-            add { _lmdInspModeChanged += value; }
-            remove { _lmdInspModeChanged -= value; }
-        }
+        public event ControlChanged LMDInspModeChanged;
 
         #endregion
     }
