@@ -32,7 +32,7 @@ namespace VelmeTro.Embedded
         protected int id;
         protected StandType standType;
         protected List<int> idList = new List<int>();
-        private string _sFirmwareVersion = "?";
+        protected bool configurationMode;
         private string _sSerialNumber = "?";
         private string _sIOName = "";
 
@@ -71,17 +71,15 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
-        /// Firmware from "&lt;id&gt;002", the serial number from "&lt;id&gt;024 2" ("&lt;id&gt;013 2" on
-        /// Pioneer stands), the name of the panel's port from "&lt;id&gt;058".
+        /// The serial number from "&lt;id&gt;024 2" ("&lt;id&gt;013 2" on Pioneer stands), the name of
+        /// the panel's port from "&lt;id&gt;058". The firmware is what "&lt;id&gt;002" answered when the
+        /// stand was probed.
         /// </summary>
         private void ReadMasterData()
         {
             try
             {
-                string[] answer = connection.SendReceive(BuildMicroscopeCommand(id, 2));
-                _sFirmwareVersion = answer.Length >= 2 ? answer[1] : "?";
-
-                answer = connection.SendReceive(BuildMicroscopeCommand(id, IsPioneerStand(connection) ? 13 : 24) + " 2");
+                string[] answer = connection.SendReceive(BuildMicroscopeCommand(id, IsPioneerStand(connection) ? 13 : 24) + " 2");
                 _sSerialNumber = answer.Length == 3 ? answer[2] : "?";
 
                 _sIOName = connection.SendReceiveString(BuildMicroscopeCommand(id, 58), 1);
@@ -140,7 +138,7 @@ namespace VelmeTro.Embedded
 
         public string FirmwareVersion
         {
-            get { return _sFirmwareVersion; }
+            get { return connection.FirmwareVersionMaster ?? "?"; }
         }
 
         public string IOName
@@ -172,7 +170,7 @@ namespace VelmeTro.Embedded
 
         public bool ConfigurationMode
         {
-            get { return false; }
+            get { return configurationMode; }
         }
 
         public void DisableDecoder()
@@ -256,8 +254,8 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
-        /// Viper stands number their methods their own way, Pioneer stands use the 32 codes of the
-        /// DMi8, all others the 16 codes of the Discovery table.
+        /// Viper stands number their methods their own way, Pioneer stands use their 32 codes, all
+        /// others the 16 codes of the Discovery table.
         /// </summary>
         private CompoundMethods.IdConverter GetMethodConverter()
         {
@@ -494,6 +492,7 @@ namespace VelmeTro.Embedded
         public void SetConfigurationMode(bool configurationActive, bool configurationChanged)
         {
             connection.SendReceive(BuildMicroscopeCommand(id, ConfigurationModeCommand) + " " + (configurationActive ? 1 : 0) + " " + (configurationChanged ? 1 : 0));
+            configurationMode = configurationActive;
         }
 
         public void SetPultID()

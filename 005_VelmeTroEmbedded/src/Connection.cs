@@ -102,13 +102,13 @@ namespace VelmeTro.Embedded
 
 		public int GetDisplayBrightness()
 		{
-			return MicLink.GetDisplayContrast(_handle);
+			return MicLink.GetMicLinkScreenBrightness(_handle);
 		}
 
 
 		public void SetDisplayBrightness(int iValue)
 		{
-			MicLink.SetDisplayContrast(_handle, iValue);
+			MicLink.SetMicLinkScreenBrightness(_handle, iValue);
 		}
 
 

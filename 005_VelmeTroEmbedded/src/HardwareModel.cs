@@ -169,8 +169,6 @@ namespace VelmeTro.Embedded
             Manual,
             Motorized,
             Encoded,
-            Left,
-            Right,
             Oblique,
             MOTORIZED_LARGE_STAGES,
             MOTORIZED_TOUCH_LARGE_STAGES,

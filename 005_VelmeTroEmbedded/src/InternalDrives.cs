@@ -73,25 +73,24 @@ namespace VelmeTro.Embedded
     /// </summary>
     internal class InternalXDrive : InternalUnit, Drive
     {
-        private const int GET_MODUL_TYPE = 1;
-        private const int INIT = 20;
-        private const int POS_ABS = 22;
-        private const int GET_POS = 23;
-        private const int GET_LIMIT1 = 28;
-        private const int GET_LIMIT2 = 29;
-        private const int GET_CONVERSION_FACTOR = 34;
-        private const int GET_MIN_RANGE = 40;
-        private const int GET_MAX_RANGE = 41;
         private const int SET_STEP_MODE = 50;
         private const int GET_STEP_MODE = 51;
 
         protected int hardwareId;
 
+        /// <summary>
+        /// A NativeYDrive code under this axis' id: 73023 becomes 72023 for axis 72.
+        /// </summary>
+        private string Command(NativeYDrive.CC cc)
+        {
+            return BuildMicroscopeCommand(hardwareId, (int)cc % 1000);
+        }
+
         internal InternalXDrive(Connection connection, StandType st, int hardwareId)
             : base(connection)
         {
             this.hardwareId = hardwareId;
-            name = connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_MODUL_TYPE));
+            name = connection.SendReceiveString(Command(NativeYDrive.CC.GET_MODUL_TYPE));
             motorization = detectMotorization(name);
             control = this;
         }
@@ -101,33 +100,33 @@ namespace VelmeTro.Embedded
         /// </summary>
         internal double ReadConversionFactor()
         {
-            return double.Parse(connection.SendReceiveString(BuildMicroscopeCommand(hardwareId, GET_CONVERSION_FACTOR)), new CultureInfo("en-US"));
+            return double.Parse(connection.SendReceiveString(Command(NativeYDrive.CC.GET_CONVERSION_FACTOR_Y)), new CultureInfo("en-US"));
         }
 
         internal int MinRange
         {
-            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MIN_RANGE)); }
+            get { return connection.SendReceiveInt(Command(NativeYDrive.CC.GET_MIN_RANGE_Y)); }
         }
 
         internal int MaxRange
         {
-            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MAX_RANGE)); }
+            get { return connection.SendReceiveInt(Command(NativeYDrive.CC.GET_MAX_RANGE_Y)); }
         }
 
         public int Min
         {
-            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_LIMIT1)); }
+            get { return connection.SendReceiveInt(Command(NativeYDrive.CC.GET_Y1_LIMIT)); }
         }
 
         public int Max
         {
-            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_LIMIT2)); }
+            get { return connection.SendReceiveInt(Command(NativeYDrive.CC.GET_Y2_LIMIT)); }
         }
 
         public int Current
         {
-            get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_POS)); }
-            set { connection.SendReceive(BuildMicroscopeCommand(hardwareId, POS_ABS) + " " + value); }
+            get { return connection.SendReceiveInt(Command(NativeYDrive.CC.GET_POS_Y)); }
+            set { connection.SendReceive(Command(NativeYDrive.CC.POS_ABS_Y) + " " + value); }
         }
 
         internal StepMode StepMode
@@ -138,12 +137,12 @@ namespace VelmeTro.Embedded
 
         internal void MoveToAsync(int pos)
         {
-            connection.SendAsync(BuildMicroscopeCommand(hardwareId, POS_ABS) + " " + pos);
+            connection.SendAsync(Command(NativeYDrive.CC.POS_ABS_Y) + " " + pos);
         }
 
         internal void InitAsync()
         {
-            connection.SendAsync(BuildMicroscopeCommand(hardwareId, INIT));
+            connection.SendAsync(Command(NativeYDrive.CC.INIT_Y));
         }
 
         public IdBasedList<MetricsConverter, Metrics> Converters

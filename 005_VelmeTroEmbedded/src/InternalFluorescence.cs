@@ -185,18 +185,6 @@ namespace VelmeTro.Embedded
             connection.EventReceiver.Dispatcher.Add(NativeFluo.EXT_MODE_EVENT, ExtModeReceived);
         }
 
-        /// <summary>
-        /// The names of the values from Min on, "&lt;id&gt;0CC value" for each.
-        /// </summary>
-        protected void ReadDescriptions(int command)
-        {
-            for (int pos = Min; pos <= Max; pos++)
-            {
-                string text = ReadText(command, pos.ToString());
-                descriptions.Add(text == null || text.Length == 0 ? "-" : text);
-            }
-        }
-
         private void ExtModeReceived(int cmd, string parm)
         {
             string[] token = Tools.Split(parm, " ");
@@ -241,7 +229,7 @@ namespace VelmeTro.Embedded
         internal InternalFIM(Connection connection, int hardwareId)
             : base(connection, hardwareId, TypeId.IL_ATTENUATOR, "FIM", SET_FIM, 0)
         {
-            ReadDescriptions(GET_DESCRIPTION);
+            descriptions = ReadPositionTexts(GET_DESCRIPTION);
         }
     }
 
@@ -286,7 +274,7 @@ namespace VelmeTro.Embedded
         internal InternalOpticGrid(Connection connection, int hardwareId)
             : base(connection, hardwareId, TypeId.IdOpticSlider, "SID", SET_GRID, 2)
         {
-            ReadDescriptions(GET_DESCRIPTION);
+            descriptions = ReadPositionTexts(GET_DESCRIPTION);
             connection.EventReceiver.Dispatcher.Add(int.Parse(BuildMicroscopeCommand(hardwareId, GET_SLIDER)), SliderReceived);
         }
 

@@ -81,14 +81,15 @@ namespace VelmeTro.Embedded
         }
 
         /// <summary>
-        /// What each position from Min to Max holds ("&lt;id&gt;032 pos"), "-" where it holds nothing.
+        /// What each position from Min to Max holds ("&lt;id&gt;032 pos", or the command given),
+        /// "-" where it holds nothing.
         /// </summary>
-        protected List<string> ReadPositionTexts()
+        protected List<string> ReadPositionTexts(int command = GET_PROPERTIES)
         {
             List<string> texts = new List<string>();
             for (int pos = _min; pos <= _max; pos++)
             {
-                string text = ReadText(GET_PROPERTIES, pos.ToString());
+                string text = ReadText(command, pos.ToString());
                 texts.Add(text == null || text.Length == 0 ? "-" : text);
             }
             return texts;
@@ -128,6 +129,15 @@ namespace VelmeTro.Embedded
         public void MoveToAsync(int iPos)
         {
             connection.SendAsync(BuildMicroscopeCommand(hardwareId, _setCommand) + " " + iPos);
+        }
+
+        public bool IsCurrentPositionValid
+        {
+            get
+            {
+                int pos = Current;
+                return pos >= Min && pos <= Max;
+            }
         }
 
         public void Subscribe(ControlChanged handler)
@@ -499,15 +509,6 @@ namespace VelmeTro.Embedded
             if (i < 0 || i >= _prismNames.Count)
                 return "-";
             return _prismNames[i];
-        }
-
-        public bool IsCurrentPositionValid
-        {
-            get
-            {
-                int pos = Current;
-                return pos >= Min && pos <= Max;
-            }
         }
     }
 

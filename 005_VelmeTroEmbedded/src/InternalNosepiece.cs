@@ -40,8 +40,7 @@ namespace VelmeTro.Embedded
                 {
                     try
                     {
-                        string[] answer = NativeNosepiece.GET_OBJPAR(_connection, _pos, para, _hardwareId);
-                        return answer.Length > 2 ? String.Join(" ", answer, 2, answer.Length - 2) : "";
+                        return InternalObjectiveJanus.ReadParameter(_connection, _hardwareId, _pos, para) ?? "";
                     }
                     catch (CommunicationException e)
                     {
@@ -191,15 +190,6 @@ namespace VelmeTro.Embedded
         public bool IsManualControlEnabled
         {
             get { return connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MAN_ON_OFF)) == 1; }
-        }
-
-        public bool IsCurrentPositionValid
-        {
-            get
-            {
-                int pos = Current;
-                return pos >= Min && pos <= Max;
-            }
         }
 
         public void SubscribeNosepieceImmDryMode(NosepieceImmDryModeChanged handler)

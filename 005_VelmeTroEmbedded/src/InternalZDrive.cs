@@ -47,8 +47,8 @@ namespace VelmeTro.Embedded
             _converters.Items.Add(new SimpleMetricsConverter(Metrics.Microns, factor));
             _converters.Items.Add(new SimpleMetricsConverter(Metrics.mm, factor / 1000.0));
 
-            _min = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MIN_RANGE_Z));
-            _max = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, GET_MAX_RANGE_Z));
+            _min = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, (int)NativeYDrive.CC.GET_MIN_RANGE_Y % 1000));
+            _max = connection.SendReceiveInt(BuildMicroscopeCommand(hardwareId, (int)NativeYDrive.CC.GET_MAX_RANGE_Y % 1000));
             _lowerThreshold = LowerThreshold;
 
             connection.SendReceive(Command(NativeZDrive.CC.SET_EVENTS) + " 1");
@@ -58,13 +58,6 @@ namespace VelmeTro.Embedded
             Subscribe(NativeZDrive.CC.GET_Z_STEP_MODE);
             Subscribe(NativeZDrive.CC.GET_LMD_INSP_MODE);
         }
-
-        /// <summary>
-        /// The travel of the drive, "&lt;id&gt;040" and "&lt;id&gt;041", as the axes of a stage
-        /// report theirs (NativeYDrive GET_MIN_RANGE_Y, GET_MAX_RANGE_Y).
-        /// </summary>
-        private const int GET_MIN_RANGE_Z = 40;
-        private const int GET_MAX_RANGE_Z = 41;
 
         /// <summary>
         /// A NativeZDrive code under this drive's id: 71023 becomes 31023 for drive 31.

@@ -17,7 +17,6 @@ namespace JALTETOR.GUI.GalriNia
     {
         #region private members
 
-        private IMainForm _theMainForm;
         private List<LASSubControlClass> _standardControls = new List<LASSubControlClass>();
         private int _activeSubControlIndex = -1;
         private System.ComponentModel.IContainer components;
@@ -35,7 +34,6 @@ namespace JALTETOR.GUI.GalriNia
             {
                 labelSubPanelDescription.ForeColor = CurrentStyleAssemblyName.LineBackColor;
             }
-            _theMainForm = mainForm;
         }
 
         /// <summary>

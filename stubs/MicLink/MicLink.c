@@ -26,8 +26,7 @@
  *                                   entry's left side followed by the value, so "49021 1 = 120"
  *                                   answers "49021 1" with "49021 1 120". A command is matched by
  *                                   its longest leading part that has an entry, so "77003 =" answers
- *                                   "77003 1 1 1" with "77003". A value "!NNNNN" makes the stand
- *                                   answer with that error id.
+ *                                   "77003 1 1 1" with "77003".
  *   set <set> <query> [options]     a set command and the query whose value it changes. The set's
  *                                   parameters are: the key (keys=N of them, appended to the
  *                                   query: "49020 3 200" changes "49021 3", which must have an
@@ -63,10 +62,9 @@
  * against the stand as if the program had sent it.
  *
  * The display belongs to the panel and is kept as state for the whole process: one brightness,
- * 0..255, that Get/SetMicLinkScreenBrightness and Get/SetDisplayContrast (which Connection uses for
- * the brightness) both read and write, and the backlight. Button and decoder configuration (12
- * function keys, 4 hand-wheels), the enable masks and the master id belong to a link; every
- * OpenMicLink reads the stand file afresh. */
+ * 0..255, that Get/SetMicLinkScreenBrightness read and write; backlight on and off are logged.
+ * Button and decoder configuration (12 function keys, 4 hand-wheels), the enable masks and the
+ * master id belong to a link; every OpenMicLink reads the stand file afresh. */
 #include <errno.h>
 #include <pthread.h>
 #include <stdarg.h>
@@ -114,7 +112,7 @@ static pthread_mutex_t links_lock = PTHREAD_MUTEX_INITIALIZER, log_lock = PTHREA
 static link_t *links[MAXLINKS];
 static char input_seen[LINE];
 static long input_offset;
-static int display_brightness = 200, display_max = 255, backlight = 1;
+static int display_brightness = 200, display_max = 255;
 
 static void log_line(const char *fmt, ...)
 {
@@ -400,10 +398,7 @@ static int execute(link_t *l, const char *cmd, char *reply, outbox *out)
             join(key, tok, k);
             e = find_entry(l, key);
         }
-        if (e && e->value[0] == '!') {
-            snprintf(reply, LINE, "%s", e->value + 1);
-            rc = 2;
-        } else if (e) {
+        if (e) {
             snprintf(reply, LINE, "%s%s%s", e->key, e->value[0] ? " " : "", e->value);
         } else if (matched) {
             snprintf(reply, LINE, "%s", tok[0]);
@@ -780,16 +775,11 @@ int SetMicLinkScreenBrightness(void *handle, int value)
     return 1;
 }
 
-int GetDisplayContrast(void *handle) { return GetMicLinkScreenBrightness(handle); }
-
-int SetDisplayContrast(void *handle, int value) { return SetMicLinkScreenBrightness(handle, value); }
-
 int GetDisplayMaxContrast(void *handle) { (void)handle; return display_max; }
 
 int BacklightOn(void *handle)
 {
     (void)handle;
-    backlight = 1;
     log_line("# backlight on");
     return 1;
 }
@@ -797,7 +787,6 @@ int BacklightOn(void *handle)
 int BacklightOff(void *handle)
 {
     (void)handle;
-    backlight = 0;
     log_line("# backlight off");
     return 1;
 }

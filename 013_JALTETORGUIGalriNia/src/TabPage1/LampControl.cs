@@ -144,9 +144,6 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
                     case LampType.UV_Lamp:
                         _theLamp = _theMicroscope.FindUnit( TypeId.UV_LAMP ) as Lamp;
                         break;
-                    case LampType.IL_Lamp:
-                        _theLamp = _theMicroscope.FindUnit( TypeId.IL_LAMP ) as Lamp;
-                        break;
                     default:
                         _theLamp = _theMicroscope.Lamp;
                         break;

@@ -134,12 +134,6 @@ namespace VelmeTro.Embedded
         public static extern int GetMicLinkDecodersEnableMask(IntPtr hLink);
 
         [DllImport("MicLink.dll")]
-        public static extern int GetDisplayContrast(IntPtr hLink);
-
-        [DllImport("MicLink.dll")]
-        public static extern int SetDisplayContrast(IntPtr hLink, int nContrast);
-
-        [DllImport("MicLink.dll")]
         public static extern int GetDisplayMaxContrast(IntPtr hLink);
 
         [DllImport("MicLink.dll")]
