@@ -45,22 +45,14 @@ public sealed class DaliPanel : IDisposable
     {
         if (stand == Stand)
             return;
-        Form.Close();
-        Form.Dispose();
-        // The hardware model opens its next link while it lets the old one go.
-        Environment.SetEnvironmentVariable("MICLINK_STAND", Path.Combine(Repo.Root, "stubs", "MicLink", "stands", stand + ".stand"));
-        Global.theHAL.Reset();
         Stand = stand;
-        Form = Panel.Start(stand);
+        Form = Panel.Restart(stand);
     }
 
     /// <summary>Touches the tab button of a page and waits until the page shows.</summary>
     public LASSubControlClass Show(int page)
     {
-        Panel.Click(Panel.Find<BRAVOZAVerticalTabButton>(Form, b => b.TabButtonID == page));
-        LASSubControlClass shown = Panel.Pages(Form)[page];
-        Assert.True(Panel.Pump(() => shown.Visible && shown.Activated));
-        return shown;
+        return Panel.Show(Form, page);
     }
 
     public void Dispose()

@@ -22,7 +22,7 @@ public class SettingsPageTests
 
     private T Control<T>(string name) where T : Control
     {
-        return Panel.Find<T>(_page, c => c.Name == name);
+        return Panel.Control<T>(_page, name);
     }
 
     [Fact]
@@ -68,7 +68,7 @@ public class SettingsPageTests
         var brightness = Control<BRAVOZACounterLargeButton>("BrightnessUpDown");
         Assert.Equal(DaliPanel.SavedBrightness, brightness.DataValue);
 
-        Panel.Click(brightness, brightness.Width - 10, brightness.Height / 2);
+        Panel.Count(brightness, true);
 
         Assert.Equal(DaliPanel.SavedBrightness + 1, brightness.DataValue);
         Assert.Equal(DaliPanel.SavedBrightness + 1, Global.theHAL.Display.Brightness);

@@ -30,16 +30,14 @@ public sealed class GalriNiaPanel : IDisposable
     /// <summary>Touches the tab button of a page and waits until the page shows.</summary>
     public LASSubControlClass Show(int page)
     {
-        Panel.Click(Panel.Find<BRAVOZAVerticalTabButton>(Form, b => b.TabButtonID == page));
-        LASSubControlClass shown = Panel.Pages(Form)[page];
-        Assert.True(Panel.Pump(() => shown.Visible && shown.Activated));
-        return shown;
+        return Panel.Show(Form, page);
     }
 
-    /// <summary>How often the stand-in's log holds a line that starts so.</summary>
-    public static int Count(string line)
+    /// <summary>How often the stand-in's log (or the given log) holds a line that starts so.</summary>
+    public static int Count(string line, string log = null)
     {
-        return File.Exists(Panel.Log) ? File.ReadAllLines(Panel.Log).Count(l => l.StartsWith(line)) : 0;
+        log = log ?? Panel.Log;
+        return File.Exists(log) ? File.ReadAllLines(log).Count(l => l.StartsWith(line)) : 0;
     }
 
     /// <summary>True when the stand-in receives the line (once more than before) after the touch.</summary>
@@ -53,16 +51,28 @@ public sealed class GalriNiaPanel : IDisposable
     /// <summary>The stand changes by itself ("set 71022 100"); waits until it has reported it.</summary>
     public static void Stand(string command, string reported)
     {
-        int before = Count("$ " + reported);
-        Panel.Device("set " + command);
-        Assert.True(Panel.Pump(() => Count("$ " + reported) > before));
+        PlayUntilLogged("set " + command, "$ " + reported);
+    }
+
+    /// <summary>
+    /// The stand-in plays a line of device input; waits until its log holds the logged line once
+    /// more than before.
+    /// </summary>
+    public static void PlayUntilLogged(string input, string logged)
+    {
+        int before = Count(logged);
+        Panel.Device(input);
+        Assert.True(Panel.Pump(() => Count(logged) > before));
         Panel.Pump(() => false, 300);
     }
 
-    /// <summary>The visible control of the given name below a control.</summary>
-    public static T Control<T>(Control parent, string name) where T : Control
+    /// <summary>
+    /// The visible control of the given name (or the first visible one of its type) below a
+    /// control.
+    /// </summary>
+    public static T VisibleControl<T>(Control parent, string name = null) where T : Control
     {
-        T found = Panel.Find<T>(parent, c => c.Name == name && c.Visible);
+        T found = Panel.Find<T>(parent, c => (name == null || c.Name == name) && c.Visible);
         Assert.NotNull(found);
         return found;
     }

@@ -26,13 +26,6 @@ public class Pages1To3Tests
         _panel = panel;
     }
 
-    private static T Find<T>(Control parent, string name = null) where T : Control
-    {
-        T found = Panel.Find<T>(parent, c => (name == null || c.Name == name) && c.Visible);
-        Assert.NotNull(found);
-        return found;
-    }
-
     [Fact]
     public void WindowHoldsGalriNiasSixPagesAndATabButtonShowsItsPage()
     {
@@ -52,11 +45,11 @@ public class Pages1To3Tests
         LASSubControlClass page = _panel.Show(0);
         Stand("70029 0", "70028 0");
 
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZAMiniButton>(page, "ILButton")), "> 77025 1"));
-        Assert.True(Panel.Pump(() => Find<BRAVOZAMiniButton>(page, "ILButton").Checked && Panel.Find<ILControl>(page, c => c.Visible) != null));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZAMiniButton>(page, "ILButton")), "> 77025 1"));
+        Assert.True(Panel.Pump(() => VisibleControl<BRAVOZAMiniButton>(page, "ILButton").Checked && Panel.Find<ILControl>(page, c => c.Visible) != null));
 
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZAMiniButton>(page, "TLButton")), "> 77025 0"));
-        Assert.True(Panel.Pump(() => Find<BRAVOZAMiniButton>(page, "TLButton").Checked && Panel.Find<TLControl>(page, c => c.Visible) != null));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZAMiniButton>(page, "TLButton")), "> 77025 0"));
+        Assert.True(Panel.Pump(() => VisibleControl<BRAVOZAMiniButton>(page, "TLButton").Checked && Panel.Find<TLControl>(page, c => c.Visible) != null));
     }
 
     [Fact]
@@ -70,9 +63,9 @@ public class Pages1To3Tests
         Stand("79022 1", "79023 1");
         _panel.Show(1);
         _panel.Show(0);
-        BRAVOZALabel info = Find<BRAVOZALabel>(Find<InfoControl>(page), "labelInfo");
+        BRAVOZALabel info = VisibleControl<BRAVOZALabel>(VisibleControl<InfoControl>(page), "labelInfo");
         Assert.Equal("Contrast method: TL-BF\nFilter cube: A\nObjective: 10x / 0.3 Dry\r\nMag. changer: 1.0x\r\nCondenser: BF / Polarizer\r\n", info.Text);
-        Assert.NotNull(Find<AFC_StatusControl>(page));
+        Assert.NotNull(VisibleControl<AFC_StatusControl>(page));
 
         Stand("70029 10", "70028 10");
         Stand("78022 3", "78023 3");
@@ -96,26 +89,26 @@ public class Pages1To3Tests
     {
         LASSubControlClass page = _panel.Show(0);
         Stand("77025 0", "77026 0");
-        TLControl tl = Find<TLControl>(page);
-        TLFilterControl filters = Find<TLFilterControl>(tl);
+        TLControl tl = VisibleControl<TLControl>(page);
+        TLFilterControl filters = VisibleControl<TLFilterControl>(tl);
 
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZAMiniButton>(filters, "Filter1Checkbox")), "> 61022 2"));
-        Assert.True(Panel.Pump(() => Find<BRAVOZAMiniButton>(filters, "Filter1Checkbox").Checked));
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZAMiniButton>(filters, "ShutterCheckbox")), "> 77032 1 2"));
-        Assert.True(Panel.Pump(() => Find<BRAVOZAMiniButton>(filters, "ShutterCheckbox").Checked));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZAMiniButton>(filters, "Filter1Checkbox")), "> 61022 2"));
+        Assert.True(Panel.Pump(() => VisibleControl<BRAVOZAMiniButton>(filters, "Filter1Checkbox").Checked));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZAMiniButton>(filters, "ShutterCheckbox")), "> 77032 1 2"));
+        Assert.True(Panel.Pump(() => VisibleControl<BRAVOZAMiniButton>(filters, "ShutterCheckbox").Checked));
 
-        BRAVOZACounterLargeButton field = Find<BRAVOZACounterLargeButton>(Find<TLFieldDiaphragmControl>(tl));
+        BRAVOZACounterLargeButton field = VisibleControl<BRAVOZACounterLargeButton>(VisibleControl<TLFieldDiaphragmControl>(tl));
         int fieldValue = field.DataValue;
         Assert.True(Sends(() => Panel.Count(field, true), "> 83022 " + (fieldValue + 1)));
         Assert.True(Panel.Pump(() => field.DataValue == fieldValue + 1));
-        BRAVOZACounterLargeButton aperture = Find<BRAVOZACounterLargeButton>(Find<TLApertureDiaphragmControl>(tl));
+        BRAVOZACounterLargeButton aperture = VisibleControl<BRAVOZACounterLargeButton>(VisibleControl<TLApertureDiaphragmControl>(tl));
         int apertureValue = aperture.DataValue;
         Assert.True(Sends(() => Panel.Count(aperture, false), "> 84022 " + (apertureValue - 1)));
         Assert.True(Panel.Pump(() => aperture.DataValue == apertureValue - 1));
 
-        Panel.Click(Find<BRAVOZAMiniButton>(filters, "Filter1Checkbox"));
-        Panel.Click(Find<BRAVOZAMiniButton>(filters, "ShutterCheckbox"));
-        Assert.True(Panel.Pump(() => !Find<BRAVOZAMiniButton>(filters, "Filter1Checkbox").Checked && !Find<BRAVOZAMiniButton>(filters, "ShutterCheckbox").Checked));
+        Panel.Click(VisibleControl<BRAVOZAMiniButton>(filters, "Filter1Checkbox"));
+        Panel.Click(VisibleControl<BRAVOZAMiniButton>(filters, "ShutterCheckbox"));
+        Assert.True(Panel.Pump(() => !VisibleControl<BRAVOZAMiniButton>(filters, "Filter1Checkbox").Checked && !VisibleControl<BRAVOZAMiniButton>(filters, "ShutterCheckbox").Checked));
     }
 
     [Fact]
@@ -127,34 +120,34 @@ public class Pages1To3Tests
         Stand("95022 9", "95023 9");
         Stand("94022 5", "94023 5");
         Stand("77025 1", "77026 1");
-        ILControl il = Find<ILControl>(page);
+        ILControl il = VisibleControl<ILControl>(page);
 
-        BRAVOZACounterLargeButton fim = Find<BRAVOZACounterLargeButton>(Find<FIMControl>(il));
+        BRAVOZACounterLargeButton fim = VisibleControl<BRAVOZACounterLargeButton>(VisibleControl<FIMControl>(il));
         int fimValue = fim.DataValue;
         Assert.True(Sends(() => Panel.Count(fim, true), "> 78050 " + (fimValue + 1)));
         Assert.True(Panel.Pump(() => fim.DataValue == fimValue + 1 && fim.DisplayOverlayText == "30%"), fim.DisplayOverlayText);
 
         // In fluorescence, with an objective made for it, the aperture stops at 9 of 10, and the
         // last position of the field wheel is the dark-field stop.
-        BRAVOZACounterLargeButton aperture = Find<BRAVOZACounterLargeButton>(Find<JALTETOR.GUI.GalriNia.TabPage1.ILApertureDiaphragmControl>(il));
+        BRAVOZACounterLargeButton aperture = VisibleControl<BRAVOZACounterLargeButton>(VisibleControl<JALTETOR.GUI.GalriNia.TabPage1.ILApertureDiaphragmControl>(il));
         Assert.Equal(9, aperture.DataValue);
         Assert.False(Sends(() => Panel.Count(aperture, true), "> 95022 10", 1500));
         Assert.True(Sends(() => Panel.Count(aperture, false), "> 95022 8"));
-        BRAVOZACounterLargeButton field = Find<BRAVOZACounterLargeButton>(Find<ILFieldDiaphragmControl>(il));
+        BRAVOZACounterLargeButton field = VisibleControl<BRAVOZACounterLargeButton>(VisibleControl<ILFieldDiaphragmControl>(il));
         Assert.Equal("5", field.DisplayOverlayText);
         Assert.False(Sends(() => Panel.Count(field, true), "> 94022 6", 1500));
         Assert.True(Sends(() => Panel.Count(field, false), "> 94022 4"));
 
-        LASSubControlClass mirror = Find<LASSubControlClass>(il, "ILMirrorHouseControl");
-        BRAVOZAHorizontalToolbar mirrors = Find<BRAVOZAHorizontalToolbar>(mirror, "MirrorHouseControl");
+        LASSubControlClass mirror = VisibleControl<LASSubControlClass>(il, "ILMirrorHouseControl");
+        BRAVOZAHorizontalToolbar mirrors = VisibleControl<BRAVOZAHorizontalToolbar>(mirror, "MirrorHouseControl");
         Assert.True(Sends(() => Panel.Touch(mirrors, 1), "> 55022 2"));
         Assert.True(Panel.Pump(() => mirrors.SelectedButtonIndex == 1));
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox")), "> 77032 2 2"));
-        Assert.True(Panel.Pump(() => Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox").Checked));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZAMiniButton>(mirror, "ShutterCheckbox")), "> 77032 2 2"));
+        Assert.True(Panel.Pump(() => VisibleControl<BRAVOZAMiniButton>(mirror, "ShutterCheckbox").Checked));
 
-        Panel.Click(Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox"));
+        Panel.Click(VisibleControl<BRAVOZAMiniButton>(mirror, "ShutterCheckbox"));
         Panel.Touch(mirrors, 0);
-        Assert.True(Panel.Pump(() => mirrors.SelectedButtonIndex == 0 && !Find<BRAVOZAMiniButton>(mirror, "ShutterCheckbox").Checked));
+        Assert.True(Panel.Pump(() => mirrors.SelectedButtonIndex == 0 && !VisibleControl<BRAVOZAMiniButton>(mirror, "ShutterCheckbox").Checked));
         Stand("77025 0", "77026 0");
         Stand("70029 0", "70028 0");
     }
@@ -166,22 +159,22 @@ public class Pages1To3Tests
         Stand("70029 3", "70028 3");
         Stand("76022 4", "76023 4");
         Stand("78022 2", "78023 2");
-        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 1);
-        TabPage1_UserControl2 memory = Find<TabPage1_UserControl2>(page);
+        Panel.Touch(VisibleControl<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 1);
+        TabPage1_UserControl2 memory = VisibleControl<TabPage1_UserControl2>(page);
 
-        BRAVOZA2TextLinesButton three = Find<BRAVOZA2TextLinesButton>(memory, "MemoryFunctionButton3");
+        BRAVOZA2TextLinesButton three = VisibleControl<BRAVOZA2TextLinesButton>(memory, "MemoryFunctionButton3");
         Panel.Click(three);
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(memory, "SetPositionButton")), "> 70060 3 3 4 2"));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZASmallButton>(memory, "SetPositionButton")), "> 70060 3 3 4 2"));
         Assert.True(Panel.Pump(() => three.Text == "TL-DIC" && three.Text2 == "40x/0.75"), three.Text + " " + three.Text2);
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(memory, "ClearPositionButton")), "> 70060 3 -1 0 0"));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZASmallButton>(memory, "ClearPositionButton")), "> 70060 3 -1 0 0"));
         Assert.True(Panel.Pump(() => three.Text == "-"), three.Text);
 
-        BRAVOZA2TextLinesButton one = Find<BRAVOZA2TextLinesButton>(memory, "MemoryFunctionButton1");
+        BRAVOZA2TextLinesButton one = VisibleControl<BRAVOZA2TextLinesButton>(memory, "MemoryFunctionButton1");
         Panel.Click(one);
-        Assert.Equal("Contrast method: Fluo\nFilter cube: I3\nObjective: 20x/0.5", Find<BRAVOZALabel>(memory, "labelInfo").Text);
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(memory, "GotoPositionButton")), "> 70062 1"));
+        Assert.Equal("Contrast method: Fluo\nFilter cube: I3\nObjective: 20x/0.5", VisibleControl<BRAVOZALabel>(memory, "labelInfo").Text);
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZASmallButton>(memory, "GotoPositionButton")), "> 70062 1"));
 
-        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 0);
+        Panel.Touch(VisibleControl<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), 0);
         Stand("76022 2", "76023 2");
         Stand("78022 1", "78023 1");
         Stand("70029 0", "70028 0");
@@ -221,18 +214,18 @@ public class Pages1To3Tests
         LASSubControlClass page = _panel.Show(1);
         Stand("78022 1", "78023 1");
         Stand("70029 0", "70028 0");
-        FluoSubControl1 cubes = Find<FluoSubControl1>(page);
-        Assert.Equal(new[] { "A", "I3", "DFT", "N2.1", "TIRF" }, Enumerable.Range(1, 5).Select(i => Find<BRAVOZATinyButton>(cubes, "bravozaTinyButton" + i).Text).ToArray());
+        FluoSubControl1 cubes = VisibleControl<FluoSubControl1>(page);
+        Assert.Equal(new[] { "A", "I3", "DFT", "N2.1", "TIRF" }, Enumerable.Range(1, 5).Select(i => VisibleControl<BRAVOZATinyButton>(cubes, "bravozaTinyButton" + i).Text).ToArray());
 
         // Outside fluorescence a cube is aimed at and the method switched to fluorescence.
         int aimed = Count("> 78026 2");
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZATinyButton>(cubes, "bravozaTinyButton2")), "> 70029 10"));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZATinyButton>(cubes, "bravozaTinyButton2")), "> 70029 10"));
         Assert.Equal(aimed + 1, Count("> 78026 2"));
-        Assert.True(Panel.Pump(() => MethodButton(page, Method.Fluo).Checked && Find<BRAVOZATinyButton>(cubes, "bravozaTinyButton2").Checked));
+        Assert.True(Panel.Pump(() => MethodButton(page, Method.Fluo).Checked && VisibleControl<BRAVOZATinyButton>(cubes, "bravozaTinyButton2").Checked));
 
         // In fluorescence the turret moves.
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZATinyButton>(cubes, "bravozaTinyButton4")), "> 78022 4"));
-        Assert.True(Panel.Pump(() => Find<BRAVOZATinyButton>(cubes, "bravozaTinyButton4").Checked && !Find<BRAVOZATinyButton>(cubes, "bravozaTinyButton2").Checked));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZATinyButton>(cubes, "bravozaTinyButton4")), "> 78022 4"));
+        Assert.True(Panel.Pump(() => VisibleControl<BRAVOZATinyButton>(cubes, "bravozaTinyButton4").Checked && !VisibleControl<BRAVOZATinyButton>(cubes, "bravozaTinyButton2").Checked));
 
         Stand("78022 1", "78023 1");
         Stand("70029 0", "70028 0");
@@ -253,9 +246,9 @@ public class Pages1To3Tests
         Stand("77025 1", "77026 1");
         Stand("70029 10", "70028 10");
         Assert.True(Panel.Pump(() => il.Visible && !tl.Visible));
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZAOptionIconButton>(il, "ShutterOptionButton")), "> 77032 2 2"));
-        Assert.True(Panel.Pump(() => Find<BRAVOZAOptionIconButton>(il, "ShutterOptionButton").Checked));
-        Panel.Click(Find<BRAVOZAOptionIconButton>(il, "ShutterOptionButton"));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<BRAVOZAOptionIconButton>(il, "ShutterOptionButton")), "> 77032 2 2"));
+        Assert.True(Panel.Pump(() => VisibleControl<BRAVOZAOptionIconButton>(il, "ShutterOptionButton").Checked));
+        Panel.Click(VisibleControl<BRAVOZAOptionIconButton>(il, "ShutterOptionButton"));
 
         Stand("70029 11", "70028 11");
         Assert.True(Panel.Pump(() => il.Visible && tl.Visible));
@@ -274,13 +267,13 @@ public class Pages1To3Tests
         Stand("85050 0", "85051 0");
 
         Assert.True(Sends(() => Panel.Click(MethodButton(page, Method.TL_DIC)), "> 70029 3"));
-        DicFineAdjustmentControl dic = Find<DicFineAdjustmentControl>(page);
-        BRAVOZACounterLargeButton bias = Find<BRAVOZACounterLargeButton>(dic, "DicFineAdjustmentUpDown");
+        DicFineAdjustmentControl dic = VisibleControl<DicFineAdjustmentControl>(page);
+        BRAVOZACounterLargeButton bias = VisibleControl<BRAVOZACounterLargeButton>(dic, "DicFineAdjustmentUpDown");
         Assert.True(Sends(() => Panel.Count(bias, true), "> 85050 "));
         Assert.True(Panel.Pump(() => bias.DataValue > 0));
 
         // Objective 3 has two TL pairs: prism A with condenser K2, prism B with K3.
-        BRAVOZAHorizontalToolbar prisms = Find<BRAVOZAHorizontalToolbar>(dic, "PrismToolbar");
+        BRAVOZAHorizontalToolbar prisms = VisibleControl<BRAVOZAHorizontalToolbar>(dic, "PrismToolbar");
         Assert.Equal(2, prisms.NoOfButtons);
         Assert.Equal(0, prisms.SelectedButtonIndex);
         int prism = Count("> 85022 3");
@@ -307,8 +300,8 @@ public class Pages1To3Tests
         Stand("76022 2", "76023 2");
         Stand("78022 3", "78023 3");
         Assert.True(Sends(() => Panel.Click(MethodButton(page, Method.Fluo)), "> 70029 10"));
-        JALTETOR.GUI.GalriNia.ILApertureDiaphragmControl panel = Find<JALTETOR.GUI.GalriNia.ILApertureDiaphragmControl>(page);
-        BRAVOZAHorizontalToolbar modes = Find<BRAVOZAHorizontalToolbar>(panel, "ModeToolbar");
+        JALTETOR.GUI.GalriNia.ILApertureDiaphragmControl panel = VisibleControl<JALTETOR.GUI.GalriNia.ILApertureDiaphragmControl>(page);
+        BRAVOZAHorizontalToolbar modes = VisibleControl<BRAVOZAHorizontalToolbar>(panel, "ModeToolbar");
         Assert.Equal(new[] { "FIM", "IFW", "ExM" }, Enumerable.Range(0, modes.NoOfButtons).Select(i => modes.Items[i].Text).ToArray());
 
         Assert.True(Sends(() => Panel.Touch(modes, 1), "> 78056 1"));
@@ -326,7 +319,7 @@ public class Pages1To3Tests
         Assert.True(Panel.Pump(() => modes.NoOfButtons == 4 && modes.Items[3].Text == "SID"));
         // Four modes take the toolbar's scroll arrows (the first and the last place); the right
         // one brings SID, the last mode, into view.
-        int places = ((System.Drawing.Rectangle[])typeof(BRAVOZAHorizontalToolbar).GetField("_toolbarButtonsRects", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(modes)).Length;
+        int places = Panel.ButtonPlaces(modes).Length;
         for (int shown = places - 2; shown < 4; shown++)
             Panel.Touch(modes, places - 1);
         Assert.True(Sends(() => Panel.Touch(modes, places - 2), "> 78056 2"));
@@ -346,21 +339,21 @@ public class Pages1To3Tests
         LASSubControlClass page = _panel.Show(2);
         Stand("76040 0", "76041 0");
         Stand("76022 2", "76023 2");
-        Assert.Equal(new[] { "5", "10", "20", "40", "63", "20" }, Enumerable.Range(1, 6).Select(i => Find<BRAVOZATinyButton>(page, "Objective" + i + "Button").Text).ToArray());
+        Assert.Equal(new[] { "5", "10", "20", "40", "63", "20" }, Enumerable.Range(1, 6).Select(i => VisibleControl<BRAVOZATinyButton>(page, "Objective" + i + "Button").Text).ToArray());
         Assert.False(page.Controls.Find("Objective7Button", true)[0].Visible);
-        BRAVOZATinyButton forty = Find<BRAVOZATinyButton>(page, "Objective4Button");
+        BRAVOZATinyButton forty = VisibleControl<BRAVOZATinyButton>(page, "Objective4Button");
         Assert.True(Sends(() => Panel.Click(forty), "> 76022 4"));
         Assert.True(Panel.Pump(() => forty.Checked));
 
         // The oil objective needs immersion: the first touch changes the mode and blinks, the
         // second brings the objective.
-        BRAVOZATinyButton oil = Find<BRAVOZATinyButton>(page, "Objective5Button");
+        BRAVOZATinyButton oil = VisibleControl<BRAVOZATinyButton>(page, "Objective5Button");
         Assert.True(Sends(() => Panel.Click(oil), "> 76040 1"));
         Assert.True(oil.Blinking);
-        Assert.True(Panel.Pump(() => Find<Label>(page, "label1").Text == "Imm / Dry: Immersion"), Find<Label>(page, "label1").Text);
+        Assert.True(Panel.Pump(() => VisibleControl<Label>(page, "label1").Text == "Imm / Dry: Immersion"), VisibleControl<Label>(page, "label1").Text);
         Assert.True(Sends(() => Panel.Click(oil), "> 76022 5"));
         Assert.True(Panel.Pump(() => oil.Checked && !oil.Blinking));
-        Assert.True(Panel.Pump(() => Find<Label>(page, "labelTMPortDisplayMag").Text == "63.00x"));
+        Assert.True(Panel.Pump(() => VisibleControl<Label>(page, "labelTMPortDisplayMag").Text == "63.00x"));
 
         Stand("76040 0", "76041 0");
         Stand("76022 2", "76023 2");
@@ -373,8 +366,8 @@ public class Pages1To3Tests
         Stand("76022 2", "76023 2");
         Stand("59022 1", "59023 1");
         Stand("60022 1", "60023 1");
-        BRAVOZAHorizontalToolbar tube = Find<BRAVOZAHorizontalToolbar>(page, "TubeToolbar");
-        Label port = Find<Label>(page, "lblPort");
+        BRAVOZAHorizontalToolbar tube = VisibleControl<BRAVOZAHorizontalToolbar>(page, "TubeToolbar");
+        Label port = VisibleControl<Label>(page, "lblPort");
         Assert.Equal(6, tube.NoOfButtons);
         Assert.True(Panel.Pump(() => port.Text == "Tube: Eyepieces 100% / Top port 100%"), port.Text);
 
@@ -387,9 +380,9 @@ public class Pages1To3Tests
         Assert.Equal(side + 1, Count("> 59022 1"));
         Assert.True(Panel.Pump(() => port.Text == "Tube: Bottom port 100%" && tube.SelectedButtonIndex == 1), port.Text);
 
-        Label text = Find<Label>(page, "labelTMPortDisplayText");
-        Label magnification = Find<Label>(page, "labelTMPortDisplayMag");
-        BRAVOZAMiniButton rotate = Find<BRAVOZAMiniButton>(page, "bravozaMiniButtonRotatePortInfo");
+        Label text = VisibleControl<Label>(page, "labelTMPortDisplayText");
+        Label magnification = VisibleControl<Label>(page, "labelTMPortDisplayMag");
+        BRAVOZAMiniButton rotate = VisibleControl<BRAVOZAMiniButton>(page, "bravozaMiniButtonRotatePortInfo");
         Assert.Equal("Eyepieces", text.Text);
         var shown = new System.Collections.Generic.List<string>();
         for (int i = 0; i < 5; i++)
@@ -411,16 +404,16 @@ public class Pages1To3Tests
         Stand("79022 2", "79023 2");
         _panel.Show(0);
         _panel.Show(2);
-        BRAVOZAHorizontalToolbar lenses = Find<BRAVOZAHorizontalToolbar>(page, "MagChangerToolbar");
+        BRAVOZAHorizontalToolbar lenses = VisibleControl<BRAVOZAHorizontalToolbar>(page, "MagChangerToolbar");
         Assert.Equal(new[] { "1.0", "1.25", "1.6" }, Enumerable.Range(0, lenses.NoOfButtons).Select(i => lenses.Items[i].Text).ToArray());
         Assert.Equal(1, lenses.SelectedButtonIndex);
-        Assert.Equal("12.50x", Find<Label>(page, "labelTMPortDisplayMag").Text);
+        Assert.Equal("12.50x", VisibleControl<Label>(page, "labelTMPortDisplayMag").Text);
 
         Assert.True(Sends(() => Panel.Touch(lenses, 2), "> 79022 3"));
-        Assert.True(Panel.Pump(() => lenses.SelectedButtonIndex == 2 && Find<Label>(page, "labelTMPortDisplayMag").Text == "16.00x"));
+        Assert.True(Panel.Pump(() => lenses.SelectedButtonIndex == 2 && VisibleControl<Label>(page, "labelTMPortDisplayMag").Text == "16.00x"));
         // A tap on the label (its Click) switches the toolbar to the port magnification changer
         // (52) and back.
-        BRAVOZALabel label = Find<BRAVOZALabel>(page, "lblMagChanger");
+        BRAVOZALabel label = VisibleControl<BRAVOZALabel>(page, "lblMagChanger");
         Action tap = () => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(label, new object[] { EventArgs.Empty });
         tap();
         Assert.Equal("Port mag. changer", label.Text);

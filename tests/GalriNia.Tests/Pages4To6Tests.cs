@@ -30,32 +30,17 @@ public class Pages4To6Tests
         _panel = panel;
     }
 
-    private static int CoreCount(string line)
-    {
-        return File.Exists(Panel.CoreLog) ? File.ReadAllLines(Panel.CoreLog).Count(l => l.StartsWith(line)) : 0;
-    }
-
     /// <summary>The stand sends an event ("$48039 2 1") and the program has had it.</summary>
     private static void Event(string evt)
     {
-        int before = Count("# evt: " + evt);
-        Panel.Device(evt);
-        Assert.True(Panel.Pump(() => Count("# evt: " + evt) > before));
-        Panel.Pump(() => false, 300);
-    }
-
-    private static T Find<T>(Control parent, string name) where T : Control
-    {
-        T found = Panel.Find<T>(parent, c => c.Name == name);
-        Assert.NotNull(found);
-        return found;
+        PlayUntilLogged(evt, "# evt: " + evt);
     }
 
     /// <summary>Page 4 with the panel of the given toolbar button (0 focus, 1 stage, 2 autofocus).</summary>
     private LASSubControlClass Page4(int panel)
     {
         LASSubControlClass page = _panel.Show(3);
-        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(page, "StageToolbar"), panel);
+        Panel.Touch(Panel.Control<BRAVOZAHorizontalToolbar>(page, "StageToolbar"), panel);
         Type type = new[] { typeof(TabPage4_SubControl1), typeof(StageXYControl), typeof(LED_AF) }[panel];
         LASSubControlClass shown = (LASSubControlClass)Panel.Find<Control>(page, c => c.GetType() == type);
         Assert.True(Panel.Pump(() => shown.Visible && shown.Activated));
@@ -69,9 +54,9 @@ public class Pages4To6Tests
     {
         LASSubControlClass z = Page4(0);
         Stand("71022 15000000", "71023 15000000");
-        var limits = Find<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar");
-        var set = Find<BRAVOZASmallButton>(z, "LimitsSetButton");
-        var position = Find<Label>(z, "label4");
+        var limits = Panel.Control<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar");
+        var set = Panel.Control<BRAVOZASmallButton>(z, "LimitsSetButton");
+        var position = Panel.Control<Label>(z, "label4");
 
         Panel.Touch(limits, 0);
         Assert.True(set.Enabled);
@@ -80,9 +65,9 @@ public class Pages4To6Tests
         Assert.False(set.Enabled);
 
         Panel.Touch(limits, 0);
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(z, "LimitsClearButton")), "> 71027 -1"));
+        Assert.True(Sends(() => Panel.Click(Panel.Control<BRAVOZASmallButton>(z, "LimitsClearButton")), "> 71027 -1"));
         Assert.True(Panel.Pump(() => position.Text == "15.000 mm"), position.Text);
-        Assert.False(Find<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonUp").Enabled);
+        Assert.False(Panel.Control<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonUp").Enabled);
 
         Stand("71027 23000000", "71029 23000000");
     }
@@ -95,8 +80,8 @@ public class Pages4To6Tests
         Stand("71022 21000000", "71023 21000000");
         var box = Panel.Answer(c => c.Text == "OK");
 
-        Panel.Touch(Find<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar"), 1);
-        Panel.Click(Find<BRAVOZASmallButton>(z, "LimitsSetButton"));
+        Panel.Touch(Panel.Control<BRAVOZAHorizontalToolbar>(z, "LimitsToolbar"), 1);
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(z, "LimitsSetButton"));
 
         Assert.Contains("The lower limit could not be set.", box);
         Assert.Equal(0, Count("> 71026 21000000"));
@@ -109,25 +94,25 @@ public class Pages4To6Tests
         LASSubControlClass z = Page4(0);
         Stand("71026 2000000", "71028 2000000");
         Stand("71027 23000000", "71029 23000000");
-        var up = Find<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonUp");
-        var down = Find<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonDown");
+        var up = Panel.Control<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonUp");
+        var down = Panel.Control<BRAVOZAMiniButton>(z, "bravozaLargeIconButtonDown");
         Assert.True(up.Enabled && down.Enabled);
 
         Assert.True(Sends(() => Panel.Press(up), "> 71022 23000000"));
         Assert.True(Sends(() => Panel.Release(up), "> 71021"));
-        Assert.True(Panel.Pump(() => Find<Label>(z, "label4").Text == "0 µm"));
+        Assert.True(Panel.Pump(() => Panel.Control<Label>(z, "label4").Text == "0 µm"));
 
         Assert.True(Sends(() => Panel.Press(down), "> 71022 2000000"));
         Assert.True(Sends(() => Panel.Release(down), "> 71021"));
-        Assert.True(Panel.Pump(() => Find<Label>(z, "label4").Text == "-21.000 mm"));
+        Assert.True(Panel.Pump(() => Panel.Control<Label>(z, "label4").Text == "-21.000 mm"));
     }
 
     [Fact]
     public void CoarseAndFineSetTheFocusHandWheelAndFollowTheStand()
     {
         LASSubControlClass z = Page4(0);
-        var coarse = Find<BRAVOZASmallButton>(z, "SpeedCoarseButton");
-        var fine = Find<BRAVOZASmallButton>(z, "SpeedFineButton");
+        var coarse = Panel.Control<BRAVOZASmallButton>(z, "SpeedCoarseButton");
+        var fine = Panel.Control<BRAVOZASmallButton>(z, "SpeedFineButton");
 
         Assert.True(Sends(() => Panel.Click(coarse), "> 71050 1"));
         Assert.True(coarse.Checked && !fine.Checked);
@@ -142,7 +127,7 @@ public class Pages4To6Tests
         // The page shows Dip on EP stands only; on this stand the button is there but hidden.
         LASSubControlClass z = Page4(0);
 
-        Assert.True(Sends(() => Panel.Click(Find<BRAVOZASmallButton>(z, "bravozaSmallButtonDIP")), "> 76045"));
+        Assert.True(Sends(() => Panel.Click(Panel.Control<BRAVOZASmallButton>(z, "bravozaSmallButtonDIP")), "> 76045"));
     }
 
     [Fact]
@@ -176,7 +161,7 @@ public class Pages4To6Tests
     {
         Stand("71027 23000000", "71029 23000000");
         LASSubControlClass page = _panel.Show(0);
-        Label value = Find<Label>(Panel.Find<Z_Value_StatusControl>(page), "labelValue");
+        Label value = Panel.Control<Label>(Panel.Find<Z_Value_StatusControl>(page), "labelValue");
 
         Stand("71022 23250000", "71023 23250000");
 
@@ -193,7 +178,7 @@ public class Pages4To6Tests
         LASSubControlClass stage = Page4(1);
         int moves = Count("> 72022");
 
-        Panel.Press(Find<Control>(stage, "StagePanel"), 50, 50);
+        Panel.Press(Panel.Control<Control>(stage, "StagePanel"), 50, 50);
 
         Assert.False(Panel.Pump(() => Count("> 72022") > moves, 1000));
     }
@@ -202,8 +187,8 @@ public class Pages4To6Tests
     public void StageCoarseAndFineSetTheStepModeTheStageConfirms()
     {
         LASSubControlClass stage = Page4(1);
-        var coarse = Find<BRAVOZASmallButton>(stage, "SpeedCoarseButton");
-        var fine = Find<BRAVOZASmallButton>(stage, "SpeedFineButton");
+        var coarse = Panel.Control<BRAVOZASmallButton>(stage, "SpeedCoarseButton");
+        var fine = Panel.Control<BRAVOZASmallButton>(stage, "SpeedFineButton");
 
         Assert.True(Sends(() => Panel.Click(coarse), "> 72050 1"));
         Assert.True(Panel.Pump(() => coarse.Checked && !fine.Checked));
@@ -217,9 +202,9 @@ public class Pages4To6Tests
     {
         LASSubControlClass stage = Page4(1);
         Stand("71026 2000000", "71028 2000000");
-        var slot = Find<BRAVOZACounterLargeButton>(stage, "StoredPositionControl");
-        var store = Find<Control>(stage, "StorePositionButton");
-        var go = Find<Control>(stage, "GotoPositionButton");
+        var slot = Panel.Control<BRAVOZACounterLargeButton>(stage, "StoredPositionControl");
+        var store = Panel.Control<Control>(stage, "StorePositionButton");
+        var go = Panel.Control<Control>(stage, "GotoPositionButton");
         Assert.Equal(1, slot.DataValue);
 
         Stand("72022 100000", "72023 100000");
@@ -242,7 +227,7 @@ public class Pages4To6Tests
             Panel.Count(slot, false);
         Assert.True(Sends(() => Panel.Click(go), "> 73022 200000"));
 
-        Panel.Click(Find<Control>(stage, "DeletePositionsButton"));
+        Panel.Click(Panel.Control<Control>(stage, "DeletePositionsButton"));
         int moves = Count("> 72022");
         Panel.Click(go);
         Assert.False(Panel.Pump(() => Count("> 72022") > moves, 1000));
@@ -257,8 +242,8 @@ public class Pages4To6Tests
     {
         Stand("76022 2", "76023 2");
         LASSubControlClass af = Page4(2);
-        var onOff = Find<BRAVOZASmallButton>(af, "ButtonActivate");
-        var hold = Find<BRAVOZASmallButton>(af, "ButtonHold");
+        var onOff = Panel.Control<BRAVOZASmallButton>(af, "ButtonActivate");
+        var hold = Panel.Control<BRAVOZASmallButton>(af, "ButtonHold");
         Event("$48039 2 1");
         if (onOff.Checked)
             Assert.True(Sends(() => Panel.Click(onOff), "> 48031 2"));
@@ -282,9 +267,9 @@ public class Pages4To6Tests
     {
         Stand("76022 3", "76023 3");
         LASSubControlClass af = Page4(2);
-        BRAVOZALabel info = Find<BRAVOZALabel>(af, "LabelInfo");
-        var zone = Find<LMSCLEDAFZoneDisplay>(af, "ZoneDisplay");
-        var offset = Find<LMSFocusDisplay>(af, "OffsetDisplay");
+        BRAVOZALabel info = Panel.Control<BRAVOZALabel>(af, "LabelInfo");
+        var zone = Panel.Control<LMSCLEDAFZoneDisplay>(af, "ZoneDisplay");
+        var offset = Panel.Control<LMSFocusDisplay>(af, "OffsetDisplay");
 
         Event("$48039 2 2");
         Assert.True(Panel.Pump(() => info.Text.Contains("Activated\n   Inside range\n   Set\n   Running")), info.Text);
@@ -322,10 +307,10 @@ public class Pages4To6Tests
             if (dialog == null)
                 return;
             timer.Dispose();
-            Panel.Click(Find<Control>(dialog, "bravozaMiniButtonUp"));
+            Panel.Click(Panel.Control<Control>(dialog, "bravozaMiniButtonUp"));
             int top = (int)typeof(BRAVOZAListbox).GetField("_iHeaderLineOffset", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            Panel.Click(Find<Control>(dialog, "bravozaListbox1"), 10, top + 10);
-            texts.Add(Find<BRAVOZALabel>(dialog, "labelDescription").Text);
+            Panel.Click(Panel.Control<Control>(dialog, "bravozaListbox1"), 10, top + 10);
+            texts.Add(Panel.Control<BRAVOZALabel>(dialog, "labelDescription").Text);
             Panel.Click(Panel.Find<BRAVOZASmallButton>(dialog, c => c.Text == button));
         };
         timer.Start();
@@ -336,21 +321,21 @@ public class Pages4To6Tests
     public void FunctionKeyPageShowsTheKeysAndSetsOneFromTheDatabase()
     {
         LASSubControlClass page = _panel.Show(4);
-        var keys = GalriNiaPanel.Control<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbarFKeys");
-        var function = GalriNiaPanel.Control<BRAVOZALabel>(page, "labelFKFunctionValue");
-        var description = GalriNiaPanel.Control<BRAVOZALabel>(page, "labelFKDescValue");
+        var keys = VisibleControl<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbarFKeys");
+        var function = VisibleControl<BRAVOZALabel>(page, "labelFKFunctionValue");
+        var description = VisibleControl<BRAVOZALabel>(page, "labelFKDescValue");
 
         Panel.Touch(keys, 3);
         Assert.Equal("TL", function.Text);
         Assert.Equal("Switch to transmitted light", description.Text);
 
-        Panel.Click(GalriNiaPanel.Control<BRAVOZAMiniButton>(page, "bravozaMiniButtonToggle"));
-        Assert.Equal("Side keys", GalriNiaPanel.Control<Control>(page, "labelFKType").Text);
+        Panel.Click(VisibleControl<BRAVOZAMiniButton>(page, "bravozaMiniButtonToggle"));
+        Assert.Equal("Side keys", VisibleControl<Control>(page, "labelFKType").Text);
         Panel.Touch(keys, 3);
         Assert.Equal("", function.Text);
 
         var shown = Choose("Set");
-        Assert.True(Sends(() => Panel.Click(GalriNiaPanel.Control<Control>(page, "bravozaMiniButtonSet")), "# button configuration flushed"));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<Control>(page, "bravozaMiniButtonSet")), "# button configuration flushed"));
         Assert.Equal(new[] { "Autofocus hold on" }, shown);
         Assert.Equal("AFC", function.Text);
         Assert.Equal("Autofocus hold on", description.Text);
@@ -359,7 +344,7 @@ public class Pages4To6Tests
         Assert.True(Sends(() => Panel.Device("press 10"), "> 48020 1"));
 
         Choose("Clear");
-        Assert.True(Sends(() => Panel.Click(GalriNiaPanel.Control<Control>(page, "bravozaMiniButtonSet")), "# button configuration flushed"));
+        Assert.True(Sends(() => Panel.Click(VisibleControl<Control>(page, "bravozaMiniButtonSet")), "# button configuration flushed"));
         Assert.Equal(new[] { "", "" }, new[] { key.Name, key.PressedCommand });
         Stand("48020 0", "48021 0");
     }
@@ -387,12 +372,12 @@ public class Pages4To6Tests
         Assert.True(Sends(() => Panel.Device("press 1"), "> 77029 10"));
         Panel.Device("press 2");
 
-        BRAVOZALabel keys = Find<BRAVOZALabel>(info, "labelInfo");
+        BRAVOZALabel keys = Panel.Control<BRAVOZALabel>(info, "labelInfo");
         Assert.False(info.Visible);
         Panel.Device("press 0");
         Assert.True(Panel.Pump(() => info.Visible && keys.Text.StartsWith(" 1  -  Lamp +\n 2  -  Lamp -\n 3  -  TL\n")), keys.Text);
 
-        Panel.Click(Find<Control>(info, "bravozaMiniButton1"));
+        Panel.Click(Panel.Control<Control>(info, "bravozaMiniButton1"));
         Assert.False(info.Visible);
     }
 
@@ -404,8 +389,8 @@ public class Pages4To6Tests
     public void LanguageFlagSwitchesTheCultureAndTheTexts()
     {
         LASSubControlClass page = _panel.Show(5);
-        var flags = GalriNiaPanel.Control<BRAVOZAHorizontalToolbar>(page, "LanguageToolbar");
-        var language = GalriNiaPanel.Control<Label>(page, "labelLanguage");
+        var flags = VisibleControl<BRAVOZAHorizontalToolbar>(page, "LanguageToolbar");
+        var language = VisibleControl<Label>(page, "labelLanguage");
 
         Panel.Touch(flags, 1);
         Assert.Equal("de", ResourceManager.Instance.Culture.Name);
@@ -426,7 +411,7 @@ public class Pages4To6Tests
         try
         {
             LASSubControlClass page = _panel.Show(5);
-            var save = GalriNiaPanel.Control<BRAVOZAMediumButton>(page, "SaveButton");
+            var save = VisibleControl<BRAVOZAMediumButton>(page, "SaveButton");
             Assert.True(Panel.Pump(() => save.Enabled));
 
             Assert.True(Sends(() => Panel.Click(save), "> 70040 6"));
@@ -434,7 +419,7 @@ public class Pages4To6Tests
             Assert.Contains("<CustomerSettings>[SIM-DMI-COMPOUND simulated stand@!]</CustomerSettings>", File.ReadAllText(file));
             Assert.True(Count("> 70040 5") > 0 && Count("> 70040 1") > 0);
 
-            var restore = GalriNiaPanel.Control<BRAVOZAMediumButton>(page, "RestoreButton");
+            var restore = VisibleControl<BRAVOZAMediumButton>(page, "RestoreButton");
             Assert.True(Panel.Pump(() => restore.Enabled));
             Assert.True(Sends(() => Panel.Click(restore), "> 70041 0 1", 15000));
             Assert.True(Count("> 70038 0 64 [SIM-DMI-COMPOUND simulated stand@!]") >= 2 && Count("> 70040 2") > 0);
@@ -451,9 +436,9 @@ public class Pages4To6Tests
     public void DisplayOffDarkensTheScreenUntilItIsTouched()
     {
         LASSubControlClass page = _panel.Show(5);
-        var off = GalriNiaPanel.Control<BRAVOZAMediumButton>(page, "DisplayOffButton");
+        var off = VisibleControl<BRAVOZAMediumButton>(page, "DisplayOffButton");
 
-        int on = CoreCount("ExtEscape backlight on");
+        int on = Count("ExtEscape backlight on", Panel.CoreLog);
 
         Assert.True(Sends(() => Panel.Click(off), "# backlight off"));
         Assert.True(Panel.CoreReceived("ExtEscape backlight off"));
@@ -461,7 +446,7 @@ public class Pages4To6Tests
 
         Panel.Press(dark);
 
-        Assert.True(Panel.Pump(() => CoreCount("ExtEscape backlight on") > on));
+        Assert.True(Panel.Pump(() => Count("ExtEscape backlight on", Panel.CoreLog) > on));
         Assert.False(dark.Visible);
     }
 
@@ -469,7 +454,7 @@ public class Pages4To6Tests
     public void BrightnessIsSetAndSaved()
     {
         LASSubControlClass page = _panel.Show(5);
-        var brightness = GalriNiaPanel.Control<BRAVOZACounterLargeButton>(page, "BrightnessUpDown");
+        var brightness = VisibleControl<BRAVOZACounterLargeButton>(page, "BrightnessUpDown");
         if (brightness.DataValue == brightness.DataMax)
             Panel.Count(brightness, false);
         int before = brightness.DataValue;
@@ -485,7 +470,7 @@ public class Pages4To6Tests
     public void CalibrateRunsTheTouchCalibrationOfTheCore()
     {
         LASSubControlClass page = _panel.Show(5);
-        var calibrate = GalriNiaPanel.Control<BRAVOZAMiniButton>(page, "CalibrateButton");
+        var calibrate = VisibleControl<BRAVOZAMiniButton>(page, "CalibrateButton");
         Panel.Answer(c => c.Text == "OK" && c.FindForm() is BRAVOZAConfirmationBox);
 
         Panel.Click(calibrate);
@@ -513,7 +498,7 @@ public class Pages4To6Tests
         _panel.Form.FormClosing += keepOpen;
         try
         {
-            Panel.Click(Find<BRAVOZAMiniButton>(page, "bravozaMiniButton1"));
+            Panel.Click(Panel.Control<BRAVOZAMiniButton>(page, "bravozaMiniButton1"));
 
             Assert.True(closing);
             Assert.Equal(Color.Black, _panel.Form.BackColor);

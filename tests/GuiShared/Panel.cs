@@ -32,8 +32,7 @@ static class Panel
 
     /// <summary>
     /// The main window on the stand (a name in stubs/MicLink/stands, or a file's full path), started
-    /// once: the tests of a test project share it. To start on another stand, close the window and
-    /// reset the HAL first.
+    /// once: the tests of a test project share it. Restart starts it on another stand.
     /// </summary>
     public static MobileTouchMainForm Start(string stand)
     {
@@ -43,7 +42,7 @@ static class Panel
         File.Delete(Log);
         File.Delete(CoreLog);
         File.WriteAllText(Input, "");
-        Environment.SetEnvironmentVariable("MICLINK_STAND", stand == null || Path.IsPathRooted(stand) ? stand : Path.Combine(Repo.Root, "stubs", "MicLink", "stands", stand + ".stand"));
+        Environment.SetEnvironmentVariable("MICLINK_STAND", StandFile(stand));
         Environment.SetEnvironmentVariable("MICLINK_LOG", Log);
         Environment.SetEnvironmentVariable("MICLINK_INPUT", Input);
         Environment.SetEnvironmentVariable("COREDLL_LOG", CoreLog);
@@ -54,6 +53,43 @@ static class Panel
         _form.Show();
         Pump(() => !Global.theInitStatus.Splash.Visible);
         return _form;
+    }
+
+    /// <summary>
+    /// Sets the stand of the next start and lets the hardware model go, as a new start of the
+    /// device would: the model opens its next link, on that stand, while it lets the old one go.
+    /// </summary>
+    public static void NextStand(string stand)
+    {
+        Environment.SetEnvironmentVariable("MICLINK_STAND", StandFile(stand));
+        Global.theHAL.Reset();
+    }
+
+    /// <summary>
+    /// Starts the program again on another stand, as a new start of the device would: the main
+    /// window is closed and the hardware model let go.
+    /// </summary>
+    public static MobileTouchMainForm Restart(string stand)
+    {
+        _form.Close();
+        _form.Dispose();
+        NextStand(stand);
+        return Start(stand);
+    }
+
+    /// <summary>The file of the stand: a name in stubs/MicLink/stands, or a file's full path.</summary>
+    private static string StandFile(string stand)
+    {
+        return stand == null || Path.IsPathRooted(stand) ? stand : Repo.Stand(stand);
+    }
+
+    /// <summary>Touches the tab button of a page and waits until the page shows.</summary>
+    public static LASSubControlClass Show(MobileTouchMainForm form, int page)
+    {
+        Click(Find<BRAVOZAVerticalTabButton>(form, b => b.TabButtonID == page));
+        LASSubControlClass shown = Pages(form)[page];
+        Xunit.Assert.True(Pump(() => shown.Visible && shown.Activated));
+        return shown;
     }
 
     /// <summary>The page controls of the main form, as its connector created them.</summary>
@@ -77,6 +113,14 @@ static class Panel
         return null;
     }
 
+    /// <summary>The control of the given name below a control.</summary>
+    public static T Control<T>(Control parent, string name) where T : Control
+    {
+        T found = Find<T>(parent, c => c.Name == name);
+        Xunit.Assert.NotNull(found);
+        return found;
+    }
+
     public static void Press(Control control, int x = 10, int y = 10)
     {
         Mouse(control, "OnMouseDown", x, y);
@@ -93,14 +137,19 @@ static class Panel
         Release(control, x, y);
     }
 
+    /// <summary>The places of the buttons of a toolbar or slide bar, as it drew them (index 0 is the leftmost).</summary>
+    public static Rectangle[] ButtonPlaces(Control bar)
+    {
+        return (Rectangle[])bar.GetType().GetField("_toolbarButtonsRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+    }
+
     /// <summary>
     /// The middle of a button of a toolbar or slide bar (index 0 is the leftmost), where a finger
     /// touches it.
     /// </summary>
     public static Point Button(Control bar, int index)
     {
-        Rectangle[] rects = (Rectangle[])bar.GetType().GetField("_toolbarButtonsRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
-        Rectangle r = rects[index];
+        Rectangle r = ButtonPlaces(bar)[index];
         return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
     }
 
@@ -165,12 +214,7 @@ static class Panel
     public static List<string> TouchVersionButton(Control page)
     {
         string program = @"\FFSDisk\SetAutostartSTP6000ServiceMode.exe";
-        string registry = Path.Combine(Path.GetTempPath(), "panel-registry-" + Guid.NewGuid());
-        Directory.CreateDirectory(Path.Combine(registry, "LocalMachine", "init"));
-        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
-        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", AppDomain.CurrentDomain.BaseDirectory);
-        DeviceFolders.Create();
-        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SetAutostart.exe"), program, true);
+        string registry = DeviceFolders.InstallSetAutostart(program);
         try
         {
             var box = Answer(c => c.Text == "S");

@@ -43,8 +43,7 @@ public class StartTests : IDisposable
     /// <summary>The next start finds a new hardware model, which opens its link on the stand.</summary>
     private static void NextStart(string stand)
     {
-        Environment.SetEnvironmentVariable("MICLINK_STAND", stand);
-        Global.theHAL.Reset();
+        Panel.NextStand(stand);
         Global.theHAL.Dispose();
     }
 
@@ -72,6 +71,7 @@ public class StartTests : IDisposable
 
         Assert.Equal(_expected, _splashText);
         Assert.True(Global.DemoMode);
+        Assert.True(VelmeTro.Embedded.HardwareModel.Instance.DemoMode);
         var pages = Panel.Pages(form);
         Assert.Equal(6, pages.Length);
         Assert.IsType<TabPage3Form>(pages[2]);
@@ -91,7 +91,7 @@ public class StartTests : IDisposable
     public void ModuleThatDidNotInitializeIsReportedOnTheSplashAndInTheForm()
     {
         string stand = Path.GetTempFileName();
-        File.WriteAllText(stand, File.ReadAllText(Path.Combine(Repo.Root, "stubs", "MicLink", "stands", "fsc.stand")).Replace("20080 = 0", "20080 = 79"));
+        File.WriteAllText(stand, File.ReadAllText(Repo.Stand("fsc")).Replace("20080 = 0", "20080 = 79"));
         try
         {
             NextStart(stand);

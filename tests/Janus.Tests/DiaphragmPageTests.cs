@@ -20,7 +20,7 @@ public class DiaphragmPageTests
 
     private T Control<T>(string name) where T : Control
     {
-        return JanusPanel.Control<T>(_page, name);
+        return Panel.Control<T>(_page, name);
     }
 
     [Fact]

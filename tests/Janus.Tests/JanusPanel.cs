@@ -33,9 +33,7 @@ public sealed class JanusPanel : IDisposable
     /// <summary>Touches the tab button of a page and waits until the page shows.</summary>
     public LASSubControlClass Show(int page)
     {
-        Panel.Click(Panel.Find<BRAVOZAVerticalTabButton>(Form, b => b.TabButtonID == page));
-        LASSubControlClass shown = Panel.Pages(Form)[page];
-        Assert.True(Panel.Pump(() => shown.Visible && shown.Activated));
+        LASSubControlClass shown = Panel.Show(Form, page);
         _mark = File.ReadAllLines(Panel.Log).Length;
         return shown;
     }
@@ -55,14 +53,6 @@ public sealed class JanusPanel : IDisposable
                     return true;
             return false;
         }, timeoutMs);
-    }
-
-    /// <summary>The control of the given name on a page.</summary>
-    public static T Control<T>(Control page, string name) where T : Control
-    {
-        T found = Panel.Find<T>(page, c => c.Name == name);
-        Assert.NotNull(found);
-        return found;
     }
 
     public static void Press(Control bar, int index)

@@ -21,7 +21,7 @@ public class LightPageTests
 
     private T Control<T>(string name) where T : Control
     {
-        return JanusPanel.Control<T>(_page, name);
+        return Panel.Control<T>(_page, name);
     }
 
     [Fact]

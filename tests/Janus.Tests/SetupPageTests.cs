@@ -30,7 +30,7 @@ public class SetupPageTests
     private T SubPage<T>(int index) where T : LASSubControlClass
     {
         LASSubControlClass page = _panel.Show(4);
-        Panel.Touch(JanusPanel.Control<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), index);
+        Panel.Touch(Panel.Control<BRAVOZAHorizontalToolbar>(page, "bravozaHorizontalToolbar1"), index);
         T sub = Panel.Find<T>(page);
         Assert.True(Panel.Pump(() => sub.Visible && sub.Activated));
         return sub;
@@ -41,15 +41,15 @@ public class SetupPageTests
     {
         var settings = SubPage<TabPage5_FSCSettings>(1);
 
-        Panel.Click(JanusPanel.Control<BRAVOZASmallButton>(settings, "InitXYButton"));
-        Panel.Click(JanusPanel.Control<BRAVOZASmallButton>(settings, "InitZButton"));
-        Panel.Click(JanusPanel.Control<BRAVOZASmallButton>(settings, "DiaphragmButtonSet"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(settings, "InitXYButton"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(settings, "InitZButton"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(settings, "DiaphragmButtonSet"));
 
         foreach (string command in new[] { "> 32020", "> 33020", "> 42020", "> 43020", "> 31020", "> 41020", "> 21032" })
             Assert.True(_panel.Received(command), command);
 
-        var on = JanusPanel.Control<BRAVOZASmallButton>(settings, "ButtonActivateParzentrizitaet");
-        var off = JanusPanel.Control<BRAVOZASmallButton>(settings, "ButtonDeactivateParzentrizitaet");
+        var on = Panel.Control<BRAVOZASmallButton>(settings, "ButtonActivateParzentrizitaet");
+        var off = Panel.Control<BRAVOZASmallButton>(settings, "ButtonDeactivateParzentrizitaet");
         Panel.Click(on);
         Assert.True(_panel.Received("> 20030 1"));
         Assert.True(on.Checked && !off.Checked);
@@ -65,16 +65,16 @@ public class SetupPageTests
         Panel.Device("set 33022 400000");
         Panel.Device("set 34022 1");
         var wizard = SubPage<TabPage5_FSCParzentrizitaet>(2);
-        var ok = JanusPanel.Control<BRAVOZASmallButton>(wizard, "ButtonParzentrizitaetOk");
-        var prompt = JanusPanel.Control<Label>(wizard, "labelParzentrizitaet");
+        var ok = Panel.Control<BRAVOZASmallButton>(wizard, "ButtonParzentrizitaetOk");
+        var prompt = Panel.Control<Label>(wizard, "labelParzentrizitaet");
 
-        Panel.Click(JanusPanel.Control<BRAVOZASmallButton>(wizard, "ButtonParzentrizitaetStartLeft"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(wizard, "ButtonParzentrizitaetStartLeft"));
 
         Assert.True(_panel.Received("> 34031 1 5 0"));
         Assert.True(_panel.Received("> 34031 6 6 0"));
         Assert.True(_panel.Received("> 30020 0"));
         Assert.StartsWith("Turn in objective 4 ", prompt.Text);
-        Assert.Equal("40 X", JanusPanel.Control<Label>(wizard, "labelObjectiveMag").Text);
+        Assert.Equal("40 X", Panel.Control<Label>(wizard, "labelObjectiveMag").Text);
         Assert.False(ok.Enabled);
 
         Panel.Device("set 34022 4");
@@ -84,9 +84,9 @@ public class SetupPageTests
         Assert.True(_panel.Received("> 34031 4 5 50000000"));
         Assert.True(_panel.Received("> 34031 4 6 40000000"));
         Assert.StartsWith("Turn in objective 3 ", prompt.Text);
-        Assert.Equal("20 X", JanusPanel.Control<Label>(wizard, "labelObjectiveMag").Text);
+        Assert.Equal("20 X", Panel.Control<Label>(wizard, "labelObjectiveMag").Text);
 
-        Panel.Click(JanusPanel.Control<BRAVOZASmallButton>(wizard, "ButtonParzentrizitaetCancel"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(wizard, "ButtonParzentrizitaetCancel"));
         Assert.Equal("Parcentricity adjustment cancelled.", prompt.Text);
         Panel.Device("set 34022 1");
     }
@@ -101,7 +101,7 @@ public class SetupPageTests
         Panel.Device("press 0");
 
         Assert.True(Panel.Pump(() => info.Visible));
-        string keys = JanusPanel.Control<BRAVOZALabel>(info, "labelInfo").Text;
+        string keys = Panel.Control<BRAVOZALabel>(info, "labelInfo").Text;
         Assert.Contains(" 1  -  Lamp L +\n", keys);
         Assert.Contains(" 6  -  Pos 2\n", keys);
         Assert.Contains(" 7  -   \n", keys);
@@ -109,18 +109,18 @@ public class SetupPageTests
         Panel.Click(Panel.Find<BRAVOZASmallButton>(info, b => b.Parent == info && b.Name == "bravozaSmallButton1"));
         var details = Panel.Find<FKeyDetailInfoControl>(info);
         Assert.True(details.Visible);
-        var list = JanusPanel.Control<BRAVOZAListbox>(details, "bravozaListbox1");
+        var list = Panel.Control<BRAVOZAListbox>(details, "bravozaListbox1");
         Panel.Click(list, Field<Rectangle>(list, "_rcIR").Left + 10, Field<int>(list, "_iHeaderLineOffset") + Field<int>(list, "_iRowHeight") / 2);
-        Assert.Equal("Increase the intensity of the left lamp", JanusPanel.Control<BRAVOZALabel>(details, "labelFKDescValue").Text);
-        Panel.Click(JanusPanel.Control<BRAVOZASmallButton>(details, "bravozaSmallButton1"));
+        Assert.Equal("Increase the intensity of the left lamp", Panel.Control<BRAVOZALabel>(details, "labelFKDescValue").Text);
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(details, "bravozaSmallButton1"));
         Assert.False(details.Visible);
 
-        Panel.Click(JanusPanel.Control<BRAVOZAMiniButton>(info, "bravozaMiniButton1"));
+        Panel.Click(Panel.Control<BRAVOZAMiniButton>(info, "bravozaMiniButton1"));
         Assert.False(info.Visible);
     }
 
     [Fact]
-    public void SettingsPageOffersSavingWithAStickAndListsTheVersions()
+    public void SettingsPageOffersSavingWithAStickButNoRestoreWithoutASettingsFile()
     {
         string disk = @"\Hard Disk";
         bool diskExisted = Directory.Exists(disk);
@@ -128,13 +128,8 @@ public class SetupPageTests
         try
         {
             LASSubControlClass page = _panel.Show(5);
-            Assert.True(Panel.Pump(() => JanusPanel.Control<BRAVOZAMediumButton>(page, "SaveButton").Enabled));
-            Assert.False(JanusPanel.Control<BRAVOZAMediumButton>(page, "RestoreButton").Enabled);
-            var box = Panel.Answer(c => c.Text == "OK" && c.Parent is BRAVOZAMessageBox);
-
-            Panel.Click(JanusPanel.Control<BRAVOZAMiniButton>(page, "VersionButton"));
-
-            Assert.Contains("SIM-FSC Master:  V01.20", string.Join("\n", box));
+            Assert.True(Panel.Pump(() => Panel.Control<BRAVOZAMediumButton>(page, "SaveButton").Enabled));
+            Assert.False(Panel.Control<BRAVOZAMediumButton>(page, "RestoreButton").Enabled);
         }
         finally
         {

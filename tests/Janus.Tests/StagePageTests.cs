@@ -21,7 +21,7 @@ public class StagePageTests
     {
         _panel = panel;
         _page = panel.Show(3);
-        var toolbar = JanusPanel.Control<BRAVOZAHorizontalToolbar>(_page, "SyncModeToolbar");
+        var toolbar = Panel.Control<BRAVOZAHorizontalToolbar>(_page, "SyncModeToolbar");
         if (toolbar.SelectedButtonIndex != 0)
             Panel.Touch(toolbar, 0);
         Assert.True(Panel.Pump(() => (_stage = Panel.Find<StageXYControl>(_page, s => s.Visible)) != null && toolbar.SelectedButtonIndex == 0));
@@ -31,7 +31,7 @@ public class StagePageTests
 
     private T Control<T>(string name) where T : Control
     {
-        return JanusPanel.Control<T>(_stage, name);
+        return Panel.Control<T>(_stage, name);
     }
 
     /// <summary>Counts the stored-positions counter to the slot.</summary>

@@ -23,9 +23,8 @@ public class WindowTests
             pages.Select(p => p.GetType()));
         _panel.Show(0);
 
-        Panel.Click(Panel.Find<BRAVOZAVerticalTabButton>(_panel.Form, b => b.TabButtonID == 2));
+        _panel.Show(2);
 
-        Assert.True(Panel.Pump(() => pages[2].Visible && pages[2].Activated));
         Assert.False(pages[0].Visible);
     }
 }

@@ -26,7 +26,7 @@ public class ZPageTests
     /// <summary>Touches a button of the sync-mode toolbar: 0 left, 1 both, 2 right.</summary>
     private void Mode(int index)
     {
-        var toolbar = JanusPanel.Control<BRAVOZAHorizontalToolbar>(_page, "SyncModeToolbar");
+        var toolbar = Panel.Control<BRAVOZAHorizontalToolbar>(_page, "SyncModeToolbar");
         if (toolbar.SelectedButtonIndex != index)
             Panel.Touch(toolbar, index);
         Assert.True(Panel.Pump(() => Z() != null && toolbar.SelectedButtonIndex == index));
@@ -40,7 +40,7 @@ public class ZPageTests
 
     private T Control<T>(string name) where T : Control
     {
-        return JanusPanel.Control<T>(Z(), name);
+        return Panel.Control<T>(Z(), name);
     }
 
     [Fact]
@@ -66,7 +66,7 @@ public class ZPageTests
     [Fact]
     public void StepSizeCounterSetsTheStepOfBothNosepieces()
     {
-        var counter = JanusPanel.Control<BRAVOZACounterLargeButton>(_page, "StepSizeCounterButton");
+        var counter = Panel.Control<BRAVOZACounterLargeButton>(_page, "StepSizeCounterButton");
         Assert.Equal("S 3", counter.DisplayOverlayText);
 
         Panel.Count(counter, true);

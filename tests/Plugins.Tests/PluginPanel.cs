@@ -52,13 +52,9 @@ public sealed class PluginPanel : IDisposable
         if (stand == Stand)
             return;
         CloseHost();
-        Form.Close();
-        Form.Dispose();
-        Environment.SetEnvironmentVariable("MICLINK_STAND", Path.Combine(Repo.Root, "stubs", "MicLink", "stands", stand + ".stand"));
-        Global.theHAL.Reset();
         typeof(ResourceManager).GetField("CultureChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(ResourceManager.Instance, null);
         Stand = stand;
-        Form = Panel.Start(stand);
+        Form = Panel.Restart(stand);
     }
 
     /// <summary>The plug-in PluginServices loaded from the file of that name.</summary>

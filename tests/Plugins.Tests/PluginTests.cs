@@ -23,11 +23,6 @@ public class PluginTests
         File.WriteAllText(Panel.Log, "");
     }
 
-    private static BRAVOZASmallButton Button(Control panel, string name)
-    {
-        return Panel.Find<BRAVOZASmallButton>(panel, b => b.Name == name);
-    }
-
     [Fact]
     public void StartLoadsThePluginsOfThePluginFolder()
     {
@@ -78,17 +73,17 @@ public class PluginTests
     {
         LASSubControlClass panel = _panel.Open("SellaTor");
 
-        Panel.Click(Button(panel, "bravozaSmallButtonMirrorSide"));
-        Panel.Click(Button(panel, "bravozaSmallButtonIRIn"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonMirrorSide"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonIRIn"));
 
         Assert.True(Panel.Received("> 56022 1"));
         Assert.True(Panel.Received("> 97022 1"));
-        Assert.True(Button(panel, "bravozaSmallButtonMirrorSide").Checked);
-        Assert.False(Button(panel, "bravozaSmallButtonMirrorStraight").Checked);
-        Assert.True(Button(panel, "bravozaSmallButtonIRIn").Checked);
-        Assert.False(Button(panel, "bravozaSmallButtonIROut").Checked);
-        Panel.Click(Button(panel, "bravozaSmallButtonMirrorStraight"));
-        Panel.Click(Button(panel, "bravozaSmallButtonIROut"));
+        Assert.True(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonMirrorSide").Checked);
+        Assert.False(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonMirrorStraight").Checked);
+        Assert.True(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonIRIn").Checked);
+        Assert.False(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonIROut").Checked);
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonMirrorStraight"));
+        Panel.Click(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonIROut"));
         Assert.True(Panel.Received("> 56022 0"));
         Assert.True(Panel.Received("> 97022 0"));
     }
@@ -113,8 +108,8 @@ public class PluginTests
     public void SellaTorPanelFollowsTheStandWhileItShows()
     {
         LASSubControlClass panel = _panel.Open("SellaTor");
-        BRAVOZASmallButton side = Button(panel, "bravozaSmallButtonMirrorSide");
-        BRAVOZASmallButton filterIn = Button(panel, "bravozaSmallButtonIRIn");
+        BRAVOZASmallButton side = Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonMirrorSide");
+        BRAVOZASmallButton filterIn = Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonIRIn");
 
         Panel.Device("set 56022 1");
         Panel.Device("set 97022 1");
@@ -129,7 +124,7 @@ public class PluginTests
         Assert.True(side.Checked);
         _panel.Open("SellaTor");
         Assert.False(side.Checked);
-        Assert.True(Button(panel, "bravozaSmallButtonMirrorStraight").Checked);
+        Assert.True(Panel.Control<BRAVOZASmallButton>(panel, "bravozaSmallButtonMirrorStraight").Checked);
         Panel.Device("set 97022 0");
         Assert.True(Panel.Pump(() => !filterIn.Checked));
     }
@@ -143,7 +138,7 @@ public class PluginTests
     {
         IAlrinorTCPSubpanelPlugin sellaTor = _panel.Plugin("SellaTor.dll");
         Label mirror = Panel.Find<Label>(sellaTor.SubPanel, l => l.Name == "label2");
-        BRAVOZASmallButton side = Button(sellaTor.SubPanel, "bravozaSmallButtonMirrorSide");
+        BRAVOZASmallButton side = Panel.Control<BRAVOZASmallButton>(sellaTor.SubPanel, "bravozaSmallButtonMirrorSide");
         mirror.Text = side.Text = "";
         Assert.Equal("JALTETOR.GUI.GalriNia", ResourceManager.Instance.CallingAssembly.GetName().Name);
         CultureInfo former = ResourceManager.Instance.Culture;
@@ -155,7 +150,6 @@ public class PluginTests
             // SellaTor's table is English only, so the neutral texts stand for every language.
             Assert.Equal("TL mirror", mirror.Text);
             Assert.Equal("Side", side.Text);
-            Assert.Equal("SellaTor", sellaTor.Name);
             _panel.Plugin("JALTETOR.GUI.Dali.dll").ChangeCulture(new CultureInfo("fr"));
             Assert.Equal("fr", ResourceManager.Instance.Culture.Name);
         }

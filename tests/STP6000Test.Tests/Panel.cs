@@ -124,22 +124,17 @@ public sealed class Panel
 public sealed class PanelFixture : IDisposable
 {
     public readonly string Input = Path.GetTempFileName(), MicLinkLog = Path.GetTempFileName(), CoreLog = Path.GetTempFileName();
-    private readonly string _registry = Path.Combine(Path.GetTempPath(), "stp6000test-" + Guid.NewGuid());
+    private readonly string _registry;
 
     public Panel Running { get; private set; }
 
     public PanelFixture()
     {
-        string bin = AppDomain.CurrentDomain.BaseDirectory;
-        Directory.CreateDirectory(Path.Combine(_registry, "LocalMachine", "init"));
-        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", _registry);
-        Environment.SetEnvironmentVariable("LD_LIBRARY_PATH", bin);
-        Environment.SetEnvironmentVariable("MICLINK_STAND", Path.Combine(Repo.Root, "stubs", "MicLink", "stands", "compound.stand"));
+        _registry = DeviceFolders.InstallSetAutostart("/FFSDISK/SetAutostart.exe");
+        Environment.SetEnvironmentVariable("MICLINK_STAND", Repo.Stand("compound"));
         Environment.SetEnvironmentVariable("MICLINK_LOG", MicLinkLog);
         Environment.SetEnvironmentVariable("COREDLL_LOG", CoreLog);
-        DeviceFolders.Create();
-        Shell("cp '" + Path.Combine(bin, "SetAutostart.exe") + "' /FFSDISK/ && install -m 755 '"
-            + Path.Combine(Repo.Root, "stubs", "DisableMouseCursor", "DisableMouseCursor.sh") + "' /FFSDISK/DisableMouseCursor.exe");
+        Shell("install -m 755 '" + Path.Combine(Repo.Root, "stubs", "DisableMouseCursor", "DisableMouseCursor.sh") + "' /FFSDISK/DisableMouseCursor.exe");
         // Only this start reads the input file: the program never closes its link, so a later
         // start with input would share the file's lines with this one.
         Environment.SetEnvironmentVariable("MICLINK_INPUT", Input);

@@ -82,37 +82,21 @@ public class ServiceModeTests : IClassFixture<PanelFixture>
         using (var settings = new SettingsKept())
         {
             Panel first = Panel.Start();
+            Color backColor = first.Ui(() => first.Form.BackColor);
             first.Tap("buttonLogDialog");
             bool[] before = on.Select(first.Checked).ToArray();
             foreach (string button in new[] { "buttonJALTETORLog", "buttonHWLog", "buttonManualBit", "buttonLayout" })
                 first.Tap(button);
             bool[] after = on.Select(first.Checked).ToArray();
             Assert.Equal(before.Select(b => !b), after);
+            Assert.Equal(backColor, first.Ui(() => first.Form.BackColor));
             first.Stop();
 
             settings.Forget();
             Panel next = Panel.Start();
+            Assert.NotEqual(backColor, next.Ui(() => next.Form.BackColor));
             next.Tap("buttonLogDialog");
             Assert.Equal(after, on.Select(next.Checked));
-            next.Stop();
-        }
-    }
-
-    [Fact]
-    public void NewLayoutTakesEffectAtTheNextStart()
-    {
-        using (var settings = new SettingsKept())
-        {
-            Panel first = Panel.Start();
-            Color before = first.Ui(() => first.Form.BackColor);
-            first.Tap("buttonLogDialog");
-            first.Tap("buttonLayout");
-            Assert.Equal(before, first.Ui(() => first.Form.BackColor));
-            first.Stop();
-
-            settings.Forget();
-            Panel next = Panel.Start();
-            Assert.NotEqual(before, next.Ui(() => next.Form.BackColor));
             next.Stop();
         }
     }

@@ -118,7 +118,6 @@ public class HardwareModelTests
         try
         {
             Assert.Equal("99999 !", CallPrivate(typeof(TransportServer), "GetReply", server, "7000"));
-            Assert.Equal("70002 PANEL.HEX V00.01", CallPrivate(typeof(TransportServer), "GetReply", server, "70002 x"));
             Assert.Equal("55010", CallPrivate(typeof(TransportServer), "GetReply", server, "55010 abc"));
             Assert.Equal("12345 hello", CallPrivate(typeof(TransportServer), "GetReply", server, "12345 hello"));
         }

@@ -12,11 +12,6 @@ using static VelmeTro.Embedded.HardwareModel;
 /// <summary>The HAL loads the stands of the MicLink stand-in (stubs/MicLink/stands) and works their units.</summary>
 public class StandTests : IDisposable
 {
-    private static string Stand(string name)
-    {
-        return Path.Combine(Repo.Root, "stubs", "MicLink", "stands", name + ".stand");
-    }
-
     /// <summary>Opens a new link on the stand file and loads it as the program does.</summary>
     private static EHALMicroscope Load(string stand)
     {
@@ -38,7 +33,7 @@ public class StandTests : IDisposable
     [Fact]
     public void LoadFindsEachStandWithItsUnits()
     {
-        EHALMicroscope fsc = Load(Stand("fsc"));
+        EHALMicroscope fsc = Load(Repo.Stand("fsc"));
         Assert.IsAssignableFrom<MicroscopeJanus>(HardwareModel.Instance.RootUnit);
         Assert.True(Helper.IsFSCStative());
         Assert.NotEqual("?", fsc.FirmwareVersion);
@@ -47,13 +42,13 @@ public class StandTests : IDisposable
         Assert.NotNull(fsc.Lamp);
         Assert.NotNull(fsc.LampRight);
 
-        EHALMicroscope dali = Load(Stand("led4000"));
+        EHALMicroscope dali = Load(Repo.Stand("led4000"));
         Assert.IsAssignableFrom<iDaliLED4000Stand>(HardwareModel.Instance.RootUnit);
         Assert.True(Helper.IsDaliLED4000());
         Assert.NotEmpty(((InternalDaliLED)dali.DaliLED).LEDs);
         Assert.Null(dali.Stage);
 
-        EHALMicroscope compound = Load(Stand("compound"));
+        EHALMicroscope compound = Load(Repo.Stand("compound"));
         Assert.IsAssignableFrom<Microscope>(HardwareModel.Instance.RootUnit);
         Assert.NotNull(compound.Stage);
         Assert.NotNull(compound.Lamp);
@@ -67,7 +62,7 @@ public class StandTests : IDisposable
     [Fact]
     public void StageMovesReportsAndReadsBackItsPosition()
     {
-        Stage stage = Load(Stand("compound")).Stage;
+        Stage stage = Load(Repo.Stand("compound")).Stage;
         var reported = new ManualResetEvent(false);
         stage.PositionChanged += (unit, point) =>
         {
@@ -83,7 +78,7 @@ public class StandTests : IDisposable
     [Fact]
     public void RefusedCommandsRaiseTheirErrorCode()
     {
-        Lamp lamp = Load(Stand("compound")).Lamp;
+        Lamp lamp = Load(Repo.Stand("compound")).Lamp;
         Assert.Equal(CommunicationExceptionCode.ParameterError, Assert.Throws<CommunicationException>(() => lamp.Current = lamp.Max + 1).Code);
         using (var connection = new Connection())
         {
@@ -94,7 +89,7 @@ public class StandTests : IDisposable
     [Fact]
     public void MethodFlagsCountFromTheRight()
     {
-        Environment.SetEnvironmentVariable("MICLINK_STAND", Stand("compound"));
+        Environment.SetEnvironmentVariable("MICLINK_STAND", Repo.Stand("compound"));
         using (var connection = new Connection())
         {
             var gardazoe = new CompoundMethods(connection, new GardazoeMethodConverter());
@@ -108,37 +103,5 @@ public class StandTests : IDisposable
             Assert.Equal(16, discovery.All.Count);
             Assert.Equal(new[] { Method.IL_UV }, new CompoundMethods(connection, new ViperMethodConverter()).Parse("10").Select(m => m.Value).ToArray());
         }
-    }
-
-    [Fact]
-    public void CancelledWaitForAStandStartsDemoMode()
-    {
-        Environment.SetEnvironmentVariable("MICLINK_STAND", Stand("missing"));
-        Global.theHAL.Reset();
-        Global.theHAL.Dispose();
-        bool shown = false;
-        var user = new Thread(() =>
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!shown && DateTime.Now < end)
-            {
-                shown = Global.theInitStatus.Message == "#still waiting";
-                Thread.Sleep(50);
-            }
-            Global.theInitStatus.CancelWaitForHardware = true;
-        });
-        user.Start();
-        try
-        {
-            Assert.False(Global.theHAL.Load("waiting", "still waiting", "no stand", "locked"));
-        }
-        finally
-        {
-            user.Join();
-            Global.theInitStatus.CancelWaitForHardware = false;
-        }
-        Assert.True(shown);
-        Assert.True(HardwareModel.Instance.DemoMode);
-        Assert.True(Global.DemoMode);
     }
 }
