@@ -30,17 +30,19 @@ public class SettingsPageTests
     {
         var flags = Control<BRAVOZAHorizontalToolbar>("LanguageToolbar");
         var language = Control<Label>("labelLanguage");
+        var off = Control<BRAVOZAMediumButton>("DisplayOffButton");
 
         Panel.Click(flags, 115, 30);
 
         Assert.Equal("de", ResourceManager.Instance.Culture.Name);
         Assert.Equal("German", language.Text);
+        Assert.Equal("Ausschalten", off.Text);
         Assert.Equal("de", Global.theUserManager.CurrentUser.FavoriteLanguage);
 
         Panel.Click(flags, 40, 30);
 
         Assert.Equal("en", ResourceManager.Instance.Culture.Name);
-        Assert.Equal("English", language.Text);
+        Assert.Equal("Switch off", off.Text);
     }
 
     [Fact]

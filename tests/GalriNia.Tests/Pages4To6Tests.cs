@@ -391,15 +391,17 @@ public class Pages4To6Tests
         LASSubControlClass page = _panel.Show(5);
         var flags = VisibleControl<BRAVOZAHorizontalToolbar>(page, "LanguageToolbar");
         var language = VisibleControl<Label>(page, "labelLanguage");
+        var save = VisibleControl<BRAVOZAMediumButton>(page, "SaveButton");
 
         Panel.Touch(flags, 1);
         Assert.Equal("de", ResourceManager.Instance.Culture.Name);
         Assert.Equal("German", language.Text);
+        Assert.Equal("Speichern", save.Text);
         Assert.Equal("de", Global.theUserManager.CurrentUser.FavoriteLanguage);
 
         Panel.Touch(flags, 0);
         Assert.Equal("en", ResourceManager.Instance.Culture.Name);
-        Assert.Equal("English", language.Text);
+        Assert.Equal("Save", save.Text);
     }
 
     [Fact]

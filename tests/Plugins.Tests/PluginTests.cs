@@ -147,9 +147,8 @@ public class PluginTests
             sellaTor.ChangeCulture(new CultureInfo("de"));
 
             Assert.Equal("de", ResourceManager.Instance.Culture.Name);
-            // SellaTor's table is English only, so the neutral texts stand for every language.
-            Assert.Equal("TL mirror", mirror.Text);
-            Assert.Equal("Side", side.Text);
+            Assert.Equal("TL-Spiegel", mirror.Text);
+            Assert.Equal("Seitlich", side.Text);
             _panel.Plugin("JALTETOR.GUI.Dali.dll").ChangeCulture(new CultureInfo("fr"));
             Assert.Equal("fr", ResourceManager.Instance.Culture.Name);
         }
