@@ -148,6 +148,7 @@ namespace VelmeTro.Embedded
             APOTOME = 216,
             DMSTOP = 217,
             DFC = 218,
+            ILFluorescenceSingleFilter = 219,
             FLUO_PH = 300,
             FLUO_DIC = 301,
             BF_BF = 302,

@@ -175,7 +175,7 @@ namespace JALTETOR.GUI.GalriNia
                 this.bravozaSmallButtonTL.Tag = Method.TL_BF;
                 this.bravozaSmallButton4.Tag = Method.TL_POL;
                 this.bravozaSmallButton5.Tag = Method.TL_PH;
-                this.bravozaSmallButton6.Tag = Method.Fluo;
+                this.bravozaSmallButton6.Tag = Method.ILFluorescenceSingleFilter;
                 this.bravozaSmallButton7.Tag = Method.TL_DIC;
 				this.bravozaSmallButton8.Tag = Method.TL_DF;
 

@@ -94,6 +94,8 @@ public class SettingsPageTests
     [Fact]
     public void VersionBoxListsTheVersionsAndStartsTheServiceMode()
     {
+        // Presses S in the version box and OK in the confirmation, then waits for the started
+        // SetAutostartSTP6000ServiceMode.exe to write its registry key.
         var box = Panel.TouchVersionButton(_page);
 
         Assert.Contains("STP:  " + Global.sVersion + "\nFirmware:  V02.10", box);

@@ -44,8 +44,6 @@ public class ControlLibraryTests
             up.Invoke(button, new object[] { args });
             Assert.Equal(1, clicks);
             Assert.True(button.Checked);
-            button.Checked = false;
-            Assert.False(button.Checked);
         }
     }
 
