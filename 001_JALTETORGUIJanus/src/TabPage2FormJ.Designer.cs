@@ -929,9 +929,12 @@ namespace JALTETOR.GUI.Janus
                 }
                 else
                 {
-                    p = _TMPortMagnification[portIndex];
-                    int nObjectivePos = _theNosepieceLeft.Current;
-                    if ((nObjectivePos >= _theNosepieceLeft.Min) && (nObjectivePos <= _theNosepieceLeft.Max) &&
+                    if (portIndex >= 0 && portIndex < _TMPortMagnification.Count)
+                    {
+                        p = _TMPortMagnification[portIndex];
+                    }
+                    int nObjectivePos = _theNosepieceLeft != null ? _theNosepieceLeft.Current : -1;
+                    if ((_theNosepieceLeft != null) && (nObjectivePos >= _theNosepieceLeft.Min) && (nObjectivePos <= _theNosepieceLeft.Max) &&
                         (_NosepieceMagnificationLeft.Count >= nObjectivePos))
                     {
                         o = _NosepieceMagnificationLeft[nObjectivePos - 1];
@@ -1075,7 +1078,7 @@ namespace JALTETOR.GUI.Janus
             bool ReducedDurabillity;
             if (lamp=="Right")
             {
-                ReducedDurabillity = _theLampRight.GetLampReducedDurabillity();
+                ReducedDurabillity = _theLampRight != null && _theLampRight.GetLampReducedDurabillity();
                 if (mode == eDataStepMode.Fine)
                 {
                     labelLightControlRight.Text = _sLabelIntensityFineText + " " + _sTextRight;
@@ -1111,7 +1114,7 @@ namespace JALTETOR.GUI.Janus
             }
             if (lamp=="Left")
             {
-                ReducedDurabillity = _theLampLeft.GetLampReducedDurabillity();
+                ReducedDurabillity = _theLampLeft != null && _theLampLeft.GetLampReducedDurabillity();
                 if (mode == eDataStepMode.Fine)
                 {
                     labelLightControlLeft.Text = _sLabelIntensityFineText + " " + _sTextLeft;
