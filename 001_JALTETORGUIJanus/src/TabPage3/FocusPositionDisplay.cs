@@ -131,8 +131,8 @@ namespace JALTETOR.GUI.Janus.TabPage3
 				{
 					_backBrush.Dispose();
 				}
-				// The brush is rebuilt here only; OnPaint uses it on a full redraw, so BackColor
-				// must be set before the first paint.
+				// The brush is rebuilt here; OnPaint uses it on a full redraw and creates it from
+				// BackColor if it was never set.
 				_backBrush = new SolidBrush(BackColor);
 			}
 		}
@@ -301,10 +301,10 @@ namespace JALTETOR.GUI.Janus.TabPage3
 		private int CalcZRelativeImagePos()
 		{
 			int iImageHeight = Height;
-			// Pixel offset is _iZCurrent scaled by Height over _iZHeight; with a height of 100 px
-			// and _iZHeight of 500, a position of 250 maps to 50 px. _iZCurrent is used as given,
-			// without subtracting _iZMin, and a zero _iZHeight throws here.
-			int iPixelZPos = (_iZCurrent * iImageHeight) / _iZHeight;
+			// Pixel offset is _iZCurrent less _iZMin scaled by Height over _iZHeight; with a height
+			// of 100 px and _iZHeight of 500, a position 250 above _iZMin maps to 50 px. A zero
+			// _iZHeight throws here.
+			int iPixelZPos = ((_iZCurrent - _iZMin) * iImageHeight) / _iZHeight;
 			if (_isInvers)
 			{
 				return iPixelZPos;
@@ -332,7 +332,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 				{
 					// Same scaling as the current position, so thresholds and the marker line up
 					// on the same axis.
-					int iPixelZPos = (_iZThresholdUpper * iImageHeight) / _iZHeight;
+					int iPixelZPos = ((_iZThresholdUpper - _iZMin) * iImageHeight) / _iZHeight;
 					if (_isInvers)
 					{
 						_ptThresholdUpper.Y = iPixelZPos;
@@ -349,7 +349,7 @@ namespace JALTETOR.GUI.Janus.TabPage3
 
 				if (_iZThresholdLower > -1)
 				{
-					int iPixelZPos = (_iZThresholdLower * iImageHeight) / _iZHeight;
+					int iPixelZPos = ((_iZThresholdLower - _iZMin) * iImageHeight) / _iZHeight;
 					if (_isInvers)
 					{
 						_ptThresholdLower.Y = iPixelZPos;
@@ -387,6 +387,10 @@ namespace JALTETOR.GUI.Janus.TabPage3
 						
 					}
 
+					if(_backBrush == null)
+					{
+						_backBrush = new SolidBrush(BackColor);
+					}
 					_gxOff.FillRectangle(_backBrush, ClientRectangle);
 					_gxOff.DrawImage(_image, _imgRectDestination, _imgRectSource, GraphicsUnit.Pixel);
 				}
