@@ -271,8 +271,9 @@ namespace JALTETOR.GUI.Janus.TabPage4
                 return;
             }
 
-            // The flags are not cleared here, so any later threshold event from either drive
-            // triggers these moves again.
+            // The flags are cleared here, so a further move needs both drives to report again.
+            _lowerTresholdReached = false;
+            _lowerTresholdSecondReached = false;
             _theStage.MoveToAsync(_pStagePosStored) ;
 			_theStageSecond.MoveToAsync(_pStagePosStoredSecond) ;
 		}
@@ -381,7 +382,7 @@ namespace JALTETOR.GUI.Janus.TabPage4
         */
         private void UpdateStepMode()
         {
-            if (_theStage == null)
+            if (_theSimultanfunction == null)
             {
                 return;
             }
