@@ -121,13 +121,16 @@ namespace JALTETOR.GUI.Janus
             }
             if (VelmeTro.WinCE.HelperClasses.Global.DemoMode == true)
             {
-                // In demo mode a second right control is added, so with a microscope present the
-                // list holds two right controls and the sync control moves to index 4.
-                controlXYRight = new JALTETOR.GUI.Janus.TabPage4.StageXYControl(_theMainForm, SyncModus.Right);
-                _subControls.Add(controlXYRight);
-                controlXYRight.BuildGUILayout();
-                controlXYRight.Visible = false;
-                Controls.Add(controlXYRight);
+                // In demo mode the right control is added here only when no microscope built it
+                // above, so the sync control stays at index 3.
+                if (_theMicroscope == null)
+                {
+                    controlXYRight = new JALTETOR.GUI.Janus.TabPage4.StageXYControl(_theMainForm, SyncModus.Right);
+                    _subControls.Add(controlXYRight);
+                    controlXYRight.BuildGUILayout();
+                    controlXYRight.Visible = false;
+                    Controls.Add(controlXYRight);
+                }
                 control.Visible = true;
                 controlXYRight.Visible = true;
             }
