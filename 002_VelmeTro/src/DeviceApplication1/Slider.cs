@@ -49,7 +49,7 @@ namespace DeviceApplication1
         /// Property - get set minimum value
         /// </summary>
         /// <returns>int</returns>
-        [System.ComponentModel.DefaultValue(1)]
+        [System.ComponentModel.DefaultValue(0)]
         public int Minimum 
         {
             // DefaultValue only informs the designer; the fields start at 0. Set Minimum and
@@ -62,7 +62,7 @@ namespace DeviceApplication1
         /// Property - get set maximum value
         /// </summary>
         /// <returns>int</returns>
-        [System.ComponentModel.DefaultValue(1)]
+        [System.ComponentModel.DefaultValue(0)]
         public int Maximum 
         {
             get { return _Max; }
@@ -86,10 +86,12 @@ namespace DeviceApplication1
         /// <returns>void</returns>
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {
-            // The bitmap is sized once, at the first paint, so a later resize keeps drawing into
-            // the old size.
-            if ( _offscreenBitmap == null)
+            // The bitmap is created at the first paint and recreated whenever the client size
+            // changes.
+            if ( _offscreenBitmap == null || _offscreenBitmap.Width != ClientSize.Width || _offscreenBitmap.Height != ClientSize.Height)
             {
+                if (_gxOff != null) _gxOff.Dispose();
+                if (_offscreenBitmap != null) _offscreenBitmap.Dispose();
                 _offscreenBitmap = new System.Drawing.Bitmap(ClientSize.Width, ClientSize.Height);
                 _gxOff = Graphics.FromImage(_offscreenBitmap);
             }
@@ -138,6 +140,13 @@ namespace DeviceApplication1
                 {
                     components.Dispose();
                 }
+                if (_gxOff != null) { _gxOff.Dispose(); _gxOff = null; }
+                if (_offscreenBitmap != null) { _offscreenBitmap.Dispose(); _offscreenBitmap = null; }
+                _penBlack.Dispose();
+                _penGray.Dispose();
+                _brushWhite.Dispose();
+                _brushBlack.Dispose();
+                _brushGrayLight.Dispose();
             }
             base.Dispose(disposing);
         }
