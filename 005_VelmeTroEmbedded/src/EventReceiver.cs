@@ -97,7 +97,11 @@ namespace VelmeTro.Embedded {
 
 							if (readEvent != null) {
 								MicLink.LogMicLink("evt: " + readEvent);
-								dispatcher.Dispatch(readEvent);
+								try {
+									dispatcher.Dispatch(readEvent);
+								} catch (Exception ex) {
+									MicLink.LogMicLink("event handler failed: " + ex);
+								}
 							}
 
 						}
