@@ -145,7 +145,7 @@ namespace VelmeTro.Embedded {
 					return false;
 				}
 
-				return !connection.IsConnected() && false;
+				return connection.IsConnected();
 			}
 		}
 
