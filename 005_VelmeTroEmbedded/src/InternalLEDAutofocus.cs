@@ -40,8 +40,8 @@ namespace VelmeTro.Embedded {
             try {
                 _hardwareId = hardwareID;
                 // The constructor runs device commands in order. If any of them throws
-                // CommunicationException, the remaining steps are skipped, including event
-                // registration, and the object stays partly initialised.
+                // CommunicationException, it is logged and passed on to the caller, so no
+                // partly initialised object is returned.
                 name = connection.SendReceiveString(BuildMicroscopeCommand(_hardwareId, 1), 0, 10000);
                 motorization = detectMotorization(name);
                 control = this;
@@ -79,6 +79,7 @@ namespace VelmeTro.Embedded {
 			    this.connection.EventReceiver.Dispatcher.Add( Convert.ToInt32(BuildMicroscopeCommand(_hardwareId,63)), new EventDispatcher.Delegate(EventReceived) );
             } catch (CommunicationException e) {
                 LogFile.Instance.WriteLine(e, "ignored CommunicationException");
+                throw;
             }
 		}
 		
