@@ -273,9 +273,8 @@ namespace VelmeTro.Embedded
         /// <param name="value">Intensity step value</param>
         public void DecreaseStep(int value)
         {
-            // This has the same body as IncreaseStep, so the sign of value alone decides the
-            // direction.
-            NativeLamp.POS_STEP_LAMP(connection, value, hardwareId);
+            // This negates value before passing it on, so a positive step lowers the intensity.
+            NativeLamp.POS_STEP_LAMP(connection, -value, hardwareId);
         }
 
         public event HardwareModel.ControlChanged IntensityChanged;
