@@ -230,8 +230,8 @@ namespace FKeyTest
 		/// tests if an u is of the type a, and ... and of the type z
 		public static bool IsA (Unit unit, int[] tids) 
 		{
-			// A null or empty list matches nothing, so a unit filter that held only a position
-			// condition (e.g. "u:>3") never finds a unit.
+			// A null or empty list matches nothing; a unit filter that holds only a position
+			// condition (e.g. "u:>3") is handled by UnitFilterExpr without this test.
 			if (unit != null && tids != null && tids.Length > 0) {
 				foreach (int tid in tids) {
 					// All listed TIDs must hold for the same unit; "u:nosepiece,motorized-unit"
@@ -471,10 +471,23 @@ namespace FKeyTest
 		/// bool FKeyFilterDescriptor.IsMatching(MicroscopeUnit)
 		public bool IsMatching (Unit root) 
 		{
-			// The stored position filter is not consulted here; only the TID list decides the
-			// result.
-			Unit u = FKeyFilterParser.FindUnitOfType(root, tids);
-			return u != null;
+			// One unit must satisfy both the TID list and the position filter, if given.
+			return MatchesTree(root);
+		}
+
+		private bool MatchesTree (Unit u) 
+		{
+			if (u == null) return false;
+			bool typeOk = (tids == null || tids.Length == 0)
+				? unitFilter != null
+				: FKeyFilterParser.IsA(u, tids);
+			if (typeOk && (unitFilter == null || unitFilter.IsMatching(u))) return true;
+			if (u.ChildUnits != null) {
+				for (int i=0; i < u.ChildUnits.Count; i++) {
+					if (MatchesTree(u.ChildUnits[i])) return true;
+				}
+			}
+			return false;
 		}
 	}
 
