@@ -112,7 +112,7 @@ namespace VelmeTro.WinCE.HelperClasses
 						
 						// An empty filter keeps the row even when one of the checks above has
 						// cleared the match.
-						if (matchFilter || "" == filter.Value) {
+						if (matchFilter || (filter != null && "" == filter.Value)) {
 							for (Cols c = Cols.ID; c < Cols.MAX; c++) {
 								XmlAttribute a = n.Attributes[ToString(c)];
 								if (a != null) {
