@@ -480,7 +480,7 @@ namespace SellaTor
       try
       {
         // port state StandType nicht Fluo oder Fluocombi, (CAM only)
-        if (_thePorts.Ports.ContainsKey(VelmeTro.Embedded.HardwareModel.PortType.FITPORT) && _thePorts.Ports[VelmeTro.Embedded.HardwareModel.PortType.FITPORT].Parent.Motorization != MotorizationType.Motorized_CAM_only)
+        if (_thePorts != null && _thePorts.Ports.ContainsKey(VelmeTro.Embedded.HardwareModel.PortType.FITPORT) && _thePorts.Ports[VelmeTro.Embedded.HardwareModel.PortType.FITPORT].Parent.Motorization != MotorizationType.Motorized_CAM_only)
         {
           int iPortState = _thePorts.Ports[VelmeTro.Embedded.HardwareModel.PortType.FITPORT].Parent.Current;
           ShowPortstate(iPortState);
