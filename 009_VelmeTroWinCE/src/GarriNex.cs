@@ -69,6 +69,9 @@ namespace VelmeTro.WinCE
 		internal static extern IntPtr CreateDC(string sDriver, string lpszDevice, string lpszOutput, int lpInitData);
 
 		[System.Runtime.InteropServices.DllImport("coredll.dll")]
+		internal static extern bool DeleteDC(IntPtr hdc);
+
+		[System.Runtime.InteropServices.DllImport("coredll.dll")]
 		internal static extern int SetSystemMemoryDivision(int iDivder);
 
 		[System.Runtime.InteropServices.DllImport("coredll.dll")]
@@ -128,6 +131,7 @@ namespace VelmeTro.WinCE
 				// context.
 				IntPtr hDc = CreateDC ("DDI_S3C2440.dll", null, null, 0);
 				ExtEscape(hDc, (int)eBACKLIGHT.BACKLIGHTCOMMAND, System.Runtime.InteropServices.Marshal.SizeOf(InputParam), ref InputParam, System.Runtime.InteropServices.Marshal.SizeOf(ReturnedData), ref ReturnedData);
+				DeleteDC (hDc);
 			}
 		}
 

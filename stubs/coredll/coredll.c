@@ -65,6 +65,12 @@ void *CreateDC(const char *driver, const char *device, const char *output, int i
     return &display_context;
 }
 
+int DeleteDC(void *hdc)
+{
+    log_call("DeleteDC");
+    return hdc == &display_context;
+}
+
 int ExtEscape(void *hdc, int escape, int in_size, ContrastCmdInputParm *in, int out_size, ContrastCmdInputParm *out)
 {
     if (hdc != &display_context || !in) return -1;
