@@ -368,9 +368,11 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         protected override void OnPaint( PaintEventArgs e )
         {
             // allow for resizing of control dimensions
-            if ( m_bmpOffscreen == null )
+            if ( m_bmpOffscreen == null || m_bmpOffscreen.Width != ClientSize.Width || m_bmpOffscreen.Height != ClientSize.Height )
             {
-                // Created only once, at the client size of the first paint.
+                // Created at the current client size, and again whenever that size changes.
+                if ( _gxOff != null ) _gxOff.Dispose();
+                if ( m_bmpOffscreen != null ) m_bmpOffscreen.Dispose();
                 m_bmpOffscreen = new Bitmap( ClientSize.Width, ClientSize.Height );
                 _gxOff = Graphics.FromImage( m_bmpOffscreen );
             }
