@@ -241,8 +241,11 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                 // acceleration has ended.
                 _CounterOffsetFactor = 1;                
                 // end acceleration indication
-                if (OnAccelerationFactorChanged != null)
-                    OnAccelerationFactorChanged(_CounterOffsetFactor);
+                Invoke(new ThreadStart(() =>
+                {
+                    if (OnAccelerationFactorChanged != null)
+                        OnAccelerationFactorChanged(_CounterOffsetFactor);
+                }));
 
                 _CounterTickAcceleration = 0;
             }
@@ -271,16 +274,18 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                             if (_CounterOffsetFactor > _CounterTickAccelerationMax)
                                 _CounterOffsetFactor = _CounterTickAccelerationMax;
                             // invoke acceleration indication
-                            if (OnAccelerationFactorChanged != null)
-                                OnAccelerationFactorChanged(_CounterOffsetFactor);
+                            Invoke(new ThreadStart(() =>
+                            {
+                                if (OnAccelerationFactorChanged != null)
+                                    OnAccelerationFactorChanged(_CounterOffsetFactor);
+                            }));
                         }
                         else
                             _CounterTickAcceleration++;
                     }
 
-                    // The value change runs on the timer thread; only the repaint is marshalled to
-                    // the UI thread.
-                    btn.ChangeCurentValue(iDataStep);
+                    // The value change and the repaint are both marshalled to the UI thread.
+                    btn.Invoke(new ThreadStart(() => btn.ChangeCurentValue(iDataStep)));
                     btn.Invoke(btn._theInvalidateHandler);
                 }
             }
