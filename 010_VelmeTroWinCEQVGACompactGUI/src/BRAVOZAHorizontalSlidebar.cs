@@ -262,12 +262,15 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 
         private void DrawButtons()
         {
-            // The end buttons and the track are drawn only when there are at least two items. With
-            // zero or one item, only the background fill appears.
+            // The end buttons are drawn only when there are at least two items, and the track only
+            // when there are at least three. With zero or one item, only the background fill appears.
             if (_numVisibleButtons > 1)
             {
                 DrawLeftButton();
-                DrawMiddleButtons();
+                if (_numVisibleButtons > 2)
+                {
+                    DrawMiddleButtons();
+                }
                 DrawRightButton();
             }
         }
