@@ -16,7 +16,12 @@ namespace VelmeTro.WinCE.QVGACompactGUI
     private bool _AutoSize;
     private int _firstVisibleButton;
     private bool _allowAllOff;
-    private int _iSelectedRect = -1;
+    /// <summary>
+    /// Marks no selection in _iSelectedRect. Scrolling shifts a selected rectangle index past -1
+    /// for items scrolled off to the left, so -1 cannot mark it; this value no scroll reaches.
+    /// </summary>
+    private const int NoSelectedRect = int.MinValue / 2;
+    private int _iSelectedRect = NoSelectedRect;
     private HorizontalAlignment _allignment;
     private Image _image;
     private ToolbarItemCollection _ToolbarItems = new ToolbarItemCollection(0);
@@ -171,6 +176,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         // _iSelectedRect is a rectangle index, not an item index. With the scrollbar shown,
         // rectangle 0 is the left arrow, so the item is rect + first - 1. For example, first = 2
         // and rect = 3 give item 4.
+        if (_iSelectedRect == NoSelectedRect)
+          return -1;
         int ret = _iSelectedRect + _firstVisibleButton; 
         if (IsScrollbarVisible) ret--;
         return ret;
@@ -184,7 +191,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         // selected.
         if (value == -1) 
         {
-          this._iSelectedRect = -1; 
+          this._iSelectedRect = NoSelectedRect; 
           this._bPushed = false;
         }
         else
@@ -717,7 +724,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
           }
           else if (_allowAllOff)
           {
-              _iSelectedRect = -1;
+              _iSelectedRect = NoSelectedRect;
               Invalidate();
           }
           // Click is raised here on press instead of in OnClick, which is left empty. Listeners
@@ -738,7 +745,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
               // the same item, since item = rect + first - 1 must stay unchanged.
               _firstVisibleButton--;
               // again we should _NOT_ suppress the _iSelectedButton mark to scroll it discretly...
-              _iSelectedRect++;
+              if (_iSelectedRect != NoSelectedRect)
+                _iSelectedRect++;
               Invalidate();
             }
             // Arrow presses return before base.OnMouseDown and base.OnClick, so scrolling never
@@ -753,7 +761,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
               // item fixed. The mark may move onto an arrow rectangle or below 0 when the item
               // leaves view.
               _firstVisibleButton++;
-              _iSelectedRect--;
+              if (_iSelectedRect != NoSelectedRect)
+                _iSelectedRect--;
               Invalidate();
             }
             return;
@@ -769,7 +778,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
             else if (iSelectedButton == _iSelectedRect)
             {
                 if (_allowAllOff)
-                    _iSelectedRect = -1; // turn rect off
+                    _iSelectedRect = NoSelectedRect; // turn rect off
                 Invalidate();
             }
           }
@@ -959,7 +968,11 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                 // does not run the layout again.
                 Bounds = new Rectangle(rect.Right- w, rect.Y, w, rect.Height);           
             }
-            // else do nothing special
+            else
+            {
+                // other alignments keep X and only take the new width
+                Bounds = new Rectangle(rect.X, rect.Y, w, rect.Height);
+            }
         }
 
         // calculate rectangle list
