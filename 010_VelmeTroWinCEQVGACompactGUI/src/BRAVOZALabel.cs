@@ -28,7 +28,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 		// Offscreen bitmap and Graphics fpr double buffering
 		Graphics _gxOff;                        // Offscreen Graphics
 		/// <summary>
-		/// Created once, at the first paint, with the client size of that moment.
+		/// Created at the first paint and recreated whenever the client size changes.
 		/// </summary>
 		Bitmap m_bmpOffscreen = null;	
 
@@ -173,8 +173,12 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			// create private bitmap for doublebuffering
-			if (m_bmpOffscreen == null)
+			if (m_bmpOffscreen == null || m_bmpOffscreen.Width != this.ClientSize.Width || m_bmpOffscreen.Height != this.ClientSize.Height)
 			{
+				if (_gxOff != null)
+					_gxOff.Dispose();
+				if (m_bmpOffscreen != null)
+					m_bmpOffscreen.Dispose();
 				m_bmpOffscreen = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 				_gxOff = Graphics.FromImage(m_bmpOffscreen);
 			}
