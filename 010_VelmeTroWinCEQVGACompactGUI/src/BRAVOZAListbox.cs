@@ -216,7 +216,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 		/// </summary>
 		public void ScrollToBottom()
 		{
-			this._iCurScrollPos = this._Items.Count - this._iCurMaxItems;
+			this._iCurScrollPos = Math.Max(0, this._Items.Count - this._iCurMaxItems);
 			Invalidate();
 		}
 
@@ -613,6 +613,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 		{
 			int iDirScroll = 0;
 			int iSelItem = -1;
+			if(!_bEnabled)
+				return;
 			iDirScroll = this.GetScrollDir(e);
 			if(iDirScroll != 0)
 			{
@@ -622,10 +624,11 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 			else
 			{
 				iSelItem = GetSelectedItem(e);
-				if(iSelItem > -1)
+				if(iSelItem > -1 && (_iCurScrollPos + iSelItem) < _Items.Count)
 				{
 					// eval current selected item position
 					_iCurSelItem = _iCurScrollPos + iSelItem;
+					Invalidate();
 					// Click is raised from here through the base implementation only for a touch
 					// on a row. The empty OnClick override stops the usual click path from raising
 					// it a second time.
