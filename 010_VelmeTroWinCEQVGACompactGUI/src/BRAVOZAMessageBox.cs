@@ -414,7 +414,10 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         private void ButtonSTPService_Click(object sender, System.EventArgs e)
         {
             _theStartSTP6000 = true;
-            CloseMessageBox();
+            if (_theType == eMessageboxType.Info)
+                CloseDialog();
+            else
+                CloseMessageBox();
         }
 
         /// <summary>
