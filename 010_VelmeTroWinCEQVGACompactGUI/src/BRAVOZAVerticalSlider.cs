@@ -897,10 +897,10 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         }
         
 
-        control.ChangeCurrentValue ();
+        control.Invoke( (ThreadStart) ( delegate() { control.ChangeCurrentValue (); } ) );
 
-        // The change happens on this worker thread, but the repaint is marshalled to the UI thread
-        // through the stored handler.
+        // The change is marshalled to the UI thread, and so is the repaint, through the stored
+        // handler.
         control.Invoke( control._theInvalidateHandler );
       }
     }
