@@ -327,9 +327,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 				//oberer Grenzwert
 				if (_iZThresholdUpper > -1) {
 					
-					// Thresholds are scaled without subtracting ZMin, unlike the current position,
-					// so the two agree only when ZMin is 0.
-					int iValue = (_iZThresholdUpper * iHeight) / _iZHeight;
+					// Thresholds are scaled from ZMin, like the current position, so the two agree.
+					int iValue = ((_iZThresholdUpper - _iZMin) * iHeight) / _iZHeight;
 					
 					if (_isInvers)
 					{
@@ -347,7 +346,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 				//unterer Grenzwert
 				if (_iZThresholdLower > -1) {
 					
-					int iValue = (_iZThresholdLower * iHeight) / _iZHeight;
+					int iValue = ((_iZThresholdLower - _iZMin) * iHeight) / _iZHeight;
 
 
                     if (_isInvers)
