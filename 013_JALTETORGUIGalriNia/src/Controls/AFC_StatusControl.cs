@@ -178,8 +178,8 @@ namespace JALTETOR.GUI.GalriNia.Controls
                         this.ControlPanelLED2.Items[0].PanelImageIndex = 2;
                         break;
                 }
-                // Control light uses the same colours; a control-failure value at index 1 falls to
-                // the default and shows grey.
+                // Control light uses the same colours; either failure value at index 1 shows
+                // orange.
                 switch (dummy[1])
                 {
                     case LEDAFStatus.eLEDAFControlOff:
@@ -191,6 +191,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
                     case LEDAFStatus.eLEDAFControlStealthOn:
                         this.ControlPanelLED2.Items[1].PanelImageIndex = 1;
                         break;
+                    case LEDAFStatus.eLEDAFControlFailure:
                     case LEDAFStatus.eLEDAFSensorFailure:
                         this.ControlPanelLED2.Items[1].PanelImageIndex = 3;
                         break;
