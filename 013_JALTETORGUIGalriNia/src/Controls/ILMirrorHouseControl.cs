@@ -432,8 +432,7 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			else
 			{
 				MirrorHouseControl.Visible = true;
-				MotorizationType mt = _theLampSwitch.Motorization;
-				if (mt == MotorizationType.Motorized)
+				if (_theLampSwitch != null && _theLampSwitch.Motorization == MotorizationType.Motorized)
 				{
 					MirrorHouseControl.Enabled = true;
 				}
@@ -796,7 +795,16 @@ namespace JALTETOR.GUI.GalriNia.Controls
 		{
 			if (_theILShutter == null || _shutterType != VelmeTro.Embedded.HardwareModel.ShutterType.IllumTL ) { return; }
 			if (InvokeSelf(new ThreadStart(this.UpdateExternalILLightsourceShutter))) { return; }
-			ShowILShutter(_theILShutter.ExtILLightSourceShutter);
+			int v = 0;
+			try
+			{
+				v = _theILShutter.ExtILLightSourceShutter;
+			}
+			catch (CommunicationException ex)
+			{
+				Global.Log.WriteLine(ex, "catch CommunicationException");	//lint !e534
+			}
+			ShowILShutter(v);
 		}
 
 		private void ShowILShutter(int nExternalLightsourceShutter)
@@ -884,7 +892,10 @@ namespace JALTETOR.GUI.GalriNia.Controls
 			// again later.
 			if (Activated == false) { return; }
 			if (InvokeSelf(new ControlChanged(ILShutter_Changed), u, pos)) { return; }
-			ShowILShutterValue(pos);
+			if (_shutterType != VelmeTro.Embedded.HardwareModel.ShutterType.IllumEpi)
+			{
+				ShowILShutterValue(pos);
+			}
 		}
 		private void UVShutter_Changed(Unit u, int pos)
 		{
