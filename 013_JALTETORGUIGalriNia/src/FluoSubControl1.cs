@@ -396,7 +396,7 @@ namespace JALTETOR.GUI.GalriNia
 				 && (_theCM.Current != HardwareModel.Method.FluoIC)
 				 && (_theCM.Current != HardwareModel.Method.TL_DIC)
 				 && (_theCM.Current != HardwareModel.Method.DenseFluo)
-				 && (_theILTurret.Motorization != HardwareModel.MotorizationType.Software))
+				 && (_theILTurret.Motorization == HardwareModel.MotorizationType.Motorized))
 			{
 				// For a non-combined method the whole fluo bar is rebuilt on every update. That
 				// rebuild is also where each button's RGB line is switched on.
@@ -844,7 +844,8 @@ namespace JALTETOR.GUI.GalriNia
 				return;
 			}
 
-			// Config changed - update
+			// Config changed - update, with the toolbars rebuilt
+			_bFirsttime = true;
 			UpdateData();
 		}
 
