@@ -776,8 +776,8 @@ namespace JALTETOR.GUI.GalriNia
 							i++;
 						}
 						break;
-					// Only G and B descriptions take a button. G gets position 0 and B gets
-					// position 1, so G is sent as IFW position 1.
+					// Only G and B descriptions take a button. G gets position 1 and B gets
+					// position 2, so G is sent as IFW position 2.
 					case "BG":
 						// got through the list of known available IFW position
 						// which are the red, blue and green ones". 
@@ -789,29 +789,29 @@ namespace JALTETOR.GUI.GalriNia
 							// detected, then set index to 1 for blue, etc. 
 							if (control == "G")
 							{
-								IFWToolbar.Items[i].Position = 0;
+								IFWToolbar.Items[i].Position = 1;
 								i++;
 							}
 							if (control == "B")
 							{
-								IFWToolbar.Items[i].Position = 1;
+								IFWToolbar.Items[i].Position = 2;
 								i++;
 							}
 						}
 						break;
-					// Only R and G descriptions take a button. R gets position 1 and G gets
-					// position 2.
+					// Only R and G descriptions take a button. R gets position 0 and G gets
+					// position 1.
 					case "GR":
 						foreach (string control in _theIFW.ControlDescriptions)
 						{
 							if (control == "R")
 							{
-								IFWToolbar.Items[i].Position = 1;
+								IFWToolbar.Items[i].Position = 0;
 								i++;
 							}
 							if (control == "G")
 							{
-								IFWToolbar.Items[i].Position = 2;
+								IFWToolbar.Items[i].Position = 1;
 								i++;
 							}
 						}
@@ -874,6 +874,8 @@ namespace JALTETOR.GUI.GalriNia
                 return;
             try
             {
+                if (turretPos > _theILTurret.Cubes.Count)
+                    return;
                 _Cube = _theILTurret.Cubes[turretPos - 1];
             }
             catch (CommunicationException ex)
