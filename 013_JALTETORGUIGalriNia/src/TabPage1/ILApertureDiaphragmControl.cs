@@ -310,6 +310,7 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
 		private void ContrastingMethod_Changed(VelmeTro.Embedded.Unit u, HardwareModel.Method m)
 		{
 			if (!Activated) return;
+			if (_theNosepiece == null) return;
 			if (this.InvokeSelf(new HardwareModel.ContrastingMethodChanged(ContrastingMethod_Changed), u,  m ))
 				return;
 			// If reading the nosepiece fails, position 0 is used.
