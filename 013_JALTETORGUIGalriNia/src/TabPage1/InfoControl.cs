@@ -327,13 +327,12 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
           // position 0 or below leaves the cube line empty.
           int pos = iFCPos - 1;
 
-          if ( pos >= 0 )
+          if ( pos >= 0 && pos < _theILTurret.Cubes.Count )
           {
               sb.Append(_sText_Filtercube);
               sb.Append(": ");
-              // Only the lower bound is checked here. The event handler bounds-checks against
-              // Cubes.Count, but UpdateFCInfo and the configuration-changed handler pass the raw
-              // position.
+              // Both bounds are checked here, because UpdateFCInfo and the configuration-changed
+              // handler pass the raw position.
               sb.Append(_theILTurret.Cubes[pos].Name);
           }
           else
@@ -996,8 +995,8 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             if (this.InvokeSelf(new ControlChanged(this.ILTurret_ConfigurationChanged), new object[] { theUnit, iValue }))
                 return;
 
-            // Passes the raw position on to BuildCurrentFCInfo, which checks only that the
-            // position is positive, not that it is within the cube list.
+            // Passes the raw position on to BuildCurrentFCInfo, which checks that the position
+            // is within the cube list.
             this.BuildCurrentFCInfo(_theILTurret.Current);
             this.ShowInfoText();
         }
