@@ -196,11 +196,8 @@ namespace JALTETOR.GUI.GalriNia
             {
                 return;
             }
-            // This runs before the method read, so the lamp value is shown first and
-            // UpdateUVShutter then sets UV mode from the method.
-            UpdateLampSwitch();
-            // If the read below fails, -1 is passed on, so the button gets the TL text and UV mode
-            // is switched off.
+            // If the read below fails, -1 is passed on, so the axis switcher is shown, the button
+            // gets the TL text and UV mode is switched off.
             Method theMethod = (Method)(-1);
             try
             {
@@ -209,6 +206,16 @@ namespace JALTETOR.GUI.GalriNia
             catch (CommunicationException ex)
             {
                 Global.Log.WriteLine(ex, "catch CommunicationException");
+            }
+            // The switch matching the method is shown first, and UpdateUVShutter then sets UV
+            // mode from the method.
+            if (IsCombiMethod(theMethod))
+            {
+                UpdateLampSwitch();
+            }
+            else
+            {
+                UpdateAxisSwitcher();
             }
             ShowAxisButtonText(theMethod);
             UpdateUVShutter(theMethod);
