@@ -567,7 +567,8 @@ namespace JALTETOR.GUI.GalriNia
                 // their lists. For example, memory position 3 holding objective 2 reads
                 // MemoryPositions[2] and Objectives[1].
                 int objPos = _theMemoryFunction.MemoryPositions[iPosition - 1].ObjectivePos;
-                bool modeChanged = ChangeTurretMode(_theNosepiece.Objectives[objPos - 1]);
+                bool modeChanged = objPos > 0 && objPos <= _theNosepiece.Objectives.Count
+                    && ChangeTurretMode(_theNosepiece.Objectives[objPos - 1]);
 
                 if (modeChanged == false)
                 {
