@@ -633,6 +633,7 @@ namespace JALTETOR.GUI.GalriNia
 			{
 				// A configuration change can alter which cubes exist, so the toolbar is rebuilt
 				// before the position is shown.
+				_bFirsttime = true;
 				UpdateData();
 				ShowSelectedFCube(_theILTurret.Current);
 			}
