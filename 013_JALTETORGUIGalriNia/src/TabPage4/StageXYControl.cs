@@ -266,12 +266,13 @@ namespace JALTETOR.GUI.GalriNia.TabPage4
             g.DrawRectangle(P.BoarderPen, new Rectangle(2, 2, StagePanel.Width - 4, StagePanel.Height - 4));
             for (int i = 0; i < _StoredPoints.Length; i++)
             {
-                Point storedPoint = MapOrientation(ConvertPoint(_StoredPoints[i]));
+                Point storedPoint = ConvertPoint(_StoredPoints[i]);
                 // Slots that map to the panel origin are skipped. Empty slots hold a default
                 // point, and ConvertPoint returns Point.Empty when the limits are invalid. A
                 // stored position that really maps to (0,0) is also hidden.
                 if (storedPoint.X > 0 || storedPoint.Y > 0)
                 {
+                    storedPoint = MapOrientation(storedPoint);
                     string marker;
                     // Every slot except the last is labelled with its 1-based number. The last
                     // slot is labelled "L" to match the counter overlay set in
