@@ -389,16 +389,26 @@ namespace JALTETOR.GUI.GalriNia.TabPage5
                 {
                     if (_theFKeys != null)
                     {
-                        // Unlike ShowFKeyDetails, there is no bounds check against Keys.Count
-                        // here, and only CommunicationException is caught below.
-                        sTemp = _theFKeys.Keys[iIndex].Config.ExternalKey;
+                        // As in ShowFKeyDetails, an index past Keys.Count is not read, which
+                        // keeps iExternalKey at -1.
+                        if (iIndex < _theFKeys.Keys.Count)
+                        {
+                            sTemp = _theFKeys.Keys[iIndex].Config.ExternalKey;
+                        }
 
                         // Empty text and "-" both mean no external key, which keeps iExternalKey
-                        // at -1. Any other text must parse as an integer, otherwise Int32.Parse
-                        // throws.
+                        // at -1. Any other text must parse as an integer, otherwise iExternalKey
+                        // also stays at -1.
                         if ((sTemp != "") && (sTemp != "-"))
                         {
-                            iExternalKey = Int32.Parse(sTemp);
+                            try
+                            {
+                                iExternalKey = Int32.Parse(sTemp);
+                            }
+                            catch (FormatException)
+                            {
+                                iExternalKey = -1;
+                            }
                         }
                     }
 
