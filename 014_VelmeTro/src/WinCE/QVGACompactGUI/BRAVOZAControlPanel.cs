@@ -146,6 +146,7 @@ public class BRAVOZAControlPanel : UIControl
     private static Color _backColor = CurrentStyleAssemblyName.IsNewStyle ? Color.White : CurrentStyleAssemblyName.PanelBackColor;
     
     private bool _AutoSize;
+    private bool _bInLayout;
 
     private int _firstVisibleButton;
     private bool _allowAllOff;
@@ -209,6 +210,8 @@ public class BRAVOZAControlPanel : UIControl
     {
         // The buffer is created lazily because RecalcLayout disposes it whenever the size or the
         // items change.
+        if (_toolbarButtonsRects.Length != NoOfButtons)
+            RecalcLayout();
         if (_offscreenBitmap ==null)
         {
             _offscreenBitmap = new Bitmap(ClientSize.Width,ClientSize.Height);
@@ -429,7 +432,7 @@ public class BRAVOZAControlPanel : UIControl
         
         // RecalcLayout sets Bounds in AutoSize mode, which raises a resize. Returning here stops
         // that resize from running the layout again. The frame rectangle is still updated first.
-        if (_AutoSize)
+        if (_AutoSize && _bInLayout)
             return; 
 
         RecalcLayout();
@@ -461,7 +464,11 @@ public class BRAVOZAControlPanel : UIControl
             Rectangle rctTmp = Bounds;
             int nWidth = CalcWidth();
             if (_allignment == HorizontalAlignment.Right)
+            {
+                _bInLayout = true;
                 Bounds = new Rectangle(rctTmp.Right - nWidth, rctTmp.Y, nWidth, rctTmp.Height);
+                _bInLayout = false;
+            }
         }
 
         CalcButtonRectList();
