@@ -630,7 +630,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 				_CounterOffsetFactor = 1;
 				if (OnAccelerationFactorChanged != null)
 				{
-					OnAccelerationFactorChanged(_CounterOffsetFactor);
+					base.Invoke(new System.Threading.ThreadStart(delegate { OnAccelerationFactorChanged(_CounterOffsetFactor); }));
 				}
 				_CounterTickAcceleration = 0;
 			}
@@ -663,7 +663,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 							}
 							if (OnAccelerationFactorChanged != null)
 							{
-								OnAccelerationFactorChanged(_CounterOffsetFactor);
+								base.Invoke(new System.Threading.ThreadStart(delegate { OnAccelerationFactorChanged(_CounterOffsetFactor); }));
 							}
 						}
 						else
@@ -672,9 +672,14 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 						}
 					}
 
-					// The value changes on the timer thread, but the redraw is marshalled to the
+					// The value change, with its events, and the redraw are marshalled to the
 					// UI thread.
-					_theControl.ChangeCurentValue(iOffset);
+					_theControl.Invoke(new System.Threading.ThreadStart(
+						delegate
+						{
+							_theControl.ChangeCurentValue(iOffset);
+						}
+					));
 					_theControl.Invoke(_theControl._theInvalidateHandler);
 				}		
 			}
@@ -796,7 +801,10 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 			}
 			
 			Invalidate();
-			_timer.Change(_iTimerInterval, _iTimerInterval);
+			if (_timer != null)
+			{
+				_timer.Change(_iTimerInterval, _iTimerInterval);
+			}
 			base.OnMouseDown(e);
 		}
 
@@ -804,7 +812,10 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 		{
 			// Releasing stops repeating and resets the acceleration, so the next hold starts again
 			// at factor 1.
-			_timer.Change(-1, _iTimerInterval);
+			if (_timer != null)
+			{
+				_timer.Change(-1, _iTimerInterval);
+			}
 			_iSelectedAreaID = 0;
 
 			_CounterOffsetFactor = 1;
