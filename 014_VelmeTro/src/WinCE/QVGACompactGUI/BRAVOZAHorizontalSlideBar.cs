@@ -319,11 +319,12 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         private void DrawButtons()
         {
             // With fewer than two items, the end buttons and the slider are not drawn at all. The
-            // slider code below reads rectangles 0, 1 and 2, so it expects exactly three items.
+            // slider code below reads rectangles 0, 1 and 2, so it is drawn only with three or more items.
             if(_numVisibleButtons > 1)
             {
                 DrawLeftButton();
-                DrawMiddleButtons();
+                if(_numVisibleButtons > 2)
+                    DrawMiddleButtons();
                 DrawRightButton();
             }
         }
@@ -414,11 +415,11 @@ namespace VelmeTro.WinCE.QVGACompactGUI
             float multiplier;
             float posX;
             float widthSlidebar;
-            // A zero at either end resets the range to -1..1, so it cannot be 0..N or -N..0. The
+            // A zero at both ends resets the range to -1..1. The
             // reset writes over the Min and Max properties for good. It also keeps the divisor
             // below from being zero when both are zero, but Min equal to Max with any other value
             // still divides by zero.
-            if(_Min==0 || _Max == 0)
+            if(_Min==0 && _Max == 0)
             {
                 _Max = 1;
                 _Min = -1;
