@@ -16,7 +16,12 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 		#region Variables
 
 		bool _bEnabled = true;
-		int _iSelectedRect = -1;
+		/// <summary>
+		/// Marks no selection in _iSelectedRect. Scrolling shifts a selected rectangle index past -1
+		/// for items scrolled off to the left, so -1 cannot mark it; this value no scroll reaches.
+		/// </summary>
+		const int NoSelectedRect = int.MinValue / 2;
+		int _iSelectedRect = NoSelectedRect;
 		private ToolbarItemCollection _ToolbarItems = new ToolbarItemCollection(0);
 		private ImageList _ToolbarItemImageList = new ImageList();
 		private bool _AutoSize;
@@ -596,7 +601,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 					{
 						if ( _allowAllOff )
 						{
-							_iSelectedRect = -1;
+							_iSelectedRect = NoSelectedRect;
 							Invalidate();
 						}
 					}
@@ -613,7 +618,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 						if (CanScrollRight)
 						{
 							_firstVisibleButton--;
-							_iSelectedRect = _iSelectedRect + 1;
+							if (_iSelectedRect != NoSelectedRect)
+								_iSelectedRect = _iSelectedRect + 1;
 							Invalidate();
 						}
 					}
@@ -625,7 +631,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 							// rectangle index is decremented so it keeps pointing at the same
 							// item, which may leave it outside the visible range.
 							_firstVisibleButton++;
-							_iSelectedRect = _iSelectedRect - 1;
+							if (_iSelectedRect != NoSelectedRect)
+								_iSelectedRect = _iSelectedRect - 1;
 							Invalidate();
 						}
 					}
@@ -643,7 +650,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 							else if (rectFound == _iSelectedRect)
 							{
 								if (_allowAllOff)
-									_iSelectedRect = -1;
+									_iSelectedRect = NoSelectedRect;
 			
 								Invalidate();
 							}
@@ -1052,6 +1059,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 			{
 				// In scroll mode the stored index counts the left arrow slot, so one is subtracted
 				// to get the item index.
+				if (_iSelectedRect == NoSelectedRect)
+					return -1;
 				int retVal = _iSelectedRect + _firstVisibleButton;
 				if (IsScrollbarVisible == false)
 				{
@@ -1072,7 +1081,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 				{
 					if (value == -1)
 					{
-						_iSelectedRect = -1;
+						_iSelectedRect = NoSelectedRect;
 						_bPushed = false;
 					}
 					else
