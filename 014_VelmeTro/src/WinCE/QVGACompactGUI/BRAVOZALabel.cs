@@ -13,7 +13,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
     {
         /// <summary>
         /// Together with m_bmpOffscreen this forms the back buffer, created on the first paint and
-        /// reused after that.
+        /// reused until the client size changes.
         /// </summary>
         private Graphics _gxOff;
         private Bitmap m_bmpOffscreen;
@@ -140,8 +140,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         }
 
         /// <summary>
-        /// When the flag is false, no corner images, brushes or string format are created. Painting
-        /// with brushes or a format that are null would fail, and so would LargeRoundings with
+        /// When the flag is false, no corner images are created, so LargeRoundings would fail with
         /// missing corner images.
         /// </summary>
         public BRAVOZALabel(bool IsJanusTabPage5)
@@ -160,10 +159,10 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                 _imgCorner3 = new Bitmap(myAssembly.GetManifestResourceStream(CurrentStyleAssemblyName.CurrentAssemblyName + ".PanelCorner3_White.png"));
                 _imgCorner4 = new Bitmap(myAssembly.GetManifestResourceStream(CurrentStyleAssemblyName.CurrentAssemblyName + ".PanelCorner4_White.png"));
 
-                this.CreateStringFormat();
-                this.CreateBackBrush();
-                this.CreateTextBrush();
             }
+            this.CreateStringFormat();
+            this.CreateBackBrush();
+            this.CreateTextBrush();
         }
 
         /// <summary>
@@ -205,10 +204,17 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {
-            // The buffer is sized only once. If the control is resized later, the old bitmap is
-            // reused, and the new area is clipped or left undrawn.
-            if (null == m_bmpOffscreen)
+            // The buffer is rebuilt whenever the client size differs from the bitmap size.
+            if (null == m_bmpOffscreen || m_bmpOffscreen.Width != this.ClientSize.Width || m_bmpOffscreen.Height != this.ClientSize.Height)
             {
+                if (_gxOff != null)
+                {
+                    _gxOff.Dispose();
+                }
+                if (m_bmpOffscreen != null)
+                {
+                    m_bmpOffscreen.Dispose();
+                }
                 m_bmpOffscreen = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
                 _gxOff = Graphics.FromImage(m_bmpOffscreen);
             }
