@@ -175,8 +175,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         public void ScrollToBottom()
         {
             // Makes the last item the bottom row. With 6 items and 2 rows this gives 4; with fewer
-            // items than rows it goes negative and the paint loop skips negative indices.
-            _iCurScrollPos = _Items.Count - _iCurMaxItems;
+            // items than rows it stays at 0.
+            _iCurScrollPos = Math.Max(0, _Items.Count - _iCurMaxItems);
             this.Invalidate();
         }
 
@@ -348,7 +348,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                         Rectangle rc1;
                         // Draws a row only when its bottom-left corner lies inside the item area,
                         // so a partial last row is not drawn.
-                        if ((this._rcIR.Contains(rc.Left, rc.Bottom)))
+                        if ((this._rcIR.Contains(rc.Left, rc.Bottom - 1)))
                         {
                             {
                                 rc1 = new Rectangle(_rcIR.Left + 5, iListTop, _rcIR.Width - 7, _iRowHeight);
@@ -388,7 +388,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                         iTxtoffset = (_iRowHeight - (int)_ftItemsFont.Size) / 2;
                         rc = new Rectangle(_rcIR.Left + 4, iListTop, _rcIR.Width - 2, _iRowHeight);
                         Rectangle rc1;
-                        if ((this._rcIR.Contains(rc.Left, rc.Bottom)))
+                        if ((this._rcIR.Contains(rc.Left, rc.Bottom - 1)))
                         {
                             {
                                 rc1 = new Rectangle(_rcIR.Left + 5, iListTop, _rcIR.Width - 8, _iRowHeight);
@@ -618,10 +618,10 @@ namespace VelmeTro.WinCE.QVGACompactGUI
             else
             {
                 iSelectedItem = GetSelectedItem(e);
-                if (iSelectedItem > -1)
+                if (iSelectedItem > -1 && _iCurScrollPos + iSelectedItem < _Items.Count)
                 {
-                    // Converts the visible row to an absolute item index. It can exceed Count - 1
-                    // when the tap lands on empty rows below the last item.
+                    // Converts the visible row to an absolute item index. Taps on empty rows
+                    // below the last item are ignored.
                     _iCurSelItem = _iCurScrollPos + iSelectedItem;
                     // The base Click is raised here on a tap; the OnClick override is empty, so
                     // the base handler is not raised a second time.
