@@ -488,10 +488,17 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 		}
 
 		/// <summary>
-		/// Goes through the host form, which only the Standard type creates.
+		/// Goes through the host form for the Standard type and through the parent form for Info.
 		/// </summary>
 		private void CloseMessageBox()
 		{
+			if (_theHostForm == null)
+			{
+				if (_theParentForm != null)
+					_theParentForm.Controls.Remove(this);
+				this.Visible = false;
+				return;
+			}
 			_theHostForm.Controls.Remove(this);
 			this.Visible = false;
 			_theHostForm.Close();
