@@ -71,10 +71,12 @@ namespace VelmeTro.WinCE.QVGACompactGUI
             // list can change without triggering a relayout.
             RecalcLayout();
 
-            // The offscreen bitmap is created once with the client size at first paint and is
-            // never recreated, so a later resize keeps drawing into the old size.
-            if (m_bmpOffscreen == null)
+            // The offscreen bitmap is created with the client size at first paint and is
+            // recreated whenever the client size no longer matches it.
+            if (m_bmpOffscreen == null || m_bmpOffscreen.Width != ClientSize.Width || m_bmpOffscreen.Height != ClientSize.Height)
             {
+                if (_gxOff != null) _gxOff.Dispose();
+                if (m_bmpOffscreen != null) m_bmpOffscreen.Dispose();
                 m_bmpOffscreen = new Bitmap(ClientSize.Width, ClientSize.Height);
                 _gxOff = Graphics.FromImage(m_bmpOffscreen);
 
