@@ -392,8 +392,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
            {
                 if (_iZThresholdFocus > -1)
                 {
-                    // Scales the raw limit value, without subtracting ZMin.
-                    int iPos = _iZThresholdFocus * imagePos / _iZHeight;
+                    // Scales the limit value relative to ZMin.
+                    int iPos = (_iZThresholdFocus - _iZMin) * imagePos / _iZHeight;
                     if (_isInvers)
                         _ptThresholdFocus.Y = iPos;
                     else
@@ -406,7 +406,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 
                 if (_iZThresholdLower > -1)
                 {
-                    int iPos = _iZThresholdLower * imagePos / _iZHeight;
+                    int iPos = (_iZThresholdLower - _iZMin) * imagePos / _iZHeight;
                     if (_isInvers)
                         _ptThresholdLower.Y = iPos;
                     else
@@ -421,7 +421,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                 // the top of the scale.
                 if (_iZThresholdUpper > -1 && _iZThresholdUpper < _iZMax)
                 {
-                    int iPos = _iZThresholdUpper * imagePos / _iZHeight;
+                    int iPos = (_iZThresholdUpper - _iZMin) * imagePos / _iZHeight;
                     if (_isInvers)
                         _ptThresholdUpper.Y = iPos;
                     else
@@ -465,6 +465,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                         _gxOff.DrawImage(_imageDisable, _imgRectDestination, _imgRectSource, GraphicsUnit.Pixel);
 
                     _EnabledChanged = false;
+                    _bUpdatePosOnly = true;
                 }
 
 
