@@ -49,8 +49,8 @@ namespace VelmeTro.Embedded
 
 
 		/// <summary>
-		/// Any CommunicationException is logged and swallowed, so a failed query leaves the later
-		/// fields unset. For example, _LEDs may stay null and event handlers may not be registered.
+		/// Any CommunicationException is logged and passed on to the caller, so no partly
+		/// initialised unit is returned.
 		/// </summary>
 		internal InternalDaliLED(Connection connection, int hardwareID):
 			base(connection)
@@ -86,6 +86,7 @@ namespace VelmeTro.Embedded
 			} 
 			catch (CommunicationException exception) { 
 				LogFile.Instance.WriteLine(exception, "ignored CommunicationException"); 
+				throw;
 			}
 		}
 
