@@ -605,6 +605,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         {
             int iScrollDir = 0;
             int iSelectedItem = -1;
+            if (!_bEnabled)
+                return;
             _bSelected = true;
             iScrollDir = GetScrollDir(e);
             _iButtonSelected = iScrollDir;
