@@ -1178,9 +1178,8 @@ namespace VelmeTro.WinCE.QVGACompactGUI
         private void TimerProc(object state)
         {
             // Runs on a thread-pool timer thread. The mouse position and visibility are read
-            // through Invoke on the UI thread, but ChangeCurrentValue is called directly. So
-            // SliderValueChanged handlers fired by a held button run on this thread and must
-            // marshal any UI work themselves.
+            // through Invoke on the UI thread, and so is ChangeCurrentValue called, so
+            // SliderValueChanged handlers fired by a held button run on the UI thread.
             BRAVOZAVerticalSlider sl = (BRAVOZAVerticalSlider)state;
 
             // get the mouse position
@@ -1225,7 +1224,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
                         _SliderTickAcceleration++;
                     }
                     // change the value
-                    sl.ChangeCurrentValue();
+                    sl.Invoke(new ThreadStart(sl.ChangeCurrentValue));
 
                     // Invalidate has to run on the UI thread, hence the Invoke through the stored
                     // delegate.
