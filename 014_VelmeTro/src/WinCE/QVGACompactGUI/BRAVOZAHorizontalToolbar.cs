@@ -843,6 +843,11 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 						// shrinks to the left.
 						this.Bounds = new Rectangle(originalRect.Right-w,originalRect.Y,w,originalRect.Height);
 					}
+					else
+					{
+						// Other alignments keep the left edge and only take the new width.
+						this.Bounds = new Rectangle(originalRect.X,originalRect.Y,w,originalRect.Height);
+					}
 				}
 
 				// Calculate Buttonstartpoints
