@@ -222,6 +222,22 @@ namespace VelmeTro.WinCE.QVGACompactGUI
 
 
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				if (_gxOff != null) { _gxOff.Dispose(); _gxOff = null; }
+				if (m_bmpOffscreen != null) { m_bmpOffscreen.Dispose(); m_bmpOffscreen = null; }
+				if (_imgButtonStandard != null) { _imgButtonStandard.Dispose(); _imgButtonStandard = null; }
+				if (_imgButtonSelected != null) { _imgButtonSelected.Dispose(); _imgButtonSelected = null; }
+				image = null;
+				if (_ftCaption != null) { _ftCaption.Dispose(); _ftCaption = null; }
+				if (_brushCaptionWhite != null) { _brushCaptionWhite.Dispose(); _brushCaptionWhite = null; }
+				if (_backBrush != null) { _backBrush.Dispose(); _backBrush = null; }
+			}
+			base.Dispose(disposing);
+		}
+
 		private Color BackgroundImageColor(Image image)
 		{
 			return Color.FromArgb(255, 0, 255);
