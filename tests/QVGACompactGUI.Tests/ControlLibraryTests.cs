@@ -69,4 +69,67 @@ public class ControlLibraryTests
             manager.CultureChanged -= handler;
         }
     }
+
+    private static void Tap(Control control, int x, int y)
+    {
+        var args = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
+        typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+        typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+    }
+
+    [Fact]
+    public void ListboxSelectsOnlyItsItemsAndOnlyWhileEnabled()
+    {
+        using (var form = new Form())
+        {
+            var list = new BRAVOZAListbox { Size = new System.Drawing.Size(280, 286) };
+            list.Items.Clear();
+            list.Items.Add(1, "One");
+            list.Items.Add(2, "Two");
+            form.Controls.Add(list);
+            form.Show();
+            list.Refresh();
+            int clicks = 0;
+            list.Click += (s, e) => clicks++;
+            var rows = (System.Drawing.Rectangle)typeof(BRAVOZAListbox).GetField("_rcIR", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+            int height = (int)typeof(BRAVOZAListbox).GetField("_iRowHeight", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            list.Enabled = false;
+            Tap(list, 20, rows.Top + 5);
+            Assert.Equal(-1, list.SelectedIndex);
+            list.Enabled = true;
+            Tap(list, 20, rows.Top + height * 4 + 5);
+            Assert.Equal(-1, list.SelectedIndex);
+            Assert.Equal(0, clicks);
+            Tap(list, 20, rows.Top + height + 5);
+            Assert.Equal(1, list.SelectedIndex);
+            Assert.Equal(1, clicks);
+        }
+    }
+
+    [Fact]
+    public void ToolbarScrolledByItsArrowsKeepsItsSelectionOrItsLackOfOne()
+    {
+        using (var form = new Form())
+        {
+            var bar = new BRAVOZAHorizontalToolbar { Width = 234, NoOfButtons = 4 };
+            form.Controls.Add(bar);
+            form.Show();
+            bar.SelectedButtonIndex = -1;
+            var places = (System.Drawing.Rectangle[])typeof(BRAVOZAHorizontalToolbar)
+                .GetField("_toolbarButtonsRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+            Assert.True(bar.IsScrollbarVisible);
+            Action<int> touch = i => Tap(bar, places[i].Left + places[i].Width / 2, places[i].Top + places[i].Height / 2);
+            int left = 0, right = places.Length - 1;
+            touch(right);
+            Assert.Equal(-1, bar.SelectedButtonIndex);
+            touch(left);
+            touch(1);
+            Assert.Equal(0, bar.SelectedButtonIndex);
+            touch(right);
+            touch(right);
+            touch(left);
+            touch(left);
+            Assert.Equal(0, bar.SelectedButtonIndex);
+        }
+    }
 }

@@ -112,6 +112,19 @@ public class HardwareModelTests
     }
 
     [Fact]
+    public void ReceiverGoesOnDispatchingAfterAFailingHandler()
+    {
+        var receiver = new EventReceiver(null);
+        var later = new System.Threading.ManualResetEvent(false);
+        receiver.Dispatcher.Add(49021, (cmd, parms) => { throw new InvalidOperationException(parms); });
+        receiver.Dispatcher.Add(49022, (cmd, parms) => later.Set());
+        receiver.OnEvent("$49021 1");
+        receiver.OnEvent("$49022 1");
+        Assert.True(later.WaitOne(5000));
+        receiver.Dispose();
+    }
+
+    [Fact]
     public void PanelAnswersTransportRequests()
     {
         var server = new TransportServer(null);

@@ -76,6 +76,27 @@ public class StandTests : IDisposable
     }
 
     [Fact]
+    public void FunctionKeyRowsNeedAnEmptyFilterOrOneTheStandMatches()
+    {
+        Load(Repo.Stand("compound"));
+        string file = Path.GetTempFileName();
+        try
+        {
+            File.WriteAllText(file, "<fkeys>" +
+                "<fkey shortcut='a' mic-command-down='77029 10' />" +
+                "<fkey shortcut='b' mic-command-down='77029 -10' filter='' />" +
+                "<fkey shortcut='c' mic-command-down='78022 1' filter='u:il-turret,&gt;99' />" +
+                "<fkey shortcut='d' mic-command-down='78022 2' filter='u:il-turret,&lt;99' />" +
+                "</fkeys>");
+            Assert.Equal(new[] { "b", "d" }, FKeysLight.Load(file).Select(row => row[(int)FKeysLight.Cols.SHORTCUT]).ToArray());
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
     public void RefusedCommandsRaiseTheirErrorCode()
     {
         Lamp lamp = Load(Repo.Stand("compound")).Lamp;
