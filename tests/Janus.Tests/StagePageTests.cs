@@ -1,4 +1,7 @@
+using System;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using JALTETOR.GUI.Janus.TabPage4;
@@ -110,6 +113,36 @@ public class StagePageTests
         Assert.True(_panel.Received("> 32022 100000"));
         Assert.True(_panel.Received("> 33022 700000"));
         Assert.False(_panel.Received("> 32022 0", 0));
+    }
+
+    [Fact]
+    public void BothZDrivesAtTheirLowerLimitBringTheStageBackOnce()
+    {
+        // The program's own moves to the stored X, not the stand's input.
+        Func<int> returns = () =>
+        {
+            string[] log = File.ReadAllLines(Panel.Log);
+            return Enumerable.Range(1, log.Length - 1).Count(i => log[i].StartsWith("> 32022 310000") && !log[i - 1].StartsWith("# input"));
+        };
+        MoveStage(310000, 210000);
+        Panel.Click(Control<BRAVOZAMiniButton>("StorePositionButton"));
+        MoveStage(600000, 500000);
+        Panel.Click(Control<BRAVOZAMiniButton>("GotoPositionButton"));
+        Assert.True(Panel.Pump(() => returns() == 1));
+
+        // Both Z drives (31, 41) come down to their lower limit, 2 mm.
+        MoveStage(600000, 500000);
+        Panel.Device("set 31022 2000000");
+        Panel.Device("set 41022 2000000");
+        Assert.True(Panel.Pump(() => returns() == 2));
+
+        // The left one alone again: no move.
+        MoveStage(600000, 500000);
+        Panel.Device("set 31022 3000000");
+        Panel.Device("set 31022 2000000");
+        Assert.False(Panel.Pump(() => returns() > 2, 1000));
+        Panel.Device("set 31022 12500000");
+        Panel.Device("set 41022 12500000");
     }
 
     [Fact]
