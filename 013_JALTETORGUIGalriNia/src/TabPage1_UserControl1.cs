@@ -24,20 +24,17 @@ namespace JALTETOR.GUI.GalriNia
             // 3 wider, and sends the buttons behind the overlapping controls.
             if (!CurrentStyleAssemblyName.IsNewStyle)
             {
-                //00038556
-                //00038631
                 infoControl1.Size = new System.Drawing.Size(519, 156);
                 TLButton.Location = new System.Drawing.Point(455, 240);
                 ILButton.Location = new System.Drawing.Point(455, 337);
                 infoControl1.Location = new System.Drawing.Point(11, 23);
-                this.ILButton.SendToBack();	// #38711 
+                this.ILButton.SendToBack();
                 this.TLButton.SendToBack();
 
             }
             // Viper stands and Orion demo stands place the label 2 pixels lower; the new style
             // below also moves it 4 pixels left.
             this.labelAxis.Location = (Helper.IsViperStative() || (Global.theInitStatus.DemoStandType == StandType.Orion)) ? new System.Drawing.Point(463, 208) : new System.Drawing.Point(463, 206);
-            //00038949
             if (CurrentStyleAssemblyName.IsNewStyle)
             {
                 if (Helper.IsViperStative() || (Global.theInitStatus.DemoStandType == StandType.Orion))
@@ -51,7 +48,6 @@ namespace JALTETOR.GUI.GalriNia
         #region LASSubControlClass Members
 
         ///<summary>	Builds the gui layout.	</summary>
-        //00033963
         public override void BuildGUILayout()
         {
             // This must come before SubscribeEventhandlers, which needs these references; when no
@@ -74,7 +70,7 @@ namespace JALTETOR.GUI.GalriNia
             ilControl.BuildGUILayout();
             Controls.Add(ilControl);
 
-            //00038800 update title lever with current value
+            // update title lever with current value
             ShowCurrentAxisSwitcherValue(Axis.TL);
 
             SubscribeEventhandlers();
@@ -82,7 +78,6 @@ namespace JALTETOR.GUI.GalriNia
             SetLocalizedStrings();
         }
 
-        //00036482
         ///<summary>	Sets the SubControls to activate state.
         /// Is called indirectly by the Activate() Method. </summary>
         protected override void ActivateSubControls()
@@ -98,7 +93,6 @@ namespace JALTETOR.GUI.GalriNia
         }
 
 
-        //00036482
         ///<summary>	Sets the SubControls to deactivate state.
         /// Is called indirectly by the Deactivate() Method. </summary>
         protected override void DeactivateSubControls()
@@ -124,7 +118,6 @@ namespace JALTETOR.GUI.GalriNia
         #endregion
 
         #region internal methods
-        //00037739
         private void InternalMapMicroscopeComponents()
         {
             _theMicroscope = Global.theHAL.Microscope;
@@ -136,7 +129,6 @@ namespace JALTETOR.GUI.GalriNia
             }
         }
 
-        //00034648
         ///<summary>	Subscribes the eventhandlers. </summary>
         private void SubscribeEventhandlers()
         {
@@ -387,22 +379,20 @@ namespace JALTETOR.GUI.GalriNia
             }
         }
 
-        //00037382
         ///<summary>	Adjusts the buttons and labels. </summary>
         private void AdjustButtonsAndLabels(Method theMethod)
         {
             if (IsCombiMethod(theMethod))
             {
-                AdjustAxisLabel(1);	//	#38521
+                AdjustAxisLabel(1);
             }
             else
             {
-                AdjustAxisLabel(0);	//	#38521
+                AdjustAxisLabel(0);
             }
         }
 
-        //00037369
-        //00038800 Toggle between lamp switching and lamp management
+        // Toggle between lamp switching and lamp management
         private void AdjustAxisLabel(int iMode)
         {
             // 1 selects the lamp wording; any other value selects the axis wording.
@@ -413,7 +403,6 @@ namespace JALTETOR.GUI.GalriNia
         }
 
 
-        //00037739
         /// <summary>
         /// Methods that decides what text has to be displayed in the button
         /// </summary>
@@ -588,7 +577,6 @@ namespace JALTETOR.GUI.GalriNia
                 return;
             }
 
-            // #38711 
             AdjustButtonsAndLabels(theMethod);
             UpdateSwitcher();
         }
@@ -695,8 +683,8 @@ namespace JALTETOR.GUI.GalriNia
         private string _sButtonAxisTLText = "";
         private string _sButtonAxisILText = "";
         private string _sLabelAxisTextAxis = "";
-        private string _sLabelAxisTextLamp = "";	//00038800
-        private string _sButtonAxisUVText = "";	//00030064
+        private string _sLabelAxisTextLamp = "";
+        private string _sButtonAxisUVText = "";
 
         private EHALMicroscope _theMicroscope;
         private TLILLampSwitch _theLampSwitch;
