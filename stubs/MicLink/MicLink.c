@@ -1,7 +1,7 @@
 /* Stand-in for MicLink.dll, the panel's link to the microscope stand: a plain simulated stand for
  * running the panel software on Linux under Mono (libMicLink.so beside the assembly). The real
- * thing is the microscope. It exports every function that the MicLink class (002 MicLink.cs) and
- * 005's Connection import, with the semantics that code relies on.
+ * thing is the microscope. It exports every function that the MicLink class (MicLink.cs) and
+ * the framework's Connection import, with the semantics that code relies on.
  *
  * Settings (environment variables, read when a link is opened; MICLINK_LOG on every write):
  *   MICLINK_STAND=<file>  the stand to simulate. Without it (or when the file cannot be read) no

@@ -1,5 +1,5 @@
-/* Stand-in for the Windows CE core library coredll.dll: the functions that CoreWrapperClass (009)
- * and SetAutostart (011) import, for running on Linux under Mono (libcoredll.so beside the
+/* Stand-in for the Windows CE core library coredll.dll: the functions that CoreWrapperClass
+ * and SetAutostart import, for running on Linux under Mono (libcoredll.so beside the
  * assembly). Memory figures come from /proc/meminfo; the backlight and contrast escapes and the
  * memory split are kept as state; touch calibration and the registry flush answer success. When
  * COREDLL_LOG names a file, every call is appended to it as one line. */

@@ -48,7 +48,7 @@ static class Panel
         Environment.SetEnvironmentVariable("COREDLL_LOG", CoreLog);
         // The F-key database that a device holds in its data folder, installed as the README's start does.
         Directory.CreateDirectory(Global.sPath_Root);
-        File.Copy(Path.Combine(Repo.Root, "012_JALTETOR", "fkeys-light.xml"), Global.sPath_Root + Global.sFile_FKeyDB, true);
+        File.Copy(Path.Combine(Repo.Root, "JALTETOR", "fkeys-light.xml"), Global.sPath_Root + Global.sFile_FKeyDB, true);
         _form = Program.CreateMainForm();
         _form.Show();
         Pump(() => !Global.theInitStatus.Splash.Visible);
@@ -207,7 +207,7 @@ static class Panel
 
     /// <summary>
     /// Touches the version button of a settings page, with the device's program that makes the
-    /// service-mode program start at the next boot (the SetAutostart program, 011) under the name
+    /// service-mode program start at the next boot (the SetAutostart program) under the name
     /// the page starts, on a registry of its own; answers the version box and its confirmation.
     /// Gives the version box's text once SetAutostart has written the key.
     /// </summary>

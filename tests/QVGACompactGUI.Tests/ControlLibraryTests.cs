@@ -14,8 +14,8 @@ public class ControlLibraryTests
     public void EveryImageTheSourcesLoadIsEmbeddedInBothStyles()
     {
         var embedded = typeof(BRAVOZA2TextLinesButton).Assembly.GetManifestResourceNames();
-        var loaded = Directory.GetDirectories(Repo.Root, "0*")
-            .Where(d => !Path.GetFileName(d).StartsWith("010_"))
+        var loaded = Directory.GetDirectories(Repo.Root)
+            .Where(d => !new[] { "010_VelmeTroWinCEQVGACompactGUI", "tests", "stubs" }.Contains(Path.GetFileName(d)) && !Path.GetFileName(d).StartsWith("."))
             .SelectMany(d => Directory.GetFiles(d, "*.cs", SearchOption.AllDirectories))
             .SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"\\.([^\"]+\\.png)\"|LoadBitmap\\(\"([^\"]+\\.png)\"\\)").Cast<Match>())
             .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value)

@@ -16,7 +16,7 @@ public class SetAutostartTests : IDisposable
     public SetAutostartTests()
     {
         // The two programs it looks for, as the source names them: the service mode, then STP6000Test.
-        string source = File.ReadAllText(Path.Combine(Repo.Root, "011_SetAutostart", "src", "Program.cs"));
+        string source = File.ReadAllText(Path.Combine(Repo.Root, "SetAutostart", "src", "Program.cs"));
         _programs = Regex.Matches(source, "@\"(\\\\FFSDISK\\\\[^\"]+\\.exe)\"").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToArray();
         Directory.CreateDirectory(Path.Combine(_registry, "LocalMachine", "init"));
         File.WriteAllText(Path.Combine(_registry, "LocalMachine", "init", "values.xml"),

@@ -37,7 +37,7 @@ static class DeviceFolders
 
     /// <summary>
     /// Puts the device's program that makes a program start at the next boot (the SetAutostart
-    /// program, 011) into the device folder under the given name, on a registry of its own. Gives
+    /// program) into the device folder under the given name, on a registry of its own. Gives
     /// the registry's folder.
     /// </summary>
     public static string InstallSetAutostart(string program)

@@ -244,7 +244,7 @@ namespace VelmeTro.Embedded
         }
     } // ConnectionServiceMode
 
-    // EventDispatcher and EventReceiver build from the framework's copies (005 EventDispatcher.cs and
+    // EventDispatcher and EventReceiver build from the framework's copies (its EventDispatcher.cs and
     // EventReceiver.cs); these copies stay out of the build.
 #if false
     internal class EventDispatcher : IDisposable
