@@ -266,7 +266,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
             return Color.FromArgb( 255, 0, 255 );
         }
         #endregion
-        public BRAVOZAButtonBase() { }
+        public BRAVOZAButtonBase() { _backBrush = new SolidBrush( BackColor ); }
 
         /// <summary>
         /// Callable from any thread. Invoke is synchronous, so a worker thread blocks until the UI

@@ -48,6 +48,19 @@ public class ControlLibraryTests
     }
 
     [Fact]
+    public void PlainButtonPaintsItsBackgroundBeforeAnyBackColorIsSet()
+    {
+        var button = new BRAVOZAButtonBase { Size = new System.Drawing.Size(40, 20) };
+        using (var bitmap = new System.Drawing.Bitmap(40, 20))
+        using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+        {
+            typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(button, new object[] { new PaintEventArgs(graphics, button.ClientRectangle) });
+            Assert.Equal(button.BackColor.ToArgb(), bitmap.GetPixel(20, 10).ToArgb());
+        }
+    }
+
+    [Fact]
     public void ResourceManagerReadsTheCultureTableAndAnnouncesTheChange()
     {
         var manager = ResourceManager.Instance;

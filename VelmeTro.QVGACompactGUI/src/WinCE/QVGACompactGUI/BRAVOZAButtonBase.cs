@@ -253,6 +253,7 @@ namespace VelmeTro.WinCE.QVGACompactGUI
     #region CONSTRUCTOR / DESTRUCTOR
     public BRAVOZAButtonBase()
     {
+      _backBrush = new SolidBrush(BackColor);
     }
     #endregion
 
