@@ -301,11 +301,19 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
         /// </summary>
         private void UpdateObliqueControl()
         {
-            // Defaults to 0 so the control is disabled when the microscope has no lamp.
+            // Defaults to 0 so the control is disabled when the microscope has no lamp or the mode
+            // cannot be read.
             int ObliqueMode = 0;
             if ( _theLamp != null )
             {
-                ObliqueMode = _theLamp.ObliqueMode;
+                try
+                {
+                    ObliqueMode = _theLamp.ObliqueMode;
+                }
+                catch ( CommunicationException ex )
+                {
+                    Global.Log.WriteLine( ex, "catch CommunicationException" );
+                }
             }
             ShowObliqueControl( ObliqueMode );    
         }
