@@ -329,8 +329,9 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
         }
 
         /// <summary>
-        /// iValue is the new objective position. The range is read again and the method is fetched,
-        /// so the enable state matches the new objective.
+        /// iValue is the new objective position. The range is read again and the method is fetched
+        /// (UNDEF on a stand without contrasting methods), so the enable state matches the new
+        /// objective.
         /// </summary>
         private void Nosepiece_Changed( Unit theUnit, int iValue )
         {
@@ -343,7 +344,8 @@ namespace JALTETOR.GUI.GalriNia.TabPage1
             Method currentMethod = Method.UNDEF;
             try
             {
-                currentMethod = _theMethods.Current;
+                if ( _theMethods != null )
+                    currentMethod = _theMethods.Current;
             }
             catch ( CommunicationException ece )
             {
