@@ -309,9 +309,9 @@ namespace VelmeTro.WinCE.QVGACompactGUI
             _gxOff.DrawLine(_RGBPenWhite, _toolbarButtonsRects[1].Left, _toolbarButtonsRects[1].Top, _toolbarButtonsRects[1].Right, _toolbarButtonsRects[1].Top);
             _gxOff.DrawLine(_RGBPenWhite, _toolbarButtonsRects[1].Left, _toolbarButtonsRects[1].Bottom - 1, _toolbarButtonsRects[1].Right, _toolbarButtonsRects[1].Bottom - 1);
 
-            // A zero Min or Max is replaced by the range -1..1. This writes the fields themselves,
-            // so the Min and Max properties report -1 and 1 from the next paint on.
-            if (_Min == 0 || _Max== 0)
+            // Equal bounds, which leave no range, are replaced by the range -1..1. This writes the
+            // fields themselves, so the Min and Max properties report -1 and 1 from the next paint on.
+            if (_Min == _Max)
             {
                 _Max = 1;
                 _Min = -1;

@@ -415,11 +415,10 @@ namespace VelmeTro.WinCE.QVGACompactGUI
             float multiplier;
             float posX;
             float widthSlidebar;
-            // A zero at both ends resets the range to -1..1. The
+            // Equal bounds, a zero at both ends among them, reset the range to -1..1. The
             // reset writes over the Min and Max properties for good. It also keeps the divisor
-            // below from being zero when both are zero, but Min equal to Max with any other value
-            // still divides by zero.
-            if(_Min==0 && _Max == 0)
+            // below from being zero.
+            if(_Min == _Max)
             {
                 _Max = 1;
                 _Min = -1;
